@@ -1,0 +1,17 @@
+/*
+ * Contract for recording an HTTP request, given as an HttpRequestDto, as an asynchronous task.
+ */
+using TALVARIO.DB.Utils;
+using BELRIVEL.Entity;
+using TALVARIO.Util;
+using Chloe;
+using TALVARIO.DB;
+using System.Threading.Tasks;
+
+namespace BELRIVEL.Domain.IService
+{
+    public interface IHttpHandlerService : IAppService
+    {
+        Task AddHttpRequest(HttpRequestDto dto);
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Contract for adding and updating Sys_test entity records.
+ */
+namespace BELRIVEL.Domain
+{
+    public interface ISys_testService : IAppService
+    {
+        void Add(Entity.Sys_test model);
+
+        void Update(Entity.Sys_test model);
+    }
+}

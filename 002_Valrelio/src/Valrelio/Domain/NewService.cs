@@ -1,0 +1,9 @@
+namespace Valrelio.Domain
+{
+   /// <summary>
+   /// This class has no members, so nothing here holds any behavior.
+   /// </summary>
+   public class NewService
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Valrelio.Entity;
+
+namespace Valrelio.Domain
+{
+	public partial class OrderService : AppServiceBase<SalesOrder>, IOrderService
+	{
+	}
+}

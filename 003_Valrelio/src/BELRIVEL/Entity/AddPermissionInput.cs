@@ -1,0 +1,9 @@
+namespace BELRIVEL.Entity
+{
+    public class AddPermissionInput : AddOrUpdatePermissionInputBase
+    {
+        public AddPermissionInput()
+        {           
+        }
+    }
+}

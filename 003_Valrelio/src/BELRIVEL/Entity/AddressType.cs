@@ -1,0 +1,13 @@
+namespace BELRIVEL.Entity;
+
+public enum AddressType : int
+{
+    /// <summary>
+    /// 发货地址
+    /// </summary>
+    ShippingAddress = 1,
+    /// <summary>
+    /// 账单地址
+    /// </summary>
+    BillingAddress = 2
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace BELRIVEL.Entity
+{
+    /// <summary>
+    /// 查询Bom明细
+    /// </summary>
+    public class BomDetailIDto
+    {
+        /// <summary>
+        /// BOM详情表主键
+        /// </summary>
+        public Guid? BDID { get; set; }
+
+        /// <summary>
+        /// BOM表主键
+        /// </summary>
+        public Guid? BMID { get; set; }
+    }
+}

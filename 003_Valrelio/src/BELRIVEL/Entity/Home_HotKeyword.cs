@@ -1,0 +1,9 @@
+/*
+ * One hot keyword string, listed in HomePageModel.HotKeywords.
+ */
+namespace BELRIVEL.Entity;
+
+public class Home_HotKeyword
+{
+    public string Keyword { get; set; }
+}

@@ -1,0 +1,18 @@
+namespace BELRIVEL.Entity
+{
+	/// <summary>
+	/// IP库Dto
+	/// </summary>
+	public class IPRepositoryOutputDto
+	{
+		/// <summary>
+		/// IP地址
+		/// </summary>
+		public string IP { get; set; }
+
+		/// <summary>
+		/// IP属地
+		/// </summary>
+		public string IPLocation { get; set; }
+	}
+}

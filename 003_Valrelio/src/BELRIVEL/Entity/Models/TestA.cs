@@ -1,0 +1,7 @@
+using BELRIVEL.Entity.Dtos;
+
+namespace BELRIVEL.Entity.Models;
+
+    class TestA
+    {
+    }

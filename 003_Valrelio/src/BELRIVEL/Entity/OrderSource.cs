@@ -1,0 +1,8 @@
+namespace BELRIVEL.Entity;
+
+public enum OrderSource : int
+{
+    Online = 1,
+
+    Offline = 2
+}

@@ -1,0 +1,6 @@
+namespace BELRIVEL.Entity;
+
+public class PromotionSearchViewModel
+{
+    public List<PromotionEx> PromotionList { get; set; }
+}

@@ -1,0 +1,12 @@
+namespace BELRIVEL.Entity;
+
+public enum ResultStatus
+{
+    OK = 100,
+
+    Failed = 101,
+
+    NotLogin = 102,
+
+    Unauthorized = 103
+}

@@ -1,0 +1,10 @@
+namespace BELRIVEL.Entity;
+
+public enum SQLAction
+{
+    Add = 0,
+
+    Update = 1,
+
+    Delete = 2
+}

@@ -1,0 +1,8 @@
+namespace BELRIVEL.Entity;
+
+public enum SortEnum
+{
+    ASC = 1,
+
+    DESC = 2
+}

@@ -1,0 +1,26 @@
+using Chloe.Annotations;
+using System;
+
+namespace Valrelio.Entity
+{
+    /// <summary>
+    /// 运费模板与区域关系表
+    /// </summary>
+    [Table(Name = "FreightRelation")]
+    public class FreightRelation
+    {
+        /// <summary>
+        /// RelationID must be set by the caller before insert.
+        /// </summary>
+        [Column(IsPrimaryKey = true)]
+        public Guid RelationID { get; set; }
+        /// <summary>
+        /// TemplateID here is a Guid while FreightTemplate.TemplateID is an int, so the two cannot
+        /// be joined on this column as typed.
+        /// </summary>
+        public Guid? TemplateID { get; set; }
+        public int RegionID { get; set; }
+        public string RegionName { get; set; }
+        public string Desc { get; set; }
+    }
+}

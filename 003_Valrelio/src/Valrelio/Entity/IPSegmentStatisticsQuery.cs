@@ -1,0 +1,10 @@
+namespace Valrelio.Entity
+{
+    /// <summary>
+    /// Filters statistics by an IP segment string.
+    /// </summary>
+    public class IPSegmentStatisticsQuery : BaseQuery
+    {
+        public string IPSegment { get; set; }
+    }
+}

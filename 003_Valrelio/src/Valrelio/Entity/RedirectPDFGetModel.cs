@@ -1,0 +1,10 @@
+/*
+ * Carries one Path string, the same shape as RedirectPDFRequestModel.
+ */
+namespace Valrelio.Entity
+{
+    public class RedirectPDFGetModel
+    {
+        public string Path { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Valrelio.Entity
+{
+    public class ShopCartEx : ShopCart
+    {
+        public ProductEx Product { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Valrelio.Entity
+{
+    /// <summary>
+    /// Filter for manufacturer records by MFG.
+    /// </summary>
+    public class TManufacturerQuery : BaseQuery
+    {
+        public string MFG { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Valrelio.Entity
+{
+    /// <summary>
+    /// Filter for user agent records by name.
+    /// </summary>
+    public class UserAgentQuery : BaseQuery
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using BELRIVEL.Application.Controller;
+using Microsoft.AspNetCore.Mvc;
+using BELRIVEL.Domain;
+using TALVARIO.Util;
+using BELRIVEL.Entity;
+
+namespace BELRIVEL.WebApi.Controllers
+{
+    [Route("api/[controller]")]
+    [ApiController]
+    public class FeedbackController : WebApiBaseController<FeedbackService>
+    {
+        /// <summary>
+        /// 问题反馈
+        /// </summary>
+        /// <param name="model"></param>
+        [HttpPost]
+        [Route("SaveFeedBack")]
+        public string SaveFeedBack(FeedbackInputDto model)
+        {
+            return Service.SaveFeedBack(model);
+        }
+
+    }
+}

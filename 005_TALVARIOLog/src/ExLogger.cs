@@ -1,0 +1,27 @@
+using System;
+using TALVARIO.Util;
+using NLog;
+
+namespace TALVARIO.Log;
+
+public class ExLogger : AbsLogger
+{
+    protected static NLog.Logger logger;
+
+    static ExLogger()
+    {
+        LogManager.Configuration = new NLog.Config.XmlLoggingConfiguration(configFile);
+        logger = LogManager.GetLogger("ExLogger");
+    }
+
+    public static void Log(string message, Exception? ex = null)
+    {
+        LogEventInfo eventInfo = new LogEventInfo
+        {
+            Message = message,
+            Exception = ex,
+            Level = NLog.LogLevel.Trace
+        };
+        logger.Log(eventInfo);
+    }
+}
