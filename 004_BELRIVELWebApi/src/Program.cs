@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using BELRIVEL.Application;
-using BELRIVEL.Domain;
+using Valrelio.Domain;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Autofac;

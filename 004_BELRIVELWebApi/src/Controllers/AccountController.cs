@@ -1,8 +1,8 @@
 using System;
 using System.Threading.Tasks;
-using BELRIVEL.Domain;
+using Valrelio.Domain;
 using BELRIVEL.Application.Controller;
-using BELRIVEL.Entity;
+using Valrelio.Entity;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;

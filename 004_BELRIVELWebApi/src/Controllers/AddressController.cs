@@ -1,9 +1,9 @@
 using System.ComponentModel.DataAnnotations;
 using BELRIVEL.Application.Controller;
 using Microsoft.AspNetCore.Mvc;
-using BELRIVEL.Domain;
+using Valrelio.Domain;
 using TALVARIO.Util;
-using BELRIVEL.Entity;
+using Valrelio.Entity;
 using System.Collections.Generic;
 using System;
 
@@ -20,7 +20,7 @@ namespace BELRIVEL.WebApi.Controllers
         /// <param name="model"></param>
         [HttpPost]
         [Route("SaveAddress/{addressID?}")]
-        public Guid SaveAddress(Guid? addressID, AddressInputDto model)
+        public string SaveAddress(Guid? addressID, AddressInputDto model)
         {
            return  Service.SaveAddress(addressID, model);
         }

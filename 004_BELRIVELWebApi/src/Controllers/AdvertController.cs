@@ -1,9 +1,9 @@
 using System.ComponentModel.DataAnnotations;
 using BELRIVEL.Application.Controller;
 using Microsoft.AspNetCore.Mvc;
-using BELRIVEL.Domain;
+using Valrelio.Domain;
 using TALVARIO.Util;
-using BELRIVEL.Entity;
+using Valrelio.Entity;
 
 namespace BELRIVEL.WebApi.Controllers
 {

@@ -1,8 +1,8 @@
 using BELRIVEL.Application.Controller;
 using Microsoft.AspNetCore.Mvc;
-using BELRIVEL.Domain;
+using Valrelio.Domain;
 using TALVARIO.Util;
-using BELRIVEL.Entity;
+using Valrelio.Entity;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

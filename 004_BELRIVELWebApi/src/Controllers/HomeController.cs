@@ -1,10 +1,10 @@
 using BELRIVEL.Application.Controller;
 using Microsoft.AspNetCore.Mvc;
-using BELRIVEL.Domain;
+using Valrelio.Domain;
 using TALVARIO.Util;
 using System.Threading.Tasks;
 using System;
-using BELRIVEL.Entity;
+using Valrelio.Entity;
 using System.Collections.Generic;
 
 namespace BELRIVEL.WebApi.Controllers
@@ -59,7 +59,7 @@ namespace BELRIVEL.WebApi.Controllers
         [Route("GetPopularSearchesParts")]
         public List<PopularSearchODto> GetPopularSearchesParts()
         {
-            var r = productService.GetPopularSearchesPartsV1(10);
+            var r = productService.GetPopularSearchesParts(10);
             return r;
         }
 

@@ -1,6 +1,6 @@
 using BELRIVEL.Application.Controller;
 using Valrelio.Entity.Dtos;
-using BELRIVEL.Domain;
+using Valrelio.Domain;
 using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Threading.Tasks;

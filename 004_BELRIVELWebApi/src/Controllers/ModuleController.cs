@@ -1,9 +1,9 @@
 using BELRIVEL.Application.Controller;
 using Microsoft.AspNetCore.Mvc;
-using BELRIVEL.Domain;
+using Valrelio.Domain;
 using TALVARIO.Util;
 using System.Threading.Tasks;
-using BELRIVEL.Entity;
+using Valrelio.Entity;
 
 namespace BELRIVEL.WebApi.Controllers
 {
