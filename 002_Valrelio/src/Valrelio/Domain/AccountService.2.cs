@@ -34,27 +34,27 @@ namespace Valrelio.Domain
             #region 参数判断
             if (string.IsNullOrEmpty(model.UserName))
             {
-                throw new Warning(_configData.txt1.Validate());
+                throw new Warning(_configData.Validate.txt1);
             }
             if (!Regex.IsMatch(model.UserName, @"^(\w-*\.*)+@(\w-?){1,30}(\.\w{2,})+$"))
             {
-                throw new Warning(_configData.txt3.Validate());
+                throw new Warning(_configData.Validate.txt3);
             }
             if (string.IsNullOrEmpty(model.Password))
             {
-                throw new Warning(_configData.txt4.Validate());
+                throw new Warning(_configData.Validate.txt4);
             }
             if (!Regex.IsMatch(model.Password, @"^[A-Za-z\d\s\S]{8,20}$"))
             {
-                throw new Warning(_configData.txt12.WarningMsg);
+                throw new Warning(_configData.WarningMsg.txt12);
             }
             if (string.IsNullOrEmpty(model.CompanyName))
             {
-                throw new Warning(_configData.txt14.Validate());
+                throw new Warning(_configData.Validate.txt14);
             }
             if (string.IsNullOrEmpty(model.Country))
             {
-                throw new Warning(_configData.txt41.WarningMsg);
+                throw new Warning(_configData.WarningMsg.txt41);
             }
             // Matches on user name and registration site only, so a row in any status is found and
             // is handled by the status checks below.
@@ -72,7 +72,7 @@ namespace Valrelio.Domain
             {
                 if (checkUser.Status == (int)UserStatus.Enabled)
                 {
-                    throw new Warning(_configData.txt3.WarningMsg); //如果用户存在 且已启用-注册失败
+                    throw new Warning(_configData.WarningMsg.txt3); //如果用户存在 且已启用-注册失败
                 }
                 else if (checkUser.Status == (int)UserStatus.Disabled)
                 {
@@ -122,7 +122,7 @@ namespace Valrelio.Domain
                 // transaction.
                 if (!identityResult.Succeeded)
                 {
-                    throw new Warning(_configData.txt7.WarningMsg);
+                    throw new Warning(_configData.WarningMsg.txt7);
                 }
                 //更新购物车信息
                 await UpdateShopCart(user.UserName);

@@ -9,7 +9,7 @@ using Chloe;
 
 namespace Valrelio.Domain
 {
-    public class AccountService : AppServiceBase<User>, IAccountService
+    public partial class AccountService : AppServiceBase<User>, IAccountService
     {
         /// <summary>
         /// 成员授权

@@ -45,7 +45,7 @@ namespace Valrelio.Domain
                     var ipNum = DbContext.Query<SalesOrder>().Where(a => a.IPAddress.Equals(ip) && a.CreateTime >= beginTime && a.CreateTime < endtime).Count();
                     if (ipNum > 2)
                     {
-                        throw new Warning(_configData.txt47, _configData.WarningMsg);
+                        throw new Warning(_configData.WarningMsg.txt47, _configData.WarningMsg.title);
                     }
                 }
 
@@ -71,21 +71,21 @@ namespace Valrelio.Domain
 
                 //检查参数
                 if (string.IsNullOrEmpty(model.ShipmentMethod))
-                    throw new Warning(_configData.txt36, _configData.WarningMsg);
+                    throw new Warning(_configData.WarningMsg.txt36, _configData.WarningMsg.title);
                 if (TALVARIO.Util.StringExt.ToGuid(model.ShipAddressID) == Guid.Empty)
-                    throw new Warning(_configData.txt34, _configData.WarningMsg);
+                    throw new Warning(_configData.WarningMsg.txt34, _configData.WarningMsg.title);
                 if (TALVARIO.Util.StringExt.ToGuid(model.BillingAddressID) == Guid.Empty)
-                    throw new Warning(_configData.txt35, _configData.WarningMsg);
+                    throw new Warning(_configData.WarningMsg.txt35, _configData.WarningMsg.title);
 
                 AddressInfo shipAddress = _commonService.GetAddress(model.ShipAddressID);
                 if (shipAddress == null)
-                    throw new Warning(_configData.txt37, _configData.WarningMsg);
+                    throw new Warning(_configData.WarningMsg.txt37, _configData.WarningMsg.title);
 
                 AddressInfo billingAddress = _commonService.GetAddress(model.BillingAddressID);
                 if (billingAddress == null)
-                    throw new Warning(_configData.txt38, _configData.WarningMsg);
+                    throw new Warning(_configData.WarningMsg.txt38, _configData.WarningMsg.title);
                 if (model.Company == null)
-                    throw new Warning(_configData.txt28, _configData.WarningMsg);
+                    throw new Warning(_configData.WarningMsg.txt28, _configData.WarningMsg.title);
 
                 #endregion
 
@@ -95,23 +95,23 @@ namespace Valrelio.Domain
                 var company = model.Company;
                 if (string.IsNullOrEmpty(company.CompanyName))
                 {
-                    throw new Warning(_configData.txt14, _configData.Validate);
+                    throw new Warning(_configData.Validate.txt14, _configData.Validate.title);
                 }
                 if (string.IsNullOrEmpty(company.Contact))
                 {
-                    throw new Warning(_configData.txt12, _configData.Validate);
+                    throw new Warning(_configData.Validate.txt12, _configData.Validate.title);
                 }
                 if (string.IsNullOrEmpty(company.Email))
                 {
-                    throw new Warning(_configData.txt2, _configData.Validate);
+                    throw new Warning(_configData.Validate.txt2, _configData.Validate.title);
                 }
                 if (!Regex.IsMatch(company.Email, @"^(\w-*\.*)+@(\w-?){1,30}(\.\w{2,})+$"))
                 {
-                    throw new Warning(_configData.txt3, _configData.Validate);
+                    throw new Warning(_configData.Validate.txt3, _configData.Validate.title);
                 }
                 if (string.IsNullOrEmpty(company.Country))
                 {
-                    throw new Warning(_configData.txt16, _configData.Validate);
+                    throw new Warning(_configData.Validate.txt16, _configData.Validate.title);
                 }
 
                 _commonService.CheckCompanyBlack(company.CompanyName);
@@ -119,20 +119,20 @@ namespace Valrelio.Domain
 
                 if (model.OrderLineList == null || !model.OrderLineList.Any())//订单详情为空检查
                 {
-                    throw new Warning(_configData.txt54, _configData.WarningMsg);
+                    throw new Warning(_configData.WarningMsg.txt54, _configData.WarningMsg.title);
                 }
                 var expressList = _commonService.GetExpressList(shipAddress.Country, true);
                 if (expressList == null || expressList.Count == 0)
                 {
                     //国家编码未命中
-                    throw new Warning(_configData.txt39, _configData.WarningMsg);
+                    throw new Warning(_configData.WarningMsg.txt39, _configData.WarningMsg.title);
                 }
                 else
                 {
 
                     if (!expressList.Exists(a => a.ExpressName == model.ShipmentMethod))
                     {
-                        throw new Warning(_configData.txt40, _configData.WarningMsg);
+                        throw new Warning(_configData.WarningMsg.txt40, _configData.WarningMsg.title);
                     }
                 }
 

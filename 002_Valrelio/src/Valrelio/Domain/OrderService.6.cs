@@ -150,7 +150,7 @@ namespace Valrelio.Domain
             model.PaymentReceiptStatus = PaymentReceiptStatusEnum.待审核.ToInt();
 
             await DbContext.InsertAsync(model);
-            return _configData.Txt51;
+            return _configData.SuccessMsg.txt51;
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace Valrelio.Domain
                 model.PaymentReceiptStatus = stored.PaymentReceiptStatus;
 
             await DbContext.UpdateAsync(model);
-            return _configData.Txt9;
+            return _configData.SuccessMsg.txt9;
         }
 
         public async Task<string> SavePaymentActualAmount(ActualAmountDto dto)

@@ -11,7 +11,7 @@ namespace Valrelio.Domain
     /// <summary>
     /// Manages system messages: paging, loading, saving, deleting and listing the current ones.
     /// </summary>
-    public class SysMessageService : AppServiceBase<SysMessage>, ISysMessageService
+    public partial class SysMessageService : AppServiceBase<SysMessage>, ISysMessageService
     {
         public PageResult<SysMessage> GetPageList(MessageQuery query)
         {

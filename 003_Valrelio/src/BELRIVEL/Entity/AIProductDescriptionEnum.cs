@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace BELRIVEL.Entity;
+namespace Valrelio.Entity;
 
 public enum AIProductDescriptionEnum
 {

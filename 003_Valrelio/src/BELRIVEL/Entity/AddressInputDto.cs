@@ -1,4 +1,4 @@
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     /// <summary>
     /// 地址信息

@@ -1,6 +1,6 @@
 using System;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     /// <summary>
     /// 设置默认收货/账单地址

@@ -1,4 +1,4 @@
-namespace BELRIVEL.Entity;
+namespace Valrelio.Entity;
 
 public enum AddressType : int
 {

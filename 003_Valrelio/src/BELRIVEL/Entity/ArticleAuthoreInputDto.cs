@@ -4,7 +4,7 @@
  */
 using System;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     /// <summary>
     /// UpdateTime is nullable, so an omitted time stays null rather than becoming a default date.

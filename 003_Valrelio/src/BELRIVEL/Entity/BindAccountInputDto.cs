@@ -1,4 +1,4 @@
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     /// <summary>
     /// 授权用户绑定账户

@@ -1,7 +1,7 @@
-using BELRIVEL.Entity.Validation;
+using Valrelio.Entity.Validation;
 using System.ComponentModel.DataAnnotations;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     /// <summary>
     /// 会话黑名单model

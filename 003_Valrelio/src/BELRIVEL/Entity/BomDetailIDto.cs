@@ -1,6 +1,6 @@
 using System;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     /// <summary>
     /// 查询Bom明细
@@ -16,5 +16,7 @@ namespace BELRIVEL.Entity
         /// BOM表主键
         /// </summary>
         public Guid? BMID { get; set; }
+
+        public int? CancelReasonId { get; set; }
     }
 }

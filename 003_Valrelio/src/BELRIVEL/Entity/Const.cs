@@ -9,7 +9,7 @@
  */
 using System.Collections.Generic;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     /// <summary>
     /// 常量

@@ -1,4 +1,4 @@
-namespace BELRIVEL.Entity;
+namespace Valrelio.Entity;
 
 public enum DictCode
 {
@@ -31,4 +31,9 @@ public enum DictCode
     /// 功能类型
     /// </summary>
     FunctionType = 5,
+
+    /// <summary>
+    /// 部门类型
+    /// </summary>
+    DeptType = 6,
 }

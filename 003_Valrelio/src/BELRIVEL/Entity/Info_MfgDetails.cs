@@ -3,7 +3,7 @@
  * links, business history, categories and redirect data. RedirectMfgModel carries an MFGID, a
  * MfgName and an EnName. Info_MfgParentCategory lists one manufacturer's parent category names.
  */
-namespace BELRIVEL.Entity;
+namespace Valrelio.Entity;
 
 public class Info_MfgDetails
 {
@@ -32,23 +32,4 @@ public class Info_MfgDetails
     /// RedirectMfgModel stays null unless it is set, so absent redirect data serializes as null.
     /// </summary>
     public RedirectMfgModel RedirectMfgModel { get; set; }
-}
-
-public class RedirectMfgModel
-{
-    public int? MFGID { get; set; }
-    public string MfgName { get; set; }
-    public string EnName { get; set; }
-}
-
-public class Info_MfgParentCategory
-{
-    public int? MfgID { get; set; }
-    public string MfgName { get; set; }
-    public string MfgIconPath { get; set; }
-    public string MfgUrl { get; set; }
-    /// <summary>
-    /// ParentCategory holds only names, with no IDs or counts.
-    /// </summary>
-    public List<string> ParentCategory { get; set; }
 }

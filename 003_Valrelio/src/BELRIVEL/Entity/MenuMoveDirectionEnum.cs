@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace BELRIVEL.Entity;
+namespace Valrelio.Entity;
 
 /// <summary>
 /// 菜单排序变化方向

@@ -1,4 +1,4 @@
-namespace BELRIVEL.Entity;
+namespace Valrelio.Entity;
 
 public enum ParamCode
 {
@@ -75,5 +75,7 @@ public enum ParamCode
     /// <summary>
     /// 邮箱密码
     /// </summary>
-    MailPassword = 14
+    MailPassword = 14,
+
+    WarterMarkText = 15
 }

@@ -1,4 +1,4 @@
-namespace BELRIVEL.Entity;
+namespace Valrelio.Entity;
 
 public enum PaymentMethod
 {
@@ -16,4 +16,11 @@ public enum PaymentMethod
     /// 信用卡
     /// </summary>
     CreditCard = 2,
+
+    /// <summary>
+    /// 货到付款
+    /// </summary>
+    COD = 3,
+
+    WorldFirst = 4,
 }

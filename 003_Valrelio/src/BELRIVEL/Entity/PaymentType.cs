@@ -1,4 +1,4 @@
-namespace BELRIVEL.Entity;
+namespace Valrelio.Entity;
 
 public enum PaymentType
 {
@@ -10,5 +10,10 @@ public enum PaymentType
     /// <summary>
     /// 付款
     /// </summary>
-    Payment = 2
+    Payment = 2,
+
+    /// <summary>
+    /// 退款
+    /// </summary>
+    退款 = 3
 }

@@ -2,7 +2,7 @@ using Chloe.Annotations;
 using System;
 using System.ComponentModel.DataAnnotations;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     /// <summary>
     /// 产品图片与文件表

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     /// <summary>
     /// 下载图片或文档，按品牌，型号分组
@@ -41,5 +41,7 @@ namespace BELRIVEL.Entity
     {
         public string JSONobj { get; set; }
 
+        public int StatisticPeriodType { get; set; }
+        public DateTime? CreateTime { get; set; }
     }
 }

@@ -1,7 +1,7 @@
 using Chloe.Annotations;
 using System;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     [Table(Name = "ReferrerRecord")]
     public class ReferrerRecord
@@ -50,14 +50,6 @@ namespace BELRIVEL.Entity
         public string Email { get; set; }
     }
 
-
-    public class TrafficSourceDto
-    {
-
-        public string Location { get; set; } = string.Empty;
-
-        public string Referrer { get; set; } = string.Empty;
-    }
 
     public class AdReferrerRecordQueryParamDto
     {

@@ -1,6 +1,6 @@
 using Chloe.Annotations;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     /// <summary>
     /// 国家/地区

@@ -1,6 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
 	/// <summary>
 	/// 注册参数对象

@@ -1,7 +1,7 @@
 using Chloe.Annotations;
 using System;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     public class ReleaseLog
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace BELRIVEL.Entity;
+namespace Valrelio.Entity;
 
 public class ReportDateDto
 {

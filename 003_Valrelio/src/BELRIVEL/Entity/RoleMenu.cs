@@ -1,7 +1,7 @@
 using Chloe.Annotations;
 using System;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     [Table(Name = "Role")]
     public class Role
@@ -149,6 +149,11 @@ namespace BELRIVEL.Entity
         /// 是否为目录标题
         /// </summary>
         public bool? IsSubheader { get; set; } = false;
+
+        /// <summary>
+        /// 是否启用接口缓存 0 否 1 是
+        /// </summary>
+        public int EnableApiCache { get; set; }
 
     }
 }

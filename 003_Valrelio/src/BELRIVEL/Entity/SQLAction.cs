@@ -1,10 +1,12 @@
-namespace BELRIVEL.Entity;
+namespace Valrelio.Entity;
 
 public enum SQLAction
 {
-    Add = 0,
+    Insert = 0,
 
     Update = 1,
 
-    Delete = 2
+    Delete = 2,
+
+    NoChage = 3
 }

@@ -2,7 +2,7 @@ using Chloe.Annotations;
 using System;
 using System.ComponentModel.DataAnnotations;
 
-namespace BELRIVEL.Entity
+namespace Valrelio.Entity
 {
     /// <summary>
     /// 销售订单表
@@ -198,6 +198,39 @@ namespace BELRIVEL.Entity
         /// 是否转入认的款项
         /// </summary>
         public bool IsTransfer { get; set; }
+
+        /// <summary>
+        /// 付款状态（OrderPaymentStatusEnum）
+        /// </summary>
+        public int? PaymentStatus { get; set; }
+        /// <summary>
+        /// 跟进状态（SalesOrderFollowEnum）
+        /// </summary>
+        public int FollowState { get; set; }
+        /// <summary>
+        /// 售后状态（AfterSalesStateEnum）
+        /// </summary>
+        public int? AfterSalesState { get; set; }
+        /// <summary>
+        /// 订单归属（OrderBelongEnum）
+        /// </summary>
+        public int? Belong { get; set; }
+        public int? CancelReasonId { get; set; }
+        public int? RefundReasonId { get; set; }
+        /// <summary>
+        /// 来源单号
+        /// </summary>
+        public string SourceOrderNo { get; set; }
+        public Guid? CustomerID { get; set; }
+        public Guid? WarehouseID { get; set; }
+        /// <summary>
+        /// 付款类型 1 线上
+        /// </summary>
+        public int? PaymentType { get; set; }
+        /// <summary>
+        /// 订单内部状态（OrderStateEnum / SalesOrderStateEnum）
+        /// </summary>
+        public int State { get; set; }
     }
 
     /// <summary>
@@ -254,6 +287,27 @@ namespace BELRIVEL.Entity
         public DateTime? CreateTime { get; set; }
 
         public int? ErpID { get; set; }
+
+        /// <summary>
+        /// 行号（商城明细编号）
+        /// </summary>
+        public string UID { get; set; }
+        public string ItemCode { get; set; }
+        public int InboundQty { get; set; }
+        public int OutboundQty { get; set; }
+        public int AvailableQty { get; set; }
+        public int NoticeQty { get; set; }
+        public int? CancelReasonId { get; set; }
+        public int ReturnQty { get; set; }
+        /// <summary>
+        /// 是否平台库存
+        /// </summary>
+        public bool IsPlatformStock { get; set; }
+        /// <summary>
+        /// 可用库存批次
+        /// </summary>
+        [NotMapped]
+        public List<WarehouseStock> WarehouseSpots { get; set; }
     }
 
     public class ExpressEx

@@ -1,4 +1,4 @@
-namespace BELRIVEL.Entity;
+namespace Valrelio.Entity;
 
 public enum UserType
 {
@@ -10,5 +10,13 @@ public enum UserType
 
     General = 3,
 
-    Finance = 4
+    Finance = 4,
+
+    Expert = 5,
+
+    Saler = 6,
+
+    StoreStaff = 7,
+
+    Employee = 8
 }

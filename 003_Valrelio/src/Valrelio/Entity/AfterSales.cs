@@ -143,5 +143,30 @@ namespace Valrelio.Entity
         /// 创建时间
         /// </summary>
         public DateTime CreateTime { get; set; } = DateTime.Now;
+
+        public decimal DeductionAmount { get; set; }
+        public int? RefundReasonId { get; set; }
+        [Chloe.Annotations.NotMapped]
+        public string RefundReason { get; set; } = string.Empty;
+        public string AsNo { get; set; }
+        public Guid? SalesOrderID { get; set; }
+        public string SalesOrderNo { get; set; }
+        public Guid? CustomerID { get; set; }
+        public Guid? SalerID { get; set; }
+        public int SourceChannel { get; set; }
+        public int Status { get; set; }
+        public int SaleAbnormalType { get; set; }
+        public int StockDisposition { get; set; }
+        public string AppealReason { get; set; }
+        public Guid? WarehouseID { get; set; }
+        public string WarehouseName { get; set; }
+        public Guid? CreatorID { get; set; }
+        public decimal RefundAmount { get; set; }
+        public decimal ChargebackAmount { get; set; }
+        public decimal TotalProductAmount { get; set; }
+        public decimal TotalTaxAmount { get; set; }
+        public decimal TotalFreightAmount { get; set; }
+        public string ReturnApprovers { get; set; }
+        public string ReturnCarbonCopyUsers { get; set; }
     }
 }

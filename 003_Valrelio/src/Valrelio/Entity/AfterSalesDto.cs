@@ -98,6 +98,9 @@ public class UpdateAfterSalesDto
     /// 备注
     /// </summary>
     public string Remark { get; set; } = string.Empty;
+
+    public int? RefundReasonId { get; set; }
+    public decimal? DeductionAmount { get; set; }
 }
 
 /// <summary>
@@ -174,4 +177,6 @@ public class GetAfterSalesPageListDto : BaseQuery
     /// 销售筛选
     /// </summary>
     public List<Guid?> SalesIds { get; set; } = new();
+
+    public List<int?> RefundReasonIds { get; set; }
 }

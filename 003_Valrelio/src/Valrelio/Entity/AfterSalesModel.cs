@@ -128,4 +128,7 @@ public class AfterSalesModel
 
         [NotMapped]
         public List<Express> Express { get; set; } = new List<Express>();
+
+    public PaymentModel PaymentData { get; set; } = new PaymentModel();
+    public string RefundReason { get; set; }
     }

@@ -59,5 +59,16 @@ namespace Valrelio.Entity
         public DateTime CreateTime { get; set; } = DateTime.UtcNow;
 
         public DateTime UpdateTime { get; set; } = DateTime.UtcNow;
+
+        public int IsPresentedAgain { get; set; }
+        public DateTime SubmitTime { get; set; }
+        public string ApproverIDs { get; set; }
+        public Guid CreatorRoleId { get; set; }
+        public string CreatorRoleName { get; set; }
+        public string Creator { get; set; }
+        public string CreatorIds { get; set; }
+        public DateTime ExpectedCompletionTime { get; set; }
+        public Guid? SubmitterID { get; set; }
+        public Guid? ProcessSheetId { get; set; }
     }
 }

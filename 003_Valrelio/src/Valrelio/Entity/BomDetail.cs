@@ -89,5 +89,16 @@ namespace Valrelio.Entity
         [Chloe.Annotations.NotMapped]
         public string Identifies => this.BDID.ToString();
         
+
+        public int IsDelete { get; set; }
+        public string BomNo { get; set; }
+        public string No { get; set; }
+        public string Manufacturer { get; set; }
+        public int? QuoteQuantity { get; set; }
+        public decimal? SuggestPrices { get; set; }
+        public string Country { get; set; }
+        public string Currency { get; set; }
+        public string CreateName { get; set; }
+        public int? CancelReasonId { get; set; }
     }
 }

@@ -157,6 +157,8 @@ namespace Valrelio.Entity
         /// </summary>
         [Chloe.Annotations.NotMapped]
         public string CompanyBannerIds { get; set; } = string.Empty;
+
+        public int? CancelReasonId { get; set; }
     }
 
 }

@@ -23,5 +23,7 @@ namespace Valrelio.Entity
         /// 备注
         /// </summary>
         public string Remark { get; set; } = string.Empty;
+
+        public List<Guid> IdList { get; set; }
     }
 }

@@ -65,5 +65,33 @@ namespace Valrelio.Entity
         /// Defaults to an empty string rather than null, so a new row never writes null here.
         /// </summary>
         public string BannerIds { get; set; } = string.Empty;
+
+        /// <summary>
+        /// 首次订单时间
+        /// </summary>
+        public DateTime? FirstOrderTime { get; set; }
+        /// <summary>
+        /// 最后订单时间
+        /// </summary>
+        public DateTime? LastOrderTime { get; set; }
+        /// <summary>
+        /// 首次完成订单时间
+        /// </summary>
+        public DateTime? FirstCompletOrderTime { get; set; }
+        /// <summary>
+        /// 转移时间
+        /// </summary>
+        public DateTime? TransferTime { get; set; }
+        /// <summary>
+        /// 最后一个联系的id
+        /// </summary>
+        public Guid? LastSalerId { get; set; }
+        /// <summary>
+        /// 最后一个联系的人名
+        /// </summary>
+        [NotMapped]
+        public string LastSalerName { get; set; } = string.Empty;
+        [NotMapped]
+        public List<CompanyTagRel> CompanyTags { get; set; } = new List<CompanyTagRel>();
     }
 }

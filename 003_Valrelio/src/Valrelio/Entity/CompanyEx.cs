@@ -20,5 +20,10 @@ namespace Valrelio.Entity
         public List<CompanyExpressAccountDto> CompanyExpressAccountList { get; set; }
 
         public bool IsSyncToErp { get; set; }
+
+        /// <summary>
+        /// 客户标签（详情里为标签本身）
+        /// </summary>
+        public new List<CompanyTag> CompanyTags { get; set; } = new List<CompanyTag>();
     }
 }

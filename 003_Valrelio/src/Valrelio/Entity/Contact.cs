@@ -50,5 +50,9 @@ namespace Valrelio.Entity
         /// </summary>
         public Guid? PContactID { get; set; }
         public bool? IsMerged { get; set; } = false;
+
+        public string Remark { get; set; }
+        [NotMapped]
+        public List<CompanyContactTagRel> ContactTags { get; set; } = new List<CompanyContactTagRel>();
     }
 }

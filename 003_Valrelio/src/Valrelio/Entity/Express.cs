@@ -93,5 +93,10 @@ namespace Valrelio.Entity
         /// 创建时间
         /// </summary>
         public DateTime CreateTime { get; set; } = DateTime.Now;
+
+        /// <summary>
+        /// 附件地址，逗号分隔
+        /// </summary>
+        public string FileUrls { get; set; } = string.Empty;
     }
 }

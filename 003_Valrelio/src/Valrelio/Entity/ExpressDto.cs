@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Microsoft.AspNetCore.Http;
 
 namespace Valrelio.Entity;
 
@@ -27,6 +28,8 @@ public class AddExpressDto
     /// Currency defaults to empty, while Freight stays null.
     /// </summary>
     public string Currency { get; set; } = string.Empty;
+
+    public List<IFormFile> FormFiles { get; set; }
 }
 
 /// <summary>
@@ -46,6 +49,9 @@ public class UpdateExpressDto
 
     public FreightSettlementEnum? FreightSettlement { get; set; }
     public string Currency { get; set; } = string.Empty;
+
+    public List<IFormFile> FormFiles { get; set; }
+    public string FileUrls { get; set; }
 }
 
 public class GetExpressPageListDto : BaseQuery

@@ -24,5 +24,10 @@ namespace Valrelio.Entity
         public string Remark { get; set; }
         public DateTime? CreateTime { get; set; }
         public DateTime? UpdateTime { get; set; }
+
+        /// <summary>
+        /// 附件地址，逗号分隔
+        /// </summary>
+        public string FileUrls { get; set; } = string.Empty;
     }
 }

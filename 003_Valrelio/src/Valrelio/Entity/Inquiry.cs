@@ -27,5 +27,11 @@ namespace Valrelio.Entity
         public string CustomerLevel { get; set; }
         public string CheckState { get; set; }
         public string SaleState { get; set; }
+
+        public int State { get; set; }
+        public Guid ProcureManagerId { get; set; }
+        public string ProcureManagerName { get; set; }
+        public DateTime CreateTime { get; set; }
+        public DateTime? UpdateTime { get; set; }
     }
 }

@@ -30,5 +30,9 @@ namespace Valrelio.Entity
         /// </summary>
         public string MallOrderItemId { get; set; }
         public int? OrderItemId { get; set; }
+
+        public string No { get; set; }
+        public string ItemCode { get; set; }
+        public string OrderLineID { get; set; }
     }
 }

@@ -20,6 +20,10 @@ namespace Valrelio.Entity
         /// 是否取消，只能传取消，传其他的返回错误
         /// </summary>
         public string Wilfulness { get; set; } = "";
+
+        public Guid? ID { get; set; }
+        public int? CancelReasonId { get; set; }
+        public int IsPassFlow { get; set; }
     }
 
 }

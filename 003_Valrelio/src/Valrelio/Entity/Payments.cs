@@ -64,5 +64,12 @@ namespace Valrelio.Entity
         /// </summary>
         [NotMapped]
         public BankAccount BankAccount { get; set; }
+
+        /// <summary>
+        /// 目标币种金额
+        /// </summary>
+        public decimal TargetAmount { get; set; }
+        public decimal? Freight { get; set; }
+        public decimal? HandlingCharge { get; set; }
     }
 }

@@ -454,6 +454,8 @@ namespace Valrelio.Entity
         /// 采购员ID
         /// </summary>
         public List<Guid?> BuyerIds { get; set; } = new List<Guid?>();
+
+        public List<int> BomState { get; set; }
     }
 
     /// <summary>

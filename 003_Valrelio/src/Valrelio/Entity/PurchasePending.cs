@@ -84,5 +84,10 @@ namespace Valrelio.Entity
         public DateTime CreateTime { get; set; } = DateTime.Now;
 
         public DateTime? UpdateTime { get; set; }
+
+        /// <summary>
+        /// 销售订单明细状态（PurchasePendingOrderBomStateEnum）
+        /// </summary>
+        public int SalesOrderBomState { get; set; }
     }
 }

@@ -115,6 +115,9 @@ namespace Valrelio.Entity
         /// 采购报价清单型号集合
         /// </summary>
         public List<PurchaseQuoteBom> PurchaseQuoteBoms { get; set; } = new List<PurchaseQuoteBom>();
+
+        public Guid ProcureManagerId { get; set; }
+        public string ProcureManagerName { get; set; }
     }
 
     /// <summary>
@@ -325,5 +328,16 @@ namespace Valrelio.Entity
         /// 修改时间
         /// </summary>
         public DateTime? UpdateTime { get; set; }
+
+        public Guid BdNo { get; set; }
+        public int IsDelete { get; set; }
+        public string PartNo { get; set; }
+        public string MFG { get; set; }
+        public string Package { get; set; }
+        public string DateCode { get; set; }
+        public string LeadTime { get; set; }
+        public int Qty { get; set; }
+        public decimal PriceUSD { get; set; }
+        public decimal PriceCNY { get; set; }
     }
 }

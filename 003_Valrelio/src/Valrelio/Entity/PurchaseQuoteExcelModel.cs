@@ -16,5 +16,7 @@ namespace Valrelio.Entity
         /// 第2行
         /// </summary>
         public string[] DataGroupB { get; set; } = new string[16];
+
+        public int SequenceNumber { get; set; }
     }
 }

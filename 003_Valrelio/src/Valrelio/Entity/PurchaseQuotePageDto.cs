@@ -38,7 +38,7 @@ namespace Valrelio.Entity
         /// <summary>
         /// 报价状态
         /// </summary>
-        public int? State { get; set; }
+        public int[] State { get; set; }
 
         /// <summary>
         /// 询价单状态

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace Valrelio.Entity
 {
-  public class RelatedProductModel
+  public partial class RelatedProductModel
     {
         /// <summary>
         /// RelatedProductInfos

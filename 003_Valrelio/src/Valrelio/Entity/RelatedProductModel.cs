@@ -6,11 +6,10 @@ using System.Collections.Generic;
 
 namespace Valrelio.Entity
 {
-    public class RelatedProductModel
+    public partial class RelatedProductModel
     {
         public List<Products> Products { get; set; }
         public string Keywords { get; set; }
         public int ProductCount { get; set; }
-        public string PrefixImg { get; set; }
     }
 }

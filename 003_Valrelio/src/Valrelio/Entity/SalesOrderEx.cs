@@ -151,6 +151,36 @@ namespace Valrelio.Entity
         /// </summary>
         public OrderRefundModel OrderRefundModel { get; set; } = new OrderRefundModel();
         #endregion
+
+        [NotMapped]
+        public int FollowRecordCount { get; set; }
+        [NotMapped]
+        public int FollowColor { get; set; }
+        [NotMapped]
+        public string PaymentStatusName { get; set; }
+        [NotMapped]
+        public string Country { get; set; }
+        [NotMapped]
+        public bool IsCredit { get; set; }
+        [NotMapped]
+        public string CompanyLevel { get; set; }
+        [NotMapped]
+        public string CompanyLevelName { get; set; }
+        [NotMapped]
+        public string CompanyCategory { get; set; }
+        [NotMapped]
+        public string CompanyCategoryName { get; set; }
+        [NotMapped]
+        public string CompanyBannerIds { get; set; }
+        [NotMapped]
+        public List<CompanyTagRel> CompanyTags { get; set; }
+        [NotMapped]
+        public List<CompanyContactTagRel> CompanyContactTags { get; set; }
+        /// <summary>
+        /// 付款单汇总
+        /// </summary>
+        [NotMapped]
+        public PaymentModel PaymentData { get; set; } = new PaymentModel();
     }
 
     /// <summary>

@@ -27,5 +27,7 @@ namespace Valrelio.Entity
         public int? OrderSource { get; set; }
         public string FollowState { get; set; }
         public int? Belong { get; set; }
+
+        public List<int?> CancelReasonIds { get; set; }
     }
 }

@@ -167,5 +167,8 @@ namespace Valrelio.Entity
         /// 更新时间
         /// </summary>
         public DateTime? UpdateTime { get; set; } = DateTime.Now;
+
+        [Chloe.Annotations.NotMapped]
+        public List<WarehouseSpotStockData> Lines { get; set; } = new List<WarehouseSpotStockData>();
     }
 }

@@ -3,7 +3,6 @@
  * with a limit on results.
  */
 using System.ComponentModel.DataAnnotations;
-using BELRIVEL.Entity;
 
 namespace Valrelio.Entity.Request;
 

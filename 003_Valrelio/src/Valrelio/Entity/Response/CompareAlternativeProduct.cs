@@ -2,7 +2,6 @@
  * Comparison row for one alternative part: core fields first, then optional extras that the source
  * may leave unset, such as category, attributes, pictures, datasheet and RoHS flag.
  */
-using BELRIVEL.Entity;
 
 namespace Valrelio.Entity.Response;
 

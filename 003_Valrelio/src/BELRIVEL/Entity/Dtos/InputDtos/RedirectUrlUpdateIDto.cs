@@ -1,6 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BELRIVEL.Entity.Dtos.InputDtos;
+namespace Valrelio.Entity.Dtos.InputDtos;
 
 public class RedirectUrlUpdateIDto : ValidationModel
 {

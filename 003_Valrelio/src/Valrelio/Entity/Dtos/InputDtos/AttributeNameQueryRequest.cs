@@ -2,7 +2,6 @@
  * Query for the attribute names available under a keyword, a category, manufacturer IDs and
  * already-chosen attribute filters.
  */
-using BELRIVEL.Entity;
 
 namespace Valrelio.Entity.Dtos.InputDtos
 {

@@ -2,7 +2,6 @@
  * Query for the values of one named attribute, narrowed by keyword, category, manufacturer IDs and
  * other attribute filters.
  */
-using BELRIVEL.Entity;
 
 namespace Valrelio.Entity.Dtos.InputDtos
 {

@@ -1,4 +1,3 @@
-using BELRIVEL.Entity;
 
 namespace Valrelio.Entity.Dtos.InputDtos
 {

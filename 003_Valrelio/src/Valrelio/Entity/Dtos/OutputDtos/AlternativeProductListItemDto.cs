@@ -2,7 +2,6 @@
  * Groups one compared product's part number, ID and URL with the list of items it is compared
  * against.
  */
-using BELRIVEL.Entity;
 
 namespace Valrelio.Entity.Dtos.OutputDtos
 {

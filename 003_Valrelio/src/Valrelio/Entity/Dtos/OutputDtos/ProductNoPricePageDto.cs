@@ -1,5 +1,6 @@
 using AutoMapper.Configuration.Annotations;
 using Valrelio.Entity.Enums;
+using TALVARIO.DB;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
