@@ -28,6 +28,7 @@ namespace BELRIVEL.WebApi.Controllers
         }
 
         [HttpGet("getidentity")]
+        [ApiAuthorize]
         public UserIdentity GetIdentity()
         {
             return Service.GetIdentity();
@@ -53,6 +54,7 @@ namespace BELRIVEL.WebApi.Controllers
         }
 
         [HttpPost("ChangePasswordAsync")]
+        [ApiAuthorize]
         public async Task ChangePasswordAsync(ChangePwdInputDto model)
         {
              await Service.ChangePasswordAsync(model);
@@ -78,18 +80,21 @@ namespace BELRIVEL.WebApi.Controllers
         }
 
         [HttpGet("Profile")]
+        [ApiAuthorize]
         public ProfileOutputDto Profile()
         {
             return Service.Profile();
         }
 
         [HttpPost("SaveUser")]
+        [ApiAuthorize]
         public User SaveUser(User model)
         {
             return Service.SaveUser(model);
         }
 
         [HttpPost("LogOff")]
+        [ApiAuthorize]
         public void LogOff()
         {
             Service.LogOff();

@@ -11,6 +11,7 @@ namespace BELRIVEL.WebApi.Controllers
 {
     [Route("api/[controller]")]
     [ApiController]
+    [ApiAuthorize]
     public class AddressController : WebApiBaseController<AddressService>
     {
         /// <summary>

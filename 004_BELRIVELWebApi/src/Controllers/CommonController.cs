@@ -134,6 +134,7 @@ namespace BELRIVEL.WebApi.Controllers
         /// </summary>
         [HttpPost]
         [Route("InitCompanyAndContact")]
+        [ApiAuthorize]
         public Company InitCompanyAndContact()
         {
             return Service.InitCompanyAndContact();

@@ -2,11 +2,11 @@
  * Contract for department management, covering the tree and option lists, single-department fetch,
  * save and delete, and gathering the ids of departments below a given one.
  */
-using BELRIVEL.Entity;
+using Valrelio.Entity;
 using System;
 using System.Collections.Generic;
 
-namespace BELRIVEL.Domain
+namespace Valrelio.Domain
 {
     public interface IDeptService : IAppService
     {

@@ -1,7 +1,7 @@
 /*
  * Contract for adding and updating Sys_test entity records.
  */
-namespace BELRIVEL.Domain
+namespace Valrelio.Domain
 {
     public interface ISys_testService : IAppService
     {

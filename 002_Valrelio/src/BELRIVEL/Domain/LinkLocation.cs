@@ -1,4 +1,4 @@
-namespace BELRIVEL.Domain
+namespace Valrelio.Domain
 {
 
     /// <summary>

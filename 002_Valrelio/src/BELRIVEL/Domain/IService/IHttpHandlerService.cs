@@ -2,13 +2,13 @@
  * Contract for recording an HTTP request, given as an HttpRequestDto, as an asynchronous task.
  */
 using TALVARIO.DB.Utils;
-using BELRIVEL.Entity;
+using Valrelio.Entity;
 using TALVARIO.Util;
 using Chloe;
 using TALVARIO.DB;
 using System.Threading.Tasks;
 
-namespace BELRIVEL.Domain.IService
+namespace Valrelio.Domain.IService
 {
     public interface IHttpHandlerService : IAppService
     {

@@ -112,4 +112,12 @@ namespace Valrelio.Entity
     public enum RFQFollowEnum
     {
     }
+
+    /// <summary>
+    /// 字典表名（DictLine.DictTableName）
+    /// </summary>
+    public enum DictTableNameEnum
+    {
+        sl_dict_refund_reason = 1
+    }
 }
