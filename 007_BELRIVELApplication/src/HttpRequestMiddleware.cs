@@ -10,11 +10,11 @@ namespace BELRIVEL.Application
 {
 	/// <summary>
 	/// 请求入口：有效令牌（请求头 Authorization）对应的用户设为 HttpContext.User；
-	/// 把语言（请求头 Language，默认 en）、币种（请求头 Currency，默认 USD）、购物车（Cookie CartID）与当前用户写入本请求的 DataAccessor
+	/// 把语言（请求头 Language，默认 English）、币种（请求头 Currency，默认 USD）、购物车（Cookie CartID）与当前用户写入本请求的 DataAccessor
 	/// </summary>
 	public class HttpRequestMiddleware
 	{
-		public const string DefaultLanguage = "en";
+		public const string DefaultLanguage = "English";
 		public const string DefaultCurrency = "USD";
 
 		private readonly RequestDelegate _next;

@@ -1,4 +1,3 @@
-using System.Collections.Concurrent;
 using System.Dynamic;
 using Chloe;
 using Microsoft.AspNetCore.Http;
@@ -24,7 +23,6 @@ public interface IAppService
 /// </summary>
 public abstract class AppServiceBase : IDisposable
 {
-	private static readonly ConcurrentDictionary<string, ExpandoObject> _messages = new ConcurrentDictionary<string, ExpandoObject>();
 
 	protected AppServiceBase() { }
 
@@ -117,17 +115,17 @@ public abstract class AppServiceBase : IDisposable
 	}
 
 	/// <summary>
-	/// 读取内容根目录下 configs/lang/msg.{language}.json（分组 WarningMsg/Validate/SuccessMsg，组内 txtN 文本），
-	/// 没有该语言的文件时用 msg.en.json；按文件缓存
+	/// 当前语言的语言包（RedisService.CacheLanguage 以语言为键缓存的 LangNode/LangTag：节点 WarningMsg/Validate/SuccessMsg，标签 txtN）；
+	/// 没有该语言时用第一种语言
 	/// </summary>
 	private static ExpandoObject LoadMessages(string language)
 	{
-		string path = HttpContextBase.MapPath($"configs/lang/msg.{language}.json");
-		if (string.IsNullOrEmpty(language) || !language.All(c => char.IsLetterOrDigit(c) || c == '-' || c == '_') || !File.Exists(path))
+		string json = string.IsNullOrEmpty(language) ? null : RedisHelper.Get<string>(language);
+		if (string.IsNullOrEmpty(json))
 		{
-			path = HttpContextBase.MapPath("configs/lang/msg.en.json");
+			json = RedisHelper.Get<string>(Constant.LanguageList.First().Language);
 		}
-		return _messages.GetOrAdd(path, p => JsonConvert.DeserializeObject<ExpandoObject>(File.ReadAllText(p), new ExpandoObjectConverter()));
+		return JsonConvert.DeserializeObject<ExpandoObject>(string.IsNullOrEmpty(json) ? "{}" : json, new ExpandoObjectConverter());
 	}
 
 	private sealed class IndexHandler : CommonHandler

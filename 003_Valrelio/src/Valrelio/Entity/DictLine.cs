@@ -32,5 +32,10 @@ namespace Valrelio.Entity
         /// English text, next to DictText.
         /// </summary>
         public string DictTextEn { get; set; }
+
+        /// <summary>
+        /// 字典表名（DictTableNameEnum）
+        /// </summary>
+        public string DictTableName { get; set; }
     }
 }
