@@ -165,7 +165,7 @@ namespace Valrelio.Domain
                 // The password is removed before the request body is logged.
                 bodyJson.Remove(nameof(model.Password));
                 var body = bodyJson.ToString(Formatting.None);
-                await AddBadRequest(HttpRouteEnum.WebsiteEn, path, model.Country, model.CompanyName, model.Contact, body, model.UserName);
+                await AddBadRequest(HttpRouteEnum.Register, path, body, model.Country, model.CompanyName, model.Contact, model.UserName);
                 throw ex;
             }
             finally

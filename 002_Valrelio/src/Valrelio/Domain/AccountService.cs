@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using TALVARIO.Util;
-using TALVARIO.Util.Crypto;
+using static TALVARIO.Util.Crypto;
 using Valrelio.Entity;
 using TALVARIO.DB;
 using Chloe;

@@ -77,8 +77,8 @@ public class AddressService : AppServiceBase<AddressInfo>, IAddressService
             DbContext.Delete<AddressInfo>(a => a.AddressID == addressID && a.CreatorID == uid);
             // If the deleted row was a default, another address is promoted. A delete that matched
             // no row still runs these checks harmlessly.
-            CheckIfHasDefault(AddressType.ShipAdr);
-            CheckIfHasDefault(AddressType.BillAdr);
+            CheckIfHasDefault(AddressType.ShippingAddress);
+            CheckIfHasDefault(AddressType.BillingAddress);
         }
         catch (Exception ex)
         {
@@ -113,7 +113,7 @@ public class AddressService : AppServiceBase<AddressInfo>, IAddressService
     {
         Guid? uid = _CurrentUser?.UserID ?? _UserID;
 
-        if (addressType == AddressType.ShipAdr)
+        if (addressType == AddressType.ShippingAddress)
         {
             // One update over all of the user's rows sets the flag true only where the ID matches
             // and false everywhere else, so at most one default shipping address remains.
@@ -122,7 +122,7 @@ public class AddressService : AppServiceBase<AddressInfo>, IAddressService
                 IsDefShipAddr = a.AddressID == addressID
             });
         }
-        else if (addressType == AddressType.BillAdr)
+        else if (addressType == AddressType.BillingAddress)
         {
             // Same single-pass rule as above, for the default billing address.
             DbContext.Update<AddressInfo>(a => a.CreatorID == uid, a => new AddressInfo
@@ -144,7 +144,7 @@ public class AddressService : AppServiceBase<AddressInfo>, IAddressService
         if (uid == null)
             return;
 
-        if (addressType == AddressType.ShipAdr)
+        if (addressType == AddressType.ShippingAddress)
         {
             var defaultEntity = DbContext.Query<AddressInfo>().FirstOrDefault(a => a.CreatorID == uid && a.IsDefShipAddr == true);
             if (defaultEntity == null)
@@ -186,20 +186,20 @@ public class AddressService : AppServiceBase<AddressInfo>, IAddressService
         // A null flag takes the else branch, so the save only guarantees that some default exists.
         if(model.IsDefShipAddr.ToBooleanHasNull())
         {
-            SetDefault(model.AddressID, AddressType.ShipAdr);
+            SetDefault(model.AddressID, AddressType.ShippingAddress);
         }
         else
         {
-            CheckIfHasDefault(AddressType.ShipAdr);
+            CheckIfHasDefault(AddressType.ShippingAddress);
         }
 
         if (model.IsDefBillAddr.ToBooleanHasNull())
         {
-            SetDefault(model.AddressID, AddressType.BillAdr);
+            SetDefault(model.AddressID, AddressType.BillingAddress);
         }
         else
         {
-            CheckIfHasDefault(AddressType.BillAdr);
+            CheckIfHasDefault(AddressType.BillingAddress);
         }
     }
 }

@@ -18,7 +18,6 @@ using Chloe.Data;
 using Chloe;
 using Valrelio.Infrastructure;
 using System.Net;
-using RestSharp;
 using System.Dynamic;
 using System.Collections;
 using Valrelio.Common;

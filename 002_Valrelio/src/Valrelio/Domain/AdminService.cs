@@ -1,7 +1,7 @@
 using Valrelio.Entity;
 using TALVARIO.Log;
 using TALVARIO.Util;
-using TALVARIO.Util.Crypto;
+using static TALVARIO.Util.Crypto;
 using System.Threading.Tasks;
 
 namespace Valrelio.Domain;

@@ -83,7 +83,7 @@ namespace Valrelio.Domain
             }
 
             Advert entity = null;
-            SQLAction sQLAction = SQLAction.Add;
+            SQLAction sQLAction = SQLAction.Insert;
             if (model.AdvertID != null && model.AdvertID != Guid.Empty)
             {
                 entity = DbContext.Query<Advert>().FirstOrDefault(p => p.AdvertID.Value == model.AdvertID);
@@ -91,7 +91,7 @@ namespace Valrelio.Domain
                 {
                     throw new Warning("未查询到当前记录");
                 }
-                sQLAction = SQLAction.Edit;
+                sQLAction = SQLAction.Update;
             }
             else
             {
@@ -104,7 +104,7 @@ namespace Valrelio.Domain
             // being saved, not the stored one.
             model.CopyObjToObj(entity);//具体属性复制到数据表实体
 
-            if (sQLAction == SQLAction.Add)
+            if (sQLAction == SQLAction.Insert)
             {
                 if (DbContext.Query<Advert>().Where(a => a.AdvertCode == entity.AdvertCode).Count() > 0)
                 {
@@ -120,7 +120,7 @@ namespace Valrelio.Domain
                     throw new Warning("广告位编码重复！");
                 }
             }
-            if (sQLAction == SQLAction.Add)
+            if (sQLAction == SQLAction.Insert)
             {
                 DbContext.Insert(entity);
             }
@@ -150,7 +150,7 @@ namespace Valrelio.Domain
                     AdvertMap map = new AdvertMap();
                     // The outer action variable is reused per image, so it must be reset here or
                     // an earlier image's Edit would carry over.
-                    sQLAction = SQLAction.Add;
+                    sQLAction = SQLAction.Insert;
                     if (a.MapID.ToGuid() == Guid.Empty)
                     {
                         map.MapID = Guid.NewGuid();
@@ -158,7 +158,7 @@ namespace Valrelio.Domain
                     }
                     else
                     {
-                        sQLAction = SQLAction.Edit;
+                        sQLAction = SQLAction.Update;
                         // Only images already stored for this slot are matched, so a MapID from
                         // another slot is not looked up.
                         map = oldMaps.FirstOrDefault(m => m.MapID == a.MapID);
@@ -168,7 +168,7 @@ namespace Valrelio.Domain
                     // When the MapID matched no stored image, map is null at this point and the
                     // update works on whatever MapTo returns for a null target.
                     map = a.MapTo(map);
-                    if (sQLAction == SQLAction.Add)
+                    if (sQLAction == SQLAction.Insert)
                     {
                         DbContext.Insert(map);
                     }
@@ -354,7 +354,7 @@ namespace Valrelio.Domain
             //判断当前用户语言下是否存在广告，如果不存在，则调用默认英文广告信息
             if (list.IsListEmpty())
             {
-                list = DbContext.Query<AdvertMap>().Where(a => a.AdvertID == advert.AdvertID && a.IsEnabled == true && a.Language == Language.en.ToString()).ToList();
+                list = DbContext.Query<AdvertMap>().Where(a => a.AdvertID == advert.AdvertID && a.IsEnabled == true && a.Language == Language.English.ToString()).ToList();
             }
 
             if (list.IsListEmpty())

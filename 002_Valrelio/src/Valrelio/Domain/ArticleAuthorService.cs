@@ -74,7 +74,7 @@ namespace Valrelio.Domain
         public string SaveArticleAuthore(Guid? id, ArticleAuthoreInputDto model)
         {
             ArticleAuthor entity = null;
-            SQLAction sQLAction = SQLAction.Add;
+            SQLAction sQLAction = SQLAction.Insert;
             // A null or empty id means insert; any other id must match an existing author.
             if (id.ToGuid() != Guid.Empty)
             {
@@ -93,7 +93,7 @@ namespace Valrelio.Domain
                 // The entity is tracked before MapTo so that Update can work on the changed
                 // fields.
                 DbContext.TrackEntity(entity);
-                sQLAction = SQLAction.Edit;
+                sQLAction = SQLAction.Update;
             }
             else
             {
@@ -112,7 +112,7 @@ namespace Valrelio.Domain
 
             model.MapTo(entity);//具体属性复制到数据表实体
 
-            if (sQLAction == SQLAction.Add)
+            if (sQLAction == SQLAction.Insert)
             {
                 //插入数据
                 entity = DbContext.Insert(entity);

@@ -18,6 +18,7 @@ namespace Valrelio.Domain {
 		public int _shards = 5;
 		private static ElasticClient _client = null;
 		private static readonly object _locker = new object();
+		protected static ApiClient EBClient => ApiClient.EB;
 		public static ElasticClient client {
 			get {
 				if (_client == null) {
@@ -42,7 +43,7 @@ namespace Valrelio.Domain {
 		}
 
 		public void CreateIndex<T>(string indexName) where T : class {
-			var existsResult = client.IndexExists(indexName);
+			var existsResult = client.Indices.Exists(indexName);
 
 			if (!existsResult.Exists) {
 				IndexState indexState = new IndexState {
@@ -52,7 +53,7 @@ namespace Valrelio.Domain {
 					}
 				};
 
-				client.CreateIndex(indexName, p => p.InitializeUsing(indexState)
+				client.Indices.Create(indexName, p => p.InitializeUsing(indexState)
 							.Mappings(m => m
 								.Map<T>(mp => mp.AutoMap())));
 			}

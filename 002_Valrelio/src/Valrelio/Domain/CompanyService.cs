@@ -1,7 +1,6 @@
 using Chloe;
 using KellermanSoftware.CompareNetObjects;
 using Valrelio.Entity;
-using JWT;
 using Newtonsoft.Json;
 using TALVARIO.AutoMapper;
 using TALVARIO.DB;

@@ -93,7 +93,7 @@ namespace Valrelio.Domain
                     }
                     // Only an exact match with the CN name picks the Chinese text; any other
                     // value, including lowercase "cn", gets the English text.
-                    if (language == Entity.Language.CN.ToString())
+                    if (language == Entity.Language.Chinese.ToString())
                     {
                         dictTextByLanguage = dictLine?.DictText;
                     }
@@ -138,7 +138,7 @@ namespace Valrelio.Domain
                     {
                         language = _Language;
                     }
-                    if (language == Entity.Language.CN.ToString())
+                    if (language == Entity.Language.Chinese.ToString())
                     {
                         dictTextByLanguage = dictLine?.DictText;
                     }
@@ -179,7 +179,7 @@ namespace Valrelio.Domain
                     // since the lambda captures and updates the same language variable.
                     language = _Language;
                 }
-                if (language== Entity.Language.CN.ToString())
+                if (language== Entity.Language.Chinese.ToString())
                 {
                     item.DictText = item?.DictText;
                 }
@@ -217,7 +217,7 @@ namespace Valrelio.Domain
                 {
                     language = _Language;
                 }
-                if (language == Entity.Language.CN.ToString())
+                if (language == Entity.Language.Chinese.ToString())
                 {
                     item.DictText = item?.DictText;
                 }

@@ -54,7 +54,7 @@ namespace Valrelio.Domain
                 throw new Warning("没有需要保存的对象");
             }
             ExchangeRate result = null;
-            SQLAction action = SQLAction.Add;
+            SQLAction action = SQLAction.Insert;
             // A non-empty ERID means update and an empty one means insert. On update, LastRate is
             // set from the stored Rate before the new values are copied in.
             if (exRate.ERID.ToGuid() != Guid.Empty)
@@ -84,7 +84,7 @@ namespace Valrelio.Domain
             result.Rate = exRate.Rate;
             result.ExcuteTime = exRate.ExcuteTime;
             result.Desc = exRate.Desc;
-            if (action == SQLAction.Add)
+            if (action == SQLAction.Insert)
             {
                 // A brand-new rate has no earlier value, so LastRate starts equal to Rate.
                 result.LastRate = result.Rate;

@@ -7,7 +7,7 @@ using Valrelio.Entity.Dtos.InputDtos;
 using Valrelio.Entity.Dtos.OutputDtos;
 using Valrelio.Entity.Enums;
 using Valrelio.Entity.ScheduledTask;
-using Model;
+using Valrelio.Entity.Model;
 using TALVARIO.AutoMapper;
 using TALVARIO.DB;
 using TALVARIO.Util;
@@ -255,20 +255,20 @@ namespace Valrelio.Domain
             {
                 var log = dataSyncLogs.FirstOrDefault(p => p.ID == res.ID);
                 if (log == null) return;
-                if (res.DataType == ((int)DataSyncEnum.OrderPayment).ToInt())
+                if (res.DataType == ((int)DataSyncEnum.Payment).ToInt())
                 {
                     // For payments the linked document is the payment's source bill.
                     var paymentSyncDataModel = log.Params.ToModel<PaymentSyncDataModel>();
                     res.OrderId = paymentSyncDataModel.PaymentsModel.Payments.SourceBillID.ToGuid();
                     res.OrderNo = paymentSyncDataModel.PaymentsModel.Payments.SourceBillNo;
                 }
-                else if (res.DataType == ((int)DataSyncEnum.ImportOrder).ToInt())
+                else if (res.DataType == ((int)DataSyncEnum.Order).ToInt())
                 {
                     var paymentSyncDataModel = log.Params.ToModel<OrderSyncDataModel>();
                     res.OrderId = paymentSyncDataModel.OrderModel.OrderID.ToGuid();
                     res.OrderNo = paymentSyncDataModel.OrderModel.OrderNo;
                 }
-                else if (res.DataType == ((int)DataSyncEnum.ImportRFQ).ToInt())
+                else if (res.DataType == ((int)DataSyncEnum.RFQ).ToInt())
                 {
                     // For quotes the id sits at the top level of the payload, while the number
                     // comes from MsgLog.

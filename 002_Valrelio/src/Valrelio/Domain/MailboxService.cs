@@ -61,7 +61,7 @@ namespace Valrelio.Domain
                 throw new Warning("请填写端口");
             }
             Mailbox entity = null;
-            SQLAction sa = SQLAction.INSERT;
+            SQLAction sa = SQLAction.Insert;
             // A non-empty ID means update and the row must already exist; an empty ID always
             // inserts with a freshly generated key.
             if (model.ID.ToGuid() != Guid.Empty)
@@ -77,7 +77,7 @@ namespace Valrelio.Domain
                 {
                     throw new Warning("邮箱重复！");
                 }
-                sa = SQLAction.UPDATE;
+                sa = SQLAction.Update;
 
             }
             else
@@ -102,7 +102,7 @@ namespace Valrelio.Domain
             // above must survive the copy.
             EntityHandler.CopyObjToObj<Mailbox, Mailbox>(model, entity);
 
-            if (sa == SQLAction.INSERT)
+            if (sa == SQLAction.Insert)
             {
                 DbContext.Insert(entity);
             }

@@ -748,7 +748,7 @@ namespace Valrelio.Domain
             {
                 throw new Warning("未获取到操作标识");
             }
-            if (direction != MenuMoveDirectionEnum.UP && direction != MenuMoveDirectionEnum.Down)
+            if (direction != MenuMoveDirectionEnum.Up && direction != MenuMoveDirectionEnum.Down)
             {
                 throw new Warning("操作标识不正确");
             }
@@ -769,7 +769,7 @@ namespace Valrelio.Domain
 
                 var maxIndex = routeCodes.Count - 1;
 
-                if ((direction == MenuMoveDirectionEnum.UP && index == 0) || (index == maxIndex && direction == MenuMoveDirectionEnum.Down))
+                if ((direction == MenuMoveDirectionEnum.Up && index == 0) || (index == maxIndex && direction == MenuMoveDirectionEnum.Down))
                 {
                     throw new Warning("当前操作不允许");
                 }

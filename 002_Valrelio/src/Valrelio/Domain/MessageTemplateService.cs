@@ -41,7 +41,7 @@ namespace Valrelio.Domain
                 throw new Warning("请填写名称");
             }
             MessageTemplate query = null;
-            SQLAction act = SQLAction.Create;
+            SQLAction act = SQLAction.Insert;
             // A null or empty ID means create. Any other ID must already exist, or a warning is
             // thrown.
             if (templateID.ToGuid() != Guid.Empty)
@@ -75,7 +75,7 @@ namespace Valrelio.Domain
             // Runs for both paths after the manual assignments, so any field the mapping covers
             // overwrites them. On create it fills every column except the new ID.
             model.MapTo(query);
-            if (act == SQLAction.Create)
+            if (act == SQLAction.Insert)
             {
                 DbContext.Insert(query);
             }

@@ -3,7 +3,6 @@ using Elasticsearch.Net;
 using Valrelio.Domain.IService;
 using Valrelio.Entity;
 using Valrelio.Entity.Attributes;
-using Valrelio.Entity.Currency;
 using Valrelio.Entity.Dtos;
 using Valrelio.Entity.Enums;
 using KellermanSoftware.CompareNetObjects;
@@ -11,7 +10,6 @@ using TALVARIO.AutoMapper;
 using TALVARIO.DB;
 using TALVARIO.Log;
 using TALVARIO.Util;
-using RestSharp;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -132,7 +130,7 @@ namespace Valrelio.Domain
 
             BankAccount save = null;
 
-            SQLAction state = SQLAction.INSERT;
+            SQLAction state = SQLAction.Insert;
             // A non-empty ID means update, and the record must already exist; an empty ID creates
             // a new record with a fresh key.
             if (model.ID.ToGuid() != Guid.Empty)
@@ -141,7 +139,7 @@ namespace Valrelio.Domain
                 if (save == null)
                     throw new Warning("未查询到当前记录");
 
-                state = SQLAction.UPDATE;
+                state = SQLAction.Update;
             }
             else
             {
@@ -152,7 +150,7 @@ namespace Valrelio.Domain
             // chosen above is written.
             EntityHandler.CopyObjToObj(model, save);
 
-            if (state == SQLAction.INSERT)
+            if (state == SQLAction.Insert)
             {
                 DbContext.Insert(save);
             }
@@ -290,8 +288,8 @@ namespace Valrelio.Domain
                     // query made before this iteration's detail is inserted, so it holds only
                     // earlier rows.
                     var inboundState = item.Qty + warehouseSpotStockDetails.Sum(x => x.Qty) < afterSales.TotalCount
-                        ? AfterSalesInboundStateEnum.PartialInbound.ToInt()
-                        : AfterSalesInboundStateEnum.Inbound.ToInt();
+                        ? AfterSalesInboundStateEnum.Partial.ToInt()
+                        : AfterSalesInboundStateEnum.Full.ToInt();
                     await DbContext.UpdateAsync<AfterSales>(o => o.Id == afterSales.Id, o => new AfterSales { InboundState = inboundState });
                 }
                 else

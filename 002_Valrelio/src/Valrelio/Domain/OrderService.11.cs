@@ -28,7 +28,7 @@ namespace Valrelio.Domain
             }
 
             var afterSale = await DbContext.Query<AfterSales>().FirstOrDefaultAsync(x => x.Id == dto.Id) ?? throw new Warning("售后单不存在");
-            if (afterSale.State != AfterSalesStateEnum.Pending.ToInt())
+            if (afterSale.State != AfterSalesStateEnum.Unaudited.ToInt())
             {
                 throw new Warning("售后单状态不允许修改");
             }
@@ -60,7 +60,7 @@ namespace Valrelio.Domain
 
             await DbContext.UpdateAsync<AfterSales>(x => x.Id == id!.Value, x => new AfterSales
             {
-                State = AfterSalesStateEnum.Cancel.ToInt()
+                State = AfterSalesStateEnum.Cancelled.ToInt()
             });
 
             return "售后单取消成功";
@@ -107,130 +107,6 @@ namespace Valrelio.Domain
             return result;
         }
 
-        /// <summary>
-        /// 获取售后分页列表
-        /// </summary>
-        public async Task<TALVARIO.DB.PageResult<AfterSales>> GetAfterSalesPageListAsync(GetAfterSalesPageListDto dto)
-        {
-            var pageSql = @$"select {(dto.OrderBy == "ApplyTimeDescYes" ? "top 50000" : "")} af.Id,af.OrderId,af.State,af.ApplyTypeId,af.ApplyUserId,af.CreatorId,af.RefundReasonId,af.CreatedTime,af.ModifyTime,af.AcceptorId,af.TotalAmount,af.TransitionStatus,af.ResolutionState,af.Resol𝔱ionСonsequences,af.RejectionReason,af.IsEos,af.Remark,af.Responsibility,af.RejectedCount,af.AfterSalesNo,af.SaleAccountId,af.Source,af.Methods,af.Attachments,af.PaidAmount,af.IsConfirmed,af.MemberLevel,af.SettlementDays,af.SalesId,af.CreatorId,af.CompanyId,af.CompanyName, '' as CreatorName,af.AcceptedTime,af.TestingFee,af.Amount,af.Freight,af.Testing,totalRow = count(*) over() 
-from AfterSales as af left join SalesOrder as so on af.OrderId = so.OrderId 
-where 1 = 1 and (af.CompanyId = @companyId or af.SalesId = @saleId OR af.AcceptorId=@acceptorId)";
-
-
-            if (dto.CompanyId.HasValue)
-            {
-                pageSql += $@" and af.CompanyId = @companyId";
-            }
-
-            if (!dto.AfterSalesNo.IsNullOrEmpty())
-            {
-                pageSql += $@" and af.AfterSalesNo like @afterSalesNo";
-            }
-            if (!dto.OrderId.IsNullOrEmpty())
-            {
-                pageSql += $@" and af.OrderId = @orderId";
-
-            }
-            if (dto.State.HasValue)
-            {
-                pageSql += $@" and af.State in (@state)";
-            }
-            if (dto.ApplyTypeId.HasValue)
-            {
-                pageSql += $@" and af.ApplyTypeId = @ApplyTypeId";
-            }
-            if (dto.Source.HasValue)
-            {
-                pageSql += $@" and af.Source = @Source";
-            }
-            if (dto.CreatorId.HasValue)
-            {
-                pageSql += $@" and (af.CreatorId = @creatorId or af.SalesId=@creatorId)";
-            }
-            if (dto.NumberType == 1)
-            {
-                pageSql += $@" and af.AfterSalesNo in ('{string.Join("','", dto.Number.Split(',').Select(x => x.Replace("'", "''")))}')";
-            }
-            if (dto.NumberType == 2)
-            {
-                pageSql += $@" and af.OrderId in ('{string.Join("','", dto.Number.Split(',').Select(x => x.Replace("'", "''")))}')";
-            }
-            if (dto.TimeFilterType == AfterSalesTimeTypeEnum.ApplyDate)
-            {
-                pageSql += $@" and af.CreatedTime between @applyTimeStart and @applyTimeEnd";
-            }
-
-            if (dto.TimeFilterType == AfterSalesTimeTypeEnum.CompleteDate)
-            {
-                pageSql += $@" and af.ModifyTime between @applyTimeStart and @applyTimeEnd";
-            }
-
-            if (!dto.OrderBy.IsNullOrEmpty())
-            {
-                if (dto.OrderBy == "ApplyTimeDescYes")
-                {
-                    pageSql += $" order by af.CreatedTime desc ";
-                }
-
-                if (dto.OrderBy == "ApplyTimeDescNo")
-                {
-                    pageSql += $" order by af.CreatedTime asc ";
-                }
-
-                if (dto.OrderBy == "CompleteTimeDescYes")
-                {
-                    pageSql += $" order by af.ModifyTime desc ";
-                }
-
-                if (dto.OrderBy == "CompleteTimeDescNo")
-                {
-                    pageSql += $" order by af.ModifyTime asc ";
-                }
-            }
-            else
-            {
-                pageSql += $" order by af.CreatedTime desc ";
-
-            }
-
-
-            var user = DbContext.Query<AdminUser>().ToList();
-            var dictLineList = DbContext.Query<DictLine>().Where(x => x.FieldCode == "OrderRefundReason" || x.FieldCode == "AfterSalesTestReportSettlementFees").ToList();
-
-            var list = await DbContext.SqlQuery<AfterSales>(pageSql, new
-            {
-                state = dto.State != null ? string.Join(",", dto.State) : null,
-                creatorId = dto.CreatorId,
-                acceptorId = dto.AcceptorId,
-                customerCode = dto.CustomerCode,
-                applyTimeStart = dto.ApplyTimeStart,
-                applyTimeEnd = dto.ApplyTimeEnd,
-                customerId = dto.CustomerId,
-                ApplyTypeId = dto.ApplyTypeId,
-                Source = dto.Source,
-                companyId = dto.CompanyId,
-                saleId = dto.SalerId,
-                afterSalesNo = "%" + dto.AfterSalesNo + "%",
-                orderId = dto.OrderId,
-                PageNumber = dto.Page,
-                PageSize = dto.Rows
-            }).ToListAsync();
-
-            foreach (var l in list)
-            {
-                l.CreatorName = user.FirstOrDefault(x => x.UserID == l.CreatorId)?.NickName ?? string.Empty;
-
-                l.RefundReason = dictLineList.FirstOrDefault(x => x.FieldCode == "OrderRefundReason" && x.LineCode == l.RefundReasonId.ToString())?.Chinese ?? string.Empty;
-                l.TestingChinese = dictLineList.FirstOrDefault(x => x.FieldCode == "AfterSalesTestReportSettlementFees" && x.LineCode == l.Testing.ToString())?.Chinese ?? string.Empty;
-            }
-
-            return new TALVARIO.DB.PageResult<AfterSales>
-            {
-                List = list,
-                TotalCount = list.Select(x => x.TotalRow).FirstOrDefault(0)
-            };
-
-        }
         #endregion
     }
 }

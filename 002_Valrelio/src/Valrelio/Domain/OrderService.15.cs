@@ -67,7 +67,7 @@ namespace Valrelio.Domain
                             TypeName = AuditTypeEnum.AfterSalesCancel.Description(),
                             SourceId = afterSales.Id,
                             Source = afterSales.No,
-                            State = AfterSalesStateEnum.Pending_Audit.ToInt(),
+                            State = AfterSalesStateEnum.Unaudited.ToInt(),
 
                             ExecutorId = administrator.UserID.Value,
                             ExecutorName = administrator.NickName ?? string.Empty,
@@ -83,8 +83,8 @@ namespace Valrelio.Domain
                         };
                         // Approving appends the cancel script: Cancelled, Not_Refunded,
                         // NotReceived.
-                        entity.PassExecute += $@"UPDATE AfterSales SET State = {AfterSalesStateEnum.Cancelled.ToInt()}, RefundState = {AfterSalesRefundStateEnum.Not_Refunded.ToInt()},
-                                                InboundState = {AfterSalesInboundStateEnum.NotReceived.ToInt()} WHERE Id = '{afterSales.Id}';";
+                        entity.PassExecute += $@"UPDATE AfterSales SET State = {AfterSalesStateEnum.Cancelled.ToInt()}, RefundState = {AfterSalesRefundStateEnum.UnRefund.ToInt()},
+                                                InboundState = {AfterSalesInboundStateEnum.UnStored.ToInt()} WHERE Id = '{afterSales.Id}';";
                         // Undoing the approval restores Under_Review, Refunding and Arrived.
                         entity.AntiPassExecute += $@"UPDATE AfterSales SET State = {AfterSalesStateEnum.Under_Review.ToInt()}, RefundState = {AfterSalesRefundStateEnum.Refunding.ToInt()},
                                                 InboundState = {AfterSalesInboundStateEnum.Arrived.ToInt()} WHERE Id = '{afterSales.Id}';";
@@ -96,7 +96,7 @@ namespace Valrelio.Domain
 
                         await DbContext.UpdateAsync<AfterSales>(x => x.Id == afterSales.Id, x => new AfterSales
                         {
-                            State = AfterSalesStateEnum.Pending_Audit.ToInt()
+                            State = AfterSalesStateEnum.Unaudited.ToInt()
                         });
 
                         // The order's after-sales flag is cleared at once, before the cancellation
@@ -111,12 +111,12 @@ namespace Valrelio.Domain
                     // Cases not yet under review are cancelled directly, and every audit tied to
                     // the case is marked Processed.
                     case AfterSalesStateEnum.Not_After_Sales:
-                    case AfterSalesStateEnum.Pending_Audit:
+                    case AfterSalesStateEnum.Unaudited:
                         await DbContext.UpdateAsync<AfterSales>(x => x.Id == id, x => new AfterSales
                         {
                             State = AfterSalesStateEnum.Cancelled.ToInt(),
-                            RefundState = AfterSalesRefundStateEnum.Not_Refunded.ToInt(),
-                            InboundState = AfterSalesInboundStateEnum.NotReceived.ToInt()
+                            RefundState = AfterSalesRefundStateEnum.UnRefund.ToInt(),
+                            InboundState = AfterSalesInboundStateEnum.UnStored.ToInt()
                         });
 
                         await DbContext.UpdateAsync<SalesOrder>(x => x.OrderID == afterSales.OrderId, x => new SalesOrder
@@ -131,7 +131,7 @@ namespace Valrelio.Domain
 
                         msg = "取消成功";
                         break;
-                    case AfterSalesStateEnum.Reject:
+                    case AfterSalesStateEnum.AuditFailed:
                         throw new Warning("售后单已驳回, 不允许取消");
                     case AfterSalesStateEnum.Complete:
                         throw new Warning("售后单已完成, 不允许取消");

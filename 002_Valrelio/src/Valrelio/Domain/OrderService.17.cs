@@ -18,7 +18,7 @@ namespace Valrelio.Domain
             if (dto.CancelReasonId == null) throw new Warning("请输入取消原因");
             if (string.IsNullOrWhiteSpace(dto.Wilfulness)) throw new Warning("请输入责任人");
             var salesOrder = await DbContext.Query<SalesOrder>().Where(x => x.OrderID == dto.OrderId).FirstOrDefaultAsync() ?? throw new Exception("订单不存在");
-            if (salesOrder.OrderStatus == OrderEnum.已取消.ToInt()) throw new Warning("订单已取消,请勿重复操作");
+            if (salesOrder.OrderStatus == OrderEnum.Cancel.ToInt()) throw new Warning("订单已取消,请勿重复操作");
             // Paid orders can be cancelled here only once refunds equal payments; otherwise they
             // go through after-sales handling.
             if (salesOrder.PaidAmount > 0 && salesOrder.PaidAmount != salesOrder.RefundAmount) throw new Warning("订单已付款, 请按售后单处理");
@@ -27,7 +27,7 @@ namespace Valrelio.Domain
             try
             {
                 // OrderStatus is written as 0 rather than through OrderEnum; the duplicate check
-                // above compares against OrderEnum.已取消.
+                // above compares against OrderEnum.Cancel.
                 await DbContext.UpdateAsync<SalesOrder>(a => a.OrderID == dto.OrderId, x => new SalesOrder()
                 {
                     OrderStatus = 0,
@@ -48,7 +48,7 @@ namespace Valrelio.Domain
                     // inbound in one batch.
                     var spotStocks = new AddWarehouseSpotStockListDto()
                     {
-                        Type = WarehouseInboundTypeEnum.销售退货入库
+                        Type = WarehouseInboundTypeEnum.SALES_RETURN
                     };
                     warehouseInbounds.ForEach(inbound =>
                     {

@@ -1,4 +1,3 @@
-using Braintree;
 using Chloe;
 using Valrelio.Entity;
 using Valrelio.Entity.BTModel;
@@ -67,7 +66,7 @@ namespace Valrelio.Domain
                     // left alone and only the status is recalculated.
                     if (amount > 0)
                     {
-                        if (payment.PaymentType == PaymentType.付款.ToInt())
+                        if (payment.PaymentType == PaymentType.Payment.ToInt())
                         {
                             order.PaidAmount = order.PaidAmount ?? 0;
                             if (amount2 > 0)
@@ -108,7 +107,7 @@ namespace Valrelio.Domain
                             }
                             // Reaching TotalAmount marks the after-sales refund complete; anything
                             // below is partial.
-                            _after.afterSales.RefundState = (orders2.Sum(x => x.ActualAmount) + amount) >= _after.afterSales.TotalAmount ? AfterSalesRefundStateEnum.退款完成.ToInt() : AfterSalesRefundStateEnum.部分退款.ToInt();
+                            _after.afterSales.RefundState = (orders2.Sum(x => x.ActualAmount) + amount) >= _after.afterSales.TotalAmount ? AfterSalesRefundStateEnum.Finish.ToInt() : AfterSalesRefundStateEnum.部分退款.ToInt();
                             await DbContext.UpdateAsync<AfterSales>(x => x.Id == _after.afterSales.Id, x => new AfterSales
                             {
                                 RefundState = _after.afterSales.RefundState.ToInt()
@@ -127,7 +126,7 @@ namespace Valrelio.Domain
                     if (paid >= total)
                     {
                         order.OrderStatus = (int)OrderEnum.已完成;
-                        order.PaymentStatus = (int)OrderPaymentStatusEnum.已付完;
+                        order.PaymentStatus = (int)OrderPaymentStatusEnum.FullPaid;
                     }
                     else
                     {
@@ -135,9 +134,9 @@ namespace Valrelio.Domain
                         // status stays as it is.
                         if (order.OrderStatus == (int)OrderEnum.待付款)
                         {
-                            order.OrderStatus = (int)OrderEnum.已部分付款; //订单状态保持，已部分付款
+                            order.OrderStatus = (int)OrderEnum.PartPaid; //订单状态保持，已部分付款
                         }
-                        order.PaymentStatus = (int)OrderPaymentStatusEnum.未付完;
+                        order.PaymentStatus = (int)OrderPaymentStatusEnum.PartPaid;
                     }
                 }
                 else
@@ -152,7 +151,7 @@ namespace Valrelio.Domain
                     {
                         order.OrderStatus = OrderEnum.待付款.ToInt();
                     }
-                    order.PaymentStatus = (int)OrderPaymentStatusEnum.未付款;
+                    order.PaymentStatus = (int)OrderPaymentStatusEnum.Unpaid;
                 }
                 await DbContext.UpdateAsync(order);
 

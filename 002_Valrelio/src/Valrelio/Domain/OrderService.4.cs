@@ -1,3 +1,4 @@
+using Valrelio.Entity.ViewModels;
 using Chloe;
 using Chloe.Query;
 using Chloe.Extension;
@@ -194,8 +195,8 @@ namespace Valrelio.Domain
                     OrderSource = (int)OrderSourceEnum.官网,
                     CRemark = model.CRemark,
                     Currency = this._Currency,
-                    ExchangeRate = _commonService.CalcExchangeRate(this._Currency, Currency.usd.ToString()),
-                    CNYExchangeRate = _commonService.CalcExchangeRate(this._Currency, Currency.cny.ToString()),
+                    ExchangeRate = _commonService.CalcExchangeRate(this._Currency, Currency.USD.ToString()),
+                    CNYExchangeRate = _commonService.CalcExchangeRate(this._Currency, Currency.CNY.ToString()),
                     CreateTime = DateTime.Now,
                     IPAddress = ip,
                     CreatorID = user.UserID,
@@ -215,7 +216,7 @@ namespace Valrelio.Domain
                     EntityHandler.CopyObjToObj(shipAddress, orderShipAddress);
                     orderShipAddress.OAID = Guid.NewGuid();
                     orderShipAddress.OrderID = order.OrderID;
-                    orderShipAddress.AddressType = (int)OrderAddressTypeEnum.物流信息;
+                    orderShipAddress.AddressType = (int)OrderAddressTypeEnum.ShipAddress;
                     this.DbContext.Insert(orderShipAddress);
                 }
 
@@ -226,7 +227,7 @@ namespace Valrelio.Domain
                     EntityHandler.CopyObjToObj(billingAddress, billingShipAddress);
                     billingShipAddress.OAID = Guid.NewGuid();
                     billingShipAddress.OrderID = order.OrderID;
-                    billingShipAddress.AddressType = (int)OrderAddressTypeEnum.发票信息;
+                    billingShipAddress.AddressType = (int)OrderAddressTypeEnum.BillingAddress;
                     this.DbContext.Insert(billingShipAddress);
                 }
 
@@ -339,23 +340,23 @@ namespace Valrelio.Domain
                 }
 
                 //保存常用物流地址
-                var orgShipAddress = this.DbContext.Query<CompanyAddress>().FirstOrDefault(a => a.CompanyID == _company.CompanyID && a.AddressType == (int)OrderAddressTypeEnum.物流信息);
+                var orgShipAddress = this.DbContext.Query<CompanyAddress>().FirstOrDefault(a => a.CompanyID == _company.CompanyID && a.AddressType == (int)OrderAddressTypeEnum.ShipAddress);
                 if (orgShipAddress == null)
                 {
                     orgShipAddress = shipAddress.MapTo(new CompanyAddress());
                     orgShipAddress.ID = Guid.NewGuid();
                     orgShipAddress.CompanyID = _company.CompanyID;
-                    orgShipAddress.AddressType = (int)OrderAddressTypeEnum.物流信息;
+                    orgShipAddress.AddressType = (int)OrderAddressTypeEnum.ShipAddress;
                     this.DbContext.Insert(orgShipAddress);
                 }
                 //保存常用发票地址
-                var orgBillAddress = this.DbContext.Query<CompanyAddress>().FirstOrDefault(a => a.CompanyID == _company.CompanyID && a.AddressType == (int)OrderAddressTypeEnum.发票信息);
+                var orgBillAddress = this.DbContext.Query<CompanyAddress>().FirstOrDefault(a => a.CompanyID == _company.CompanyID && a.AddressType == (int)OrderAddressTypeEnum.BillingAddress);
                 if (orgBillAddress == null)
                 {
                     orgBillAddress = billingAddress.MapTo(new CompanyAddress());
                     orgBillAddress.ID = Guid.NewGuid();
                     orgBillAddress.CompanyID = _company.CompanyID;
-                    orgBillAddress.AddressType = (int)OrderAddressTypeEnum.发票信息;
+                    orgBillAddress.AddressType = (int)OrderAddressTypeEnum.BillingAddress;
                     this.DbContext.Insert(orgBillAddress);
                 }
 
@@ -481,8 +482,8 @@ namespace Valrelio.Domain
                 //推送正式订单通知ERP同步数据
                 var requestModel = new DataSyncModel
                 {
-                    RequestType = (int)DataSyncEnum.订单同步,
-                    RequestTypeName = DataSyncEnum.订单同步.GetName(),
+                    RequestType = (int)DataSyncEnum.Order,
+                    RequestTypeName = DataSyncEnum.Order.GetName(),
                     TimeSpan = DateTime.Now.ToString(),
                     Data = dataModel.ToJsonString()
                 };
@@ -510,7 +511,7 @@ namespace Valrelio.Domain
                 var reqUrl = HttpContextBase.Current.Request.Path.ToString();
                 var reqData = JsonConvert.SerializeObject(model);
                 //通过RequestID 进行badRequest标记
-                await this.AddBadRequest(HttpRouteEnum.下单, reqUrl, reqData, model.Company?.Country, model.Company?.CompanyName, model.Company?.Contact, model.Company?.Email);
+                await this.AddBadRequest(HttpRouteEnum.Quickly, reqUrl, reqData, model.Company?.Country, model.Company?.CompanyName, model.Company?.Contact, model.Company?.Email);
                 throw ex;
             }
             finally

@@ -172,7 +172,7 @@ namespace Valrelio.Domain
             result.ForEach(a =>
             {
                 a.StatusBar = GetSalesOrderStatusBar(a);
-               a.OrderStatusN = GetSalesOrderStatus(a, Language.en);
+               a.OrderStatusN = GetSalesOrderStatus(a, Language.English);
                 a.OrderLineList = orderLineList.Where(d => d.OrderID == a.OrderID).OrderBy(d => d.CreateTime).ToList();
 
                 // The dictionary indexer throws if the order's currency has no entry in
@@ -286,12 +286,12 @@ namespace Valrelio.Domain
                 // The selected payment states are OR'ed together, so choosing Unpaid and Paid
                 // returns both kinds. With TotalAmount 100, an order is Unpaid at PaidAmount 0,
                 // PartPaid at 40 and Paid at 100 or more.
-                if (query.PaymentStatus.Contains((int?)PaymentStatus.Unpaid))
+                if (query.PaymentStatus.Contains((int?)PaymentStatus.Pending))
                 {
                     // A null PaidAmount also counts as unpaid.
                     queryPaymentState = a => a.PaidAmount == default || a.PaidAmount == 0;
                 }
-                if (query.PaymentStatus.Contains((int?)PaymentStatus.PartPaid))
+                if (query.PaymentStatus.Contains((int?)PaymentStatus.PaidPart))
                 {
                     queryPaymentState = queryPaymentState == null
                         ? (a => a.TotalAmount > a.PaidAmount && a.PaidAmount > 0)

@@ -18,10 +18,8 @@ using static Valrelio.Entity.AmazonMWSPara;
 
 namespace Valrelio.Domain
 {
-    public class OrderService : AppServiceBase<SalesOrder>, IOrderService
+    public partial class OrderService : AppServiceBase<SalesOrder>, IOrderService
     {
-        public CommonService _commonService { get; set; }
-
         public string CancelOrder(Guid? orderId)
         {
             var orders = DbContext.Query<SalesOrder>()
@@ -34,7 +32,7 @@ namespace Valrelio.Domain
 
             DbContext.TrackEntity(orders);
 
-            orders.OrderStatus = (int)OrderEnum.已取消;
+            orders.OrderStatus = (int)OrderEnum.Cancel;
             DbContext.Update(orders);
 
             return _configData.WarningMsg.txt50;
@@ -102,7 +100,7 @@ namespace Valrelio.Domain
 
             var paymentsLst = DbContext.Query<Payments>()
                               .Where(a => a.SourceBillID == orderId
-                              && a.PaymentType == (int)PaymentType.OrderPayments
+                              && a.PaymentType == (int)PaymentType.Receipt
                               && a.PaymentReceiptStatus == (int)PaymentReceiptStatusEnum.已审核.ToInt()).ToList();
 
             decimal paidAmount = 0;
@@ -124,16 +122,16 @@ namespace Valrelio.Domain
                 return;
             }
             else if (((OrderEnum)order.OrderStatus).ToInt() == OrderEnum.待审核.ToInt()
-                || (((OrderEnum)order.OrderStatus).ToInt() == OrderEnum.已审核.ToInt()))
+                || (((OrderEnum)order.OrderStatus).ToInt() == OrderEnum.Audited.ToInt()))
             {
 
                 if (paidAmount >= totalAmount.ToDecimal())
                 {
-                    order.OrderStatus = OrderEnum.已支付.ToInt();
+                    order.OrderStatus = OrderEnum.Paid.ToInt();
                 }
                 else if (paidAmount < totalAmount.ToDecimal())
                 {
-                    order.OrderStatus = OrderEnum.部分支付.ToInt();
+                    order.OrderStatus = OrderEnum.PartPaid.ToInt();
                 }
             }
 

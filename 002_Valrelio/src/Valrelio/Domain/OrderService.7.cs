@@ -81,8 +81,8 @@ namespace Valrelio.Domain
                 if (a.PaymentStatus != null) a.PaymentStatusName = ((OrderPaymentStatusEnum)(int)a.PaymentStatus).Description();
                 else if (a.PaidAmount != null && a.PaidAmount > 0)
                 {
-                    if (a.PaidAmount >= a.TotalAmount) { a.PaymentStatus = (int)OrderPaymentStatusEnum.Payed; a.PaymentStatusName = OrderPaymentStatusEnum.Payed.Description(); }//全额支付
-                    else { a.PaymentStatus = (int)OrderPaymentStatusEnum.Payment; a.PaymentStatusName = OrderPaymentStatusEnum.Payment.Description(); }//部分支付
+                    if (a.PaidAmount >= a.TotalAmount) { a.PaymentStatus = (int)OrderPaymentStatusEnum.FullPaid; a.PaymentStatusName = OrderPaymentStatusEnum.FullPaid.Description(); }//全额支付
+                    else { a.PaymentStatus = (int)OrderPaymentStatusEnum.PartPaid; a.PaymentStatusName = OrderPaymentStatusEnum.PartPaid.Description(); }//部分支付
                 }
                 else { a.PaymentStatus = (int)OrderPaymentStatusEnum.Unpaid; a.PaymentStatusName = OrderPaymentStatusEnum.Unpaid.Description(); }//未支付
 
@@ -276,8 +276,8 @@ namespace Valrelio.Domain
                 // Ids and amounts are computed before the transaction. The address inserts,
                 // company update, order, lines and log below all commit or roll back together.
                 DbContext.Session.BeginTransaction();
-                var shipAddressId = await insertOrderAddress(model.ShipAddress, AddressType.Shipping);
-                var billAddressId = await insertOrderAddress(model.BillingAddress, AddressType.Billing);
+                var shipAddressId = await insertOrderAddress(model.ShipAddress, AddressType.ShippingAddress);
+                var billAddressId = await insertOrderAddress(model.BillingAddress, AddressType.BillingAddress);
                 //记录公司最近订单时间
                 var company = await DbContext.Query<Company>().FirstOrDefaultAsync(x => x.CompanyID == order.CompanyID);
                 // FirstOrderTime is set only on the company's first order. LastOrderTime moves on

@@ -256,7 +256,7 @@ namespace Valrelio.Domain
                         order.OrderStatus = OrderEnum.Valid.ToInt();
                         order.PaymentStatus = order.PaidAmount > 0
                             ? OrderPaymentStatusEnum.PartPaid.ToInt()
-                            : OrderPaymentStatusEnum.WaitForPayment.ToInt();
+                            : OrderPaymentStatusEnum.Unpaid.ToInt();
                     }
                 }
 

@@ -73,7 +73,7 @@ namespace Valrelio.Domain
             }
 
             PriceFormula priceFormulaObj = null;
-            SQLAction action=SQLAction.Inset;
+            SQLAction action=SQLAction.Insert;
 			// An empty or missing FormulaID means this is an insert; any other value must match an
 			// existing row or the save fails.
 			if (priceFormula.FormulaID.ToGuid() != Guid.Empty)
@@ -97,7 +97,7 @@ namespace Valrelio.Domain
             }
             try
             {
-                if (action == SQLAction.Inset)
+                if (action == SQLAction.Insert)
                 {
                     DbContext.Insert(priceFormulaObj);
                 }

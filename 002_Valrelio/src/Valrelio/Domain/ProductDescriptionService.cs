@@ -8,7 +8,6 @@ using Newtonsoft.Json.Linq;
 using TALVARIO.AutoMapper;
 using TALVARIO.DB;
 using TALVARIO.Util;
-using ServiceStack.Text;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -262,7 +261,7 @@ namespace Valrelio.Domain
                     {
                         Id = Guid.NewGuid(),
                         ProductId = a.ProductId,
-                        State = AIProductDescriptionEnum.NotTaketOn.ToInt(),
+                        State = AIProductDescriptionEnum.NotUpdate.ToInt(),
                         CreateTime = DateTime.Now
                     });
                 });

@@ -1691,7 +1691,7 @@ namespace Valrelio.Domain
             {
                 query = query.Where(a => a.IsFeatured == true);
             }
-            else if (type == ProductFilterType.HotSale)
+            else if (type == ProductFilterType.Hot)
             {
                 query = query.Where(a => a.IsHot == true);
             }
@@ -1730,7 +1730,7 @@ namespace Valrelio.Domain
         /// <returns></returns>
         public List<ProductEx> GetHotSalesProductList(int count = 20)
         {
-            return GetProductListByType(ProductFilterType.HotSale, count);
+            return GetProductListByType(ProductFilterType.Hot, count);
         }
         /// <summary>
         /// 最新产品

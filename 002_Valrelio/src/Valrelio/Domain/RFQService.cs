@@ -164,12 +164,12 @@ namespace Valrelio.Domain
                                 // When every remaining line has not been quoted, the request's
                                 // state is set to Offered. In any other mix of states, the request
                                 // keeps its current state.
-                                if (exclusionCancel.Where(x => x.State == PurchaseQuoteBomStateEnum.未报价.ToInt()).ToList().Count == exclusionCancel.Count)
+                                if (exclusionCancel.Where(x => x.State == PurchaseQuoteBomStateEnum.采购未报价.ToInt()).ToList().Count == exclusionCancel.Count)
                                 {
                                     // 更新状态为已报价
                                     await DbContext.UpdateAsync<PurchaseQuote>(x => x.Id == purchaseQuote.Id, x => new PurchaseQuote
                                     {
-                                        State = PurchaseQuoteStateEnum.Offered.ToInt()
+                                        State = PurchaseQuoteStateEnum.Quoted.ToInt()
                                     });
                                     continue;
                                 }

@@ -52,7 +52,7 @@ namespace Valrelio.Domain
                         //_ref为空意味着，不是入口页首先打开的浏览器
                         model.Referrer = "获取引荐来源失败";
                         model.Location = "获取着陆地址失败";
-                        model.Type = (int)ReferrerRecordTypeEnum.Unknow;
+                        model.Type = (int)ReferrerRecordTypeEnum.Invalid;
                         model.SourceBillID = dto.SourceBillID;
                         model.ID = Guid.NewGuid();
                         model.CreateTime = DateTime.Now;
@@ -187,7 +187,7 @@ namespace Valrelio.Domain
             {
                 // One extra query per BOM row on the page; other types keep DetailCount and
                 // NoStockCount unset.
-                if ((int)a.Type == ReferrerRecordTypeEnum.BomRecord.ToInt())
+                if ((int)a.Type == ReferrerRecordTypeEnum.RequestForQuotation.ToInt())
                 {
                     var bom = DbContext.Query<BomMaster>().FirstOrDefault(b => b.BMID == a.SourceBillID);
                     if (bom != null)
@@ -227,22 +227,22 @@ namespace Valrelio.Domain
 
             IQuery<AdvertiseReferrerRecordDto> sqlSource = null;
 
-            if (query.Type == ReferrerRecordTypeEnum.CompanyRecord)
+            if (query.Type == ReferrerRecordTypeEnum.Register)
                 sqlSource = DbContext.Query<Company>()
                     .Select(company => new AdvertiseReferrerRecordDto { SourceId = company.CompanyID.Value, SourceNo = company.CompanyCode, SourceTime = company.CreateTime, Remark = company.Remark, PartNo = "" });
             // The BOM and sales order queries join detail lines, so one record yields one row per
             // part number and page sizes count lines, not visits.
-            if (query.Type == ReferrerRecordTypeEnum.BomRecord)
+            if (query.Type == ReferrerRecordTypeEnum.RequestForQuotation)
                 sqlSource = DbContext.Query<BomMaster>().LeftJoin<BomDetail>((main, detail) => main.BMID == detail.BMID)
                     .Select((main, detail) => new AdvertiseReferrerRecordDto { SourceId = main.BMID.Value, SourceNo = main.BomNo, SourceTime = main.CreateTime, PartNo = detail.PartNo, Remark = main.Remark });
-            if (query.Type == ReferrerRecordTypeEnum.SaleOrderRecord || query.Type == ReferrerRecordTypeEnum.RetailOrderRecord)
+            if (query.Type == ReferrerRecordTypeEnum.SalesOrder || query.Type == ReferrerRecordTypeEnum.QuicklySalesOrder)
                 sqlSource = DbContext.Query<SalesOrder>().LeftJoin<SalesOrderLine>((main, detail) => main.OrderID == detail.OrderID)
                     .Select((main, detail) => new AdvertiseReferrerRecordDto { SourceId = main.OrderID.Value, SourceNo = main.OrderNo, SourceTime = main.CreateTime, PartNo = detail.PartNo, Remark = main.Remark });
 
             // For any known type the inner join drops ad records whose SourceBillID has no
             // matching bill of that type. A type without its own source query leaves sqlSource
             // null.
-            var pageList = ((query.Type != ReferrerRecordTypeEnum.Unknow) ? sqlReferrerRecord.InnerJoin(sqlSource, (record, ad) => record.SourceBillID == ad.SourceId).Select((record, ad) => new AdvertiseReferrerRecordDto
+            var pageList = ((query.Type != ReferrerRecordTypeEnum.Invalid) ? sqlReferrerRecord.InnerJoin(sqlSource, (record, ad) => record.SourceBillID == ad.SourceId).Select((record, ad) => new AdvertiseReferrerRecordDto
             {
                 Id = record.ID.Value,
                 CampaignId = record.CampaignId,
@@ -303,7 +303,7 @@ namespace Valrelio.Domain
 
             // BOM records read BOM lines; every other type is read as a sales order, matching the
             // id against OrderID.
-            if (type == ReferrerRecordTypeEnum.BomRecord.ToInt())
+            if (type == ReferrerRecordTypeEnum.RequestForQuotation.ToInt())
             {
                 var bomDetails = DbContext.Query<BomDetail>().Where(a => a.BMID == id).ToList();
 
@@ -356,7 +356,7 @@ namespace Valrelio.Domain
                 // set and is left alone.
                 if (a.Remark == null)
                 {
-                    if (a.Type == ReferrerRecordTypeEnum.BomRecord.ToInt())
+                    if (a.Type == ReferrerRecordTypeEnum.RequestForQuotation.ToInt())
                     {
 
                         var bom = DbContext.Query<BomMaster>()
@@ -368,7 +368,7 @@ namespace Valrelio.Domain
                             DbContext.Update(a);
                         }
                     }
-                    else if (a.Type == ReferrerRecordTypeEnum.SaleOrderRecord.ToInt() || a.Type == ReferrerRecordTypeEnum.RetailOrderRecord.ToInt())
+                    else if (a.Type == ReferrerRecordTypeEnum.SalesOrder.ToInt() || a.Type == ReferrerRecordTypeEnum.QuicklySalesOrder.ToInt())
                     {
                         var salerOrder = DbContext.Query<SalesOrder>()
                                        .FirstOrDefault(b => b.OrderID == a.SourceBillID);
@@ -388,7 +388,7 @@ namespace Valrelio.Domain
                 // exist or Country stays null.
                 if (a.Country == null)
                 {
-                    if (a.Type == ReferrerRecordTypeEnum.BomRecord.ToInt())
+                    if (a.Type == ReferrerRecordTypeEnum.RequestForQuotation.ToInt())
                     {
 
                         var bom = DbContext.Query<BomMaster>()
@@ -400,7 +400,7 @@ namespace Valrelio.Domain
                             DbContext.Update(a);
                         }
                     }
-                    else if (a.Type == ReferrerRecordTypeEnum.SaleOrderRecord.ToInt() || a.Type == ReferrerRecordTypeEnum.RetailOrderRecord.ToInt())
+                    else if (a.Type == ReferrerRecordTypeEnum.SalesOrder.ToInt() || a.Type == ReferrerRecordTypeEnum.QuicklySalesOrder.ToInt())
                     {
                         var salerOrder = DbContext.Query<SalesOrder>()
                                        .FirstOrDefault(b => b.OrderID == a.SourceBillID);

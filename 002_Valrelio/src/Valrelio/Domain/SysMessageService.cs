@@ -92,7 +92,7 @@ namespace Valrelio.Domain
             temp.CreateTime = temp.CreateTime ?? DateTime.Now;
 
             //save or update model.
-            if (action == SQLAction.Add)
+            if (action == SQLAction.Insert)
             {
                 DbContext.Insert(temp);
             }

@@ -61,13 +61,13 @@ namespace Valrelio.Domain
             if (string.IsNullOrEmpty(model.TDKName))
                 throw new Warning("未获取到TDK名称");
             TDKConfig tdkModel = null;
-            SQLAction action = SQLAction.Add;
+            SQLAction action = SQLAction.Insert;
             if (model.TDKID.ToGuid() != Guid.Empty)
             {
                 tdkModel = DbContext.Query<TDKConfig>().FirstOrDefault(p => p.TDKID == model.TDKID);
                 if (tdkModel == null)
                     throw new Warning("未查询到当前记录");
-                action = SQLAction.Edit;
+                action = SQLAction.Update;
             }
             else
             {
@@ -86,7 +86,7 @@ namespace Valrelio.Domain
             // The incoming fields are copied over the loaded or new entity. On add, the newly
             // generated TDKID and CreateTime stand only if the copy leaves them untouched.
             EntityHandler.CopyObjToObj(model, tdkModel);
-            if (action == SQLAction.Add)
+            if (action == SQLAction.Insert)
                 DbContext.Insert(tdkModel);
             else
                 DbContext.Update(tdkModel);
@@ -181,7 +181,7 @@ namespace Valrelio.Domain
             if (model == null)
                 throw new Warning("没有需要保存的对象");
             TDKMap tdkMapModel = null;
-            SQLAction action = SQLAction.Add;
+            SQLAction action = SQLAction.Insert;
             // A non-empty MapID means edit and requires the row to exist. An empty or null MapID
             // always inserts a new row, with no duplicate check.
             if (model.MapID.ToGuid() != Guid.Empty)
@@ -189,7 +189,7 @@ namespace Valrelio.Domain
                 tdkMapModel = DbContext.Query<TDKMap>().FirstOrDefault(p => p.MapID == model.MapID);
                 if (tdkMapModel == null)
                     throw new Warning("未查询到当前记录");
-                action = SQLAction.Edit;
+                action = SQLAction.Update;
             }
             else
             {
@@ -200,7 +200,7 @@ namespace Valrelio.Domain
                 };
             }
             EntityHandler.CopyObjToObj(model, tdkMapModel);
-            if (action == SQLAction.Add)
+            if (action == SQLAction.Insert)
                 DbContext.Insert(tdkMapModel);
             else
                 DbContext.Update(tdkMapModel);

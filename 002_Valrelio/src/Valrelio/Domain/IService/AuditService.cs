@@ -39,7 +39,7 @@ namespace Valrelio.Domain.IService
 
             // Admins with the super-admin or admin user type may decide any request; everyone else
             // only requests whose AuditorId is their own user id.
-            if (!(_CurrentUser.IsAdmin.ToBooleanHasNull() && (_CurrentUser.UserType == UserType.超级管理员 || _CurrentUser.UserType == UserType.管理员)) && audit.AuditorId != _CurrentUser.UserID.Value)
+            if (!(_CurrentUser.IsAdmin.ToBooleanHasNull() && (_CurrentUser.UserType == UserType.SuperAdmin || _CurrentUser.UserType == UserType.Admin)) && audit.AuditorId != _CurrentUser.UserID.Value)
                 throw new Warning("只能审核自己的单据");
 
             audit.ExecutorId = _CurrentUser.UserID.Value;
@@ -113,20 +113,20 @@ namespace Valrelio.Domain.IService
 
             // Reversing is limited to admins with the super-admin or admin user type, with no
             // auditor exception.
-            if (!(_CurrentUser.IsAdmin.ToBooleanHasNull() && (_CurrentUser.UserType == UserType.超级管理员 || _CurrentUser.UserType == UserType.管理员)))
+            if (!(_CurrentUser.IsAdmin.ToBooleanHasNull() && (_CurrentUser.UserType == UserType.SuperAdmin || _CurrentUser.UserType == UserType.Admin)))
                 throw new Warning("无反审核权限");
 
             switch (audit.Type.IntToEnum<AuditTypeEnum>())
             {
                 // An after-sales request cannot be reversed once it has been refunded or received
                 // into stock.
-                case AuditTypeEnum.售后:
+                case AuditTypeEnum.AfterSale:
                     AfterSales sales = await DbContext.Query<AfterSales>().FirstOrDefaultAsync(x => x.Id == audit.SourceId);
                     if (sales == null)
                         throw new Warning("售后单据不存在");
-                    if (sales.RefundState == AfterSalesRefundStateEnum.是.ToInt())
+                    if (sales.RefundState == AfterSalesRefundStateEnum.Finish.ToInt())
                         throw new Warning("售后单已退款, 无法反审核");
-                    if (sales.InboundState > AfterSalesInboundStateEnum.否.ToInt())
+                    if (sales.InboundState > AfterSalesInboundStateEnum.UnStored.ToInt())
                         throw new Warning("售后单已入库, 无法反审核");
                     break;
                 // Other request types carry no extra precondition.
@@ -164,7 +164,7 @@ namespace Valrelio.Domain.IService
         public async Task<PageResult<AuditModel>> GetPageListAsync(GetAuditPageListDto dto)
         {
             var query = DbContext.Query<Audit>();
-            bool isAdmin = _CurrentUser.IsAdmin.ToBooleanHasNull() && (_CurrentUser.UserType == UserType.超级管理员 || _CurrentUser.UserType == UserType.管理员);
+            bool isAdmin = _CurrentUser.IsAdmin.ToBooleanHasNull() && (_CurrentUser.UserType == UserType.SuperAdmin || _CurrentUser.UserType == UserType.Admin);
             // Non-admins see requests they were assigned as auditor or that they decided
             // themselves.
             if (!isAdmin)

@@ -31,7 +31,7 @@ namespace Valrelio.Domain.IService
                                 .Where(w => w.CreateTime >= dto.StartTime && w.CreateTime < dto.EndTime.Value.AddDays(1));
 
             var recordData = await recordQuery
-                                .Where(w => w.Type == ReferrerRecordTypeEnum.Following.ToInt())
+                                .Where(w => w.Type == ReferrerRecordTypeEnum.RequestForQuotation.ToInt())
                                 .ToListAsync();
 
 

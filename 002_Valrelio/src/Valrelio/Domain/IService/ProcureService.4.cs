@@ -130,7 +130,7 @@ namespace Valrelio.Domain.IService
                             // The request counts as fully purchased once the line quantity reaches
                             // or exceeds the requested quantity, otherwise as partly purchased.
                             // Example: requested 100, line 60, so partly purchased.
-                            purchasePending.State = tmpBom.Qty >= purchasePending.Qty ? PurchasePendingSateEnum.PURCHASED.ToInt() : PurchasePendingSateEnum.PURCHASE_PORTION.ToInt();
+                            purchasePending.State = tmpBom.Qty >= purchasePending.Qty ? PurchasePendingStateEnum.备料完成.ToInt() : PurchasePendingStateEnum.备料中.ToInt();
                             purchasePending.PurchaseQty = tmpBom.Qty;
                             await DbContext.UpdateAsync(purchasePending);
                         }

@@ -93,7 +93,7 @@ namespace Valrelio.Domain.IService
                         ExchangeRate = order.CNYExchangeRate??0,
                         SalesId = order.SalerID.Value,
                         SalesOrderBomId = bom.OrderLineID.Value,
-                        SalesOrderBomState = Entity.PurchasePendingOrderBomStateEnum.PendingPurchase.ToInt(),
+                        SalesOrderBomState = Entity.PurchasePendingOrderBomStateEnum.Normal.ToInt(),
                         PartNo = bom.PartNo ?? string.Empty,
                         MFG = bom.MFG ?? string.Empty,
                         DateCode = bom.DateCode ?? string.Empty,

@@ -23,7 +23,7 @@ namespace Valrelio.Domain.IService
                 throw new Warning("报价单Id不能为空");
             List<PurchaseQuoteBom> quoteBoms = await DbContext.Query<PurchaseQuoteBom>().Where(x=> ids.Contains(x.Id))
                 .ToListAsync() ?? throw new Warning("采购报价不存在");
-            var item= quoteBoms.FirstOrDefault(x => x.State == PurchaseQuoteBomStateEnum.作废.ToInt() || x.State == PurchaseQuoteBomStateEnum.取消.ToInt());
+            var item= quoteBoms.FirstOrDefault(x => x.State == PurchaseQuoteBomStateEnum.作废.ToInt() || x.State == PurchaseQuoteBomStateEnum.Cancelled.ToInt());
             if (item != null)
             {
                 throw new Warning($"型号:[{item.BomPartNo}]已作废或取消，不能报价");
@@ -136,11 +136,11 @@ namespace Valrelio.Domain.IService
                     var resultA = pQuoteBoms
                         .Where(x => (x.State == PurchaseQuoteBomStateEnum.待报价.ToInt() || x.State == PurchaseQuoteBomStateEnum.采购未报价.ToInt())
                         && x.State != PurchaseQuoteBomStateEnum.作废.ToInt() 
-                        && x.State != PurchaseQuoteBomStateEnum.取消.ToInt()
+                        && x.State != PurchaseQuoteBomStateEnum.Cancelled.ToInt()
                         ).ToList();
                     // 统计 单购未报价数量
                     var purchaseQuoteState = resultA.Count == 0
-                        ? PurchaseQuoteStateEnum.已报价.ToInt()
+                        ? PurchaseQuoteStateEnum.Quoted.ToInt()
                         : PurchaseQuoteStateEnum.部分报价.ToInt();
                     await DbContext.UpdateAsync<PurchaseQuote>(x => x.Id == purchaseQuoteId, x => new PurchaseQuote()
                     {

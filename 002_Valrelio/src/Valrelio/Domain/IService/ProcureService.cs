@@ -21,7 +21,6 @@ using NPOI.SS.Formula.Functions;
 using Elasticsearch.Net;
 using TALVARIO.Mapper;
 using System.Dynamic;
-using ServiceStack;
 using NPOI.Util;
 
 namespace Valrelio.Domain.IService
@@ -68,7 +67,7 @@ namespace Valrelio.Domain.IService
             PurchaseQuote purchaseQuote = new PurchaseQuote()
             {
                 Id = Guid.NewGuid(),
-                State = PurchaseQuoteStateEnum.待报价.ToInt(),
+                State = PurchaseQuoteStateEnum.Submit.ToInt(),
                 RFQId = rfq.BMID.Value,
                 RFQNo = rfq.BomNo ?? string.Empty,
                 Country = country ?? string.Empty,

@@ -1,5 +1,6 @@
 using Valrelio.Entity;
 using Valrelio.Entity.Dtos;
+using TALVARIO.DB;
 
 namespace Valrelio.Domain.IService
 {

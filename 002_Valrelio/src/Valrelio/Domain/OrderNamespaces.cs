@@ -1,0 +1,19 @@
+// Namespaces that the order, purchase and warehouse services import but from which they need no type.
+namespace Valrelio.Common { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Common.Attribute { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Common.Cache { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Common.Data { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Common.Enum { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Common.Exceptions { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Common.Extension { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Common.Print { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Common.Util { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Common.Http { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Common.Response { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Core.API { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Core.Assistant { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Core.Cache { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Core.Log { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.IDomain { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Domain.IRepository { internal static class OrderNamespaceMarker { } }
+namespace Valrelio.Domain.Utils { internal static class OrderNamespaceMarker { } }
