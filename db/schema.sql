@@ -48,7 +48,7 @@ create table "AdminUser" (
 );
 create table "Advert" (
 	"AdvertID" uuid not null,
-	"SerialNo" integer,
+	"SerialNo" integer not null default 0,
 	"AdvertName" text,
 	"AdvertCode" text,
 	"AdvertType" text,
@@ -57,13 +57,121 @@ create table "Advert" (
 	"Height" integer,
 	"IsEnabled" boolean,
 	"CreateTime" timestamp,
-	"HasMap" boolean,
+	"HasMap" boolean not null default false,
 	primary key ("AdvertID")
+);
+create table "AdvertMap" (
+	"MapID" uuid not null,
+	"AdvertID" uuid,
+	"SerialNo" integer,
+	"Language" text,
+	"PicUrl" text,
+	"LinkUrl" text,
+	"Title" text,
+	"SubTitle" text,
+	"Description" text,
+	"NoFollow" boolean,
+	"IsEnabled" boolean,
+	"PhonePicUrl" text,
+	"TabletPicUrl" text,
+	"PicUrl2K" text,
+	"PicUrl4K" text,
+	"PicUrl8K" text,
+	"ThemeMode" integer not null default 0,
+	primary key ("MapID")
+);
+create table "AdvertiseReferrerRecordDto" (
+	"Id" uuid not null,
+	"SourceId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"SourceNo" text,
+	"Type" integer not null default 0,
+	"PartNo" text,
+	"LandingPage" text,
+	"Remark" text,
+	"UtmSource" text,
+	"UtmMedium" text,
+	"CampaignId" text,
+	"AdGroupId" text,
+	"Keyword" text,
+	"SourceTime" timestamp,
+	"ReferrerRecordCreateTime" timestamp,
+	primary key ("Id")
 );
 create table "AfterSaleConfig" (
 	"Id" uuid not null,
-	"Type" integer,
-	"State" integer,
+	"Type" integer not null default 0,
+	"State" integer not null default 0,
+	primary key ("Id")
+);
+create table "AfterSales" (
+	"Id" uuid not null,
+	"No" text,
+	"State" integer not null default 0,
+	"RefundState" integer not null default 0,
+	"InboundState" integer not null default 0,
+	"Type" integer not null default 0,
+	"OrderId" uuid,
+	"OrderNo" text,
+	"Remark" text,
+	"Responsibility" text,
+	"CompanyName" text,
+	"CompanyCategory" text,
+	"CustomerLevel" text,
+	"CompanyId" uuid,
+	"Currency" text,
+	"ExchangeRate" numeric(20,6) not null default 0,
+	"Freight" numeric(20,6) not null default 0,
+	"TestingFee" numeric(20,6) not null default 0,
+	"Amount" numeric(20,6) not null default 0,
+	"HandlingFee" numeric(20,6) not null default 0,
+	"TotalAmount" numeric(20,6) not null default 0,
+	"TotalCount" integer not null default 0,
+	"SalesId" uuid,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	"DeductionAmount" numeric(20,6) not null default 0,
+	"RefundReasonId" integer,
+	"AsNo" text,
+	"SalesOrderID" uuid,
+	"SalesOrderNo" text,
+	"CustomerID" uuid,
+	"SalerID" uuid,
+	"SourceChannel" integer not null default 0,
+	"Status" integer not null default 0,
+	"SaleAbnormalType" integer not null default 0,
+	"StockDisposition" integer not null default 0,
+	"AppealReason" text,
+	"WarehouseID" uuid,
+	"WarehouseName" text,
+	"CreatorID" uuid,
+	"RefundAmount" numeric(20,6) not null default 0,
+	"ChargebackAmount" numeric(20,6) not null default 0,
+	"TotalProductAmount" numeric(20,6) not null default 0,
+	"TotalTaxAmount" numeric(20,6) not null default 0,
+	"TotalFreightAmount" numeric(20,6) not null default 0,
+	"ReturnApprovers" text,
+	"ReturnCarbonCopyUsers" text,
+	primary key ("Id")
+);
+create table "AfterSalesBom" (
+	"Id" uuid not null,
+	"AfterSalesId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"OrderId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"BomId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"PartNo" text,
+	"MFG" text,
+	"DateCode" text,
+	"Package" text,
+	"Packing" text,
+	"Qty" integer not null default 0,
+	"UnitPrice" numeric(20,6) not null default 0,
+	"Amount" numeric(20,6) not null default 0,
+	"Quality" text,
+	"SilkScreen" text,
+	"Origin" text,
+	"SupplierName" text,
+	"ReturnQty" integer not null default 0,
+	"ReturnAmount" numeric(20,6) not null default 0,
 	primary key ("Id")
 );
 create table "AfterSalesDetail" (
@@ -84,17 +192,17 @@ create table "AfterSalesDetail" (
 	"OutboundId" uuid,
 	"OutboundNo" text,
 	"OutboundBomId" uuid,
-	"OrderId" uuid,
-	"BomId" uuid,
-	"Qty" integer,
-	"OutboundQty" integer,
-	"ReturnQty" integer,
-	"ReturnedQty" integer,
-	"UnitPrice" numeric(20,6),
+	"OrderId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"BomId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"Qty" integer not null default 0,
+	"OutboundQty" integer not null default 0,
+	"ReturnQty" integer not null default 0,
+	"ReturnedQty" integer not null default 0,
+	"UnitPrice" numeric(20,6) not null default 0,
 	"SalesId" uuid,
 	"BuyerId" uuid,
 	"CreatorId" uuid,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	primary key ("Id")
 );
 create table "Article" (
@@ -131,7 +239,7 @@ create table "Article" (
 	"VideoDate" timestamp,
 	"AuthorID" uuid,
 	"ScriptJson" text,
-	"IsHandPick" integer,
+	"IsHandPick" integer not null default 0,
 	primary key ("ArticleID")
 );
 create table "ArticleAuthor" (
@@ -144,7 +252,7 @@ create table "ArticleAuthor" (
 	"CreateTime" timestamp,
 	"UpdateTime" timestamp,
 	"SameAs" text,
-	"ArticelCount" integer,
+	"ArticelCount" integer not null default 0,
 	"ArticelLikeCount" integer,
 	primary key ("AuthorID")
 );
@@ -160,6 +268,13 @@ create table "ArticleComments" (
 	"IsVisible" boolean,
 	primary key ("ArticleCommentsID")
 );
+create table "ArticleFAQ" (
+	"ID" integer generated by default as identity not null,
+	"ArticleID" uuid,
+	"Question" text,
+	"Answer" text,
+	primary key ("ID")
+);
 create table "ArticleProduct" (
 	"ID" integer generated by default as identity not null,
 	"ArticleNo" text,
@@ -169,16 +284,55 @@ create table "ArticleProduct" (
 	"MFG" text,
 	primary key ("ID")
 );
+create table "ArticleTag" (
+	"ID" integer generated by default as identity not null,
+	"ArticleNo" text,
+	"Tag" text,
+	primary key ("ID")
+);
 create table "ArticleXmlFile" (
 	"ID" integer generated by default as identity not null,
 	"FileName" text,
 	"Path" text,
-	"CreateAt" timestamp,
+	"CreateAt" timestamp not null default now(),
 	primary key ("ID")
+);
+create table "Audit" (
+	"Id" uuid not null,
+	"Name" text,
+	"Type" integer not null default 0,
+	"SourceId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"Source" text,
+	"State" integer not null default 0,
+	"ExecutorId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"CreatorId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"CreatorName" text,
+	"RoleId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"NextId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"PassExecute" text,
+	"AntiPassExecute" text,
+	"RejectExecute" text,
+	"AntiRejectExecute" text,
+	"Remark" text,
+	"AuditorId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"AuditorName" text,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp not null default now(),
+	"IsPresentedAgain" integer not null default 0,
+	"SubmitTime" timestamp not null default now(),
+	"ApproverIDs" text,
+	"CreatorRoleId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"CreatorRoleName" text,
+	"Creator" text,
+	"CreatorIds" text,
+	"ExpectedCompletionTime" timestamp not null default now(),
+	"SubmitterID" uuid,
+	"ProcessSheetId" uuid,
+	primary key ("Id")
 );
 create table "BadRequestInfo" (
 	"ID" integer generated by default as identity not null,
-	"RequestType" integer,
+	"RequestType" integer not null default 0,
 	"Email" text,
 	"RequestUrl" text,
 	"RequestParams" text,
@@ -186,7 +340,7 @@ create table "BadRequestInfo" (
 	"Country" text,
 	"Company" text,
 	"Contact" text,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "BankAccount" (
@@ -200,8 +354,8 @@ create table "BankAccount" (
 create table "BingSubmission" (
 	"ID" integer generated by default as identity not null,
 	"Url" text,
-	"State" integer,
-	"CreateTime" timestamp,
+	"State" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
 	"UpdateTime" timestamp,
 	primary key ("ID")
 );
@@ -251,10 +405,10 @@ create table "BomDetail" (
 	"PQuotePrice" numeric(20,6),
 	"TradingStatus" text,
 	"BAID" uuid,
-	"Status" integer,
+	"Status" integer not null default 0,
 	"LeadTime" text,
 	"NoStock" boolean,
-	"IsDelete" integer,
+	"IsDelete" integer not null default 0,
 	"BomNo" text,
 	"No" text,
 	"Manufacturer" text,
@@ -299,9 +453,9 @@ create table "BomMaster" (
 	"OCompanyID" uuid,
 	"OCompanyName" text,
 	"DeliveryAttachUrl" text,
-	"OrderSource" integer,
-	"IsTransfer" boolean,
-	"FollowState" integer,
+	"OrderSource" integer not null default 0,
+	"IsTransfer" boolean not null default false,
+	"FollowState" integer not null default 0,
 	"SourceBomNo" text,
 	"CancelReasonId" integer,
 	primary key ("BMID")
@@ -313,9 +467,9 @@ create table "Category" (
 	"RelatedImgUrl" text,
 	"Tag" text,
 	"CreateBy" text,
-	"CreateAt" timestamp,
+	"CreateAt" timestamp not null default now(),
 	"UpdateBy" text,
-	"UpdateAt" timestamp,
+	"UpdateAt" timestamp not null default now(),
 	"OverView" text,
 	"VideoUrl" text,
 	"ArticleIDs" text,
@@ -323,9 +477,9 @@ create table "Category" (
 );
 create table "CategoryAttribute" (
 	"ID" integer generated by default as identity not null,
-	"ParentID" integer,
+	"ParentID" integer not null default 0,
 	"ParentName" text,
-	"CategoryID" integer,
+	"CategoryID" integer not null default 0,
 	"CategoryName" text,
 	"AttributeName" text,
 	primary key ("ID")
@@ -335,9 +489,9 @@ create table "CategoryAttributeData" (
 	"CustomName" text,
 	"ParentCustomName" text,
 	"AttributeData" text,
-	"State" integer,
-	"CreateTime" timestamp,
-	"UpdateTime" timestamp,
+	"State" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp not null default now(),
 	primary key ("CategoryID")
 );
 create table "CategoryDes" (
@@ -347,32 +501,32 @@ create table "CategoryDes" (
 );
 create table "CategoryFAQ" (
 	"ID" integer generated by default as identity not null,
-	"CategoryID" integer,
-	"SortNo" integer,
+	"CategoryID" integer not null default 0,
+	"SortNo" integer not null default 0,
 	"Question" text,
 	"Answer" text,
 	"CreateBy" text,
-	"CreateAt" timestamp,
+	"CreateAt" timestamp not null default now(),
 	"UpdateBy" text,
-	"UpdateAt" timestamp,
+	"UpdateAt" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "CategoryPopularProduct" (
 	"ID" integer generated by default as identity not null,
-	"CategoryID" integer,
+	"CategoryID" integer not null default 0,
 	"ProductID" integer,
 	"MFG" text,
 	"PartNo" text,
 	"Description" text,
 	"DistributorUrl" text,
 	"CreateBy" text,
-	"CreateAt" timestamp,
+	"CreateAt" timestamp not null default now(),
 	"UpdateBy" text,
-	"UpdateAt" timestamp,
+	"UpdateAt" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "CategoryProperty" (
-	"CategoryID" integer,
+	"CategoryID" integer not null default 0,
 	"Property1" text,
 	"Property2" text,
 	"Property3" text,
@@ -381,12 +535,12 @@ create table "CategoryProperty" (
 );
 create table "CategoryRelated" (
 	"ID" integer generated by default as identity not null,
-	"CategoryID" integer,
+	"CategoryID" integer not null default 0,
 	"Related" text,
 	"CreateBy" text,
-	"CreateAt" timestamp,
+	"CreateAt" timestamp not null default now(),
 	"UpdateBy" text,
-	"UpdateAt" timestamp,
+	"UpdateAt" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "CategoryRelation" (
@@ -404,29 +558,29 @@ create table "ChatHubLoginLog" (
 	"UserID" text,
 	"UserName" text,
 	"Token" text,
-	"State" integer,
+	"State" integer not null default 0,
 	"IP" text,
 	"ConnectionID" text,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "ChatHubMsgLog" (
 	"ID" integer generated by default as identity not null,
 	"SendFrom" text,
 	"SendTo" text,
-	"SendCount" integer,
-	"MsgType" integer,
-	"State" integer,
+	"SendCount" integer not null default 0,
+	"MsgType" integer not null default 0,
+	"State" integer not null default 0,
 	"OrderNo" text,
 	"OrderItems" text,
 	"Title" text,
 	"Content" text,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "ClientSideErrorLog" (
 	"Id" integer generated by default as identity not null,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	"Message" text,
 	"Logger" text,
 	"Exception" text,
@@ -440,7 +594,7 @@ create table "Comment" (
 	"ProductID" integer,
 	"PartNo" text,
 	"Reviewer" text,
-	"Score" integer,
+	"Score" integer not null default 0,
 	"Content" text,
 	"IsPublished" boolean,
 	"CreateTime" timestamp,
@@ -474,28 +628,28 @@ create table "Company" (
 	"Remark" text,
 	"IsBlack" boolean,
 	"IsReg" boolean,
-	"Status" integer,
+	"Status" integer not null default 0,
 	"CreateTime" timestamp,
 	"RegIP" text,
 	"RegLocation" text,
 	"IsDeleted" boolean,
 	"ErpID" integer,
 	"ParentID" uuid,
-	"IsPotential" boolean,
-	"IsCredit" boolean,
+	"IsPotential" boolean not null default false,
+	"IsCredit" boolean not null default false,
 	"BannerIds" text,
 	"FirstOrderTime" timestamp,
 	"LastOrderTime" timestamp,
 	"FirstCompletOrderTime" timestamp,
 	"TransferTime" timestamp,
 	"LastSalerId" uuid,
-	"IsManual" boolean,
-	"IsSyncToErp" boolean,
+	"IsManual" boolean not null default false,
+	"IsSyncToErp" boolean not null default false,
 	primary key ("CompanyID")
 );
 create table "CompanyAddress" (
 	"ID" uuid not null,
-	"AddressType" integer,
+	"AddressType" integer not null default 0,
 	"CompanyID" uuid,
 	"CompanyName" text,
 	"Contact" text,
@@ -512,12 +666,33 @@ create table "CompanyAddress" (
 create table "CompanyBlack" (
 	"CompanyName" text
 );
+create table "CompanyContactTag" (
+	"Id" integer generated by default as identity not null,
+	"Tag" text,
+	"State" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp not null default now(),
+	"CreatorId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"UpdaterId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	primary key ("Id")
+);
+create table "CompanyContactTagRel" (
+	"Id" uuid not null,
+	"CompanyId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"CompanyContactId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"TagId" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp not null default now(),
+	"CreatorId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"UpdaterId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	primary key ("Id")
+);
 create table "CompanyExpressAccount" (
 	"Id" uuid not null,
-	"CompanyId" uuid,
+	"CompanyId" uuid not null default '00000000-0000-0000-0000-000000000000',
 	"ExpressCompany" text,
 	"ExpressAccount" text,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	"UpdateTime" timestamp,
 	primary key ("Id")
 );
@@ -526,9 +701,29 @@ create table "CompanyRelation" (
 	"CompanyID_B" uuid,
 	"IsDeleted" boolean
 );
+create table "CompanyTag" (
+	"Id" integer generated by default as identity not null,
+	"Tag" text,
+	"State" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp not null default now(),
+	"CreatorId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"UpdaterId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	primary key ("Id")
+);
+create table "CompanyTagRel" (
+	"Id" uuid not null,
+	"CompanyId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"TagId" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp not null default now(),
+	"CreatorId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"UpdaterId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	primary key ("Id")
+);
 create table "Config" (
 	"ConfigID" uuid not null,
-	"SerialNo" integer,
+	"SerialNo" integer not null default 0,
 	"ConfigCode" text,
 	"ConfigName" text,
 	"Desc" text,
@@ -630,20 +825,20 @@ create table "CustomPrice" (
 	"PriceModel" integer,
 	"BaseQty" integer,
 	"BasePrice" numeric(20,6),
-	"EnabledPrice" boolean,
-	"EnabledQty" boolean,
+	"EnabledPrice" boolean not null default false,
+	"EnabledQty" boolean not null default false,
 	"MarkNoStock" boolean,
 	"CreateTime" timestamp,
 	"UpdateTime" timestamp,
 	"LeadTime" text,
-	"EnabledLeadTimeQty" boolean,
-	"LeadTimeQty" integer,
+	"EnabledLeadTimeQty" boolean not null default false,
+	"LeadTimeQty" integer not null default 0,
 	"ProductID" integer not null,
 	"MallQty" integer,
 	"MOQ" integer,
 	"SPQ" integer,
-	"EnabledMOQ" boolean,
-	"EnabledSPQ" boolean,
+	"EnabledMOQ" boolean not null default false,
+	"EnabledSPQ" boolean not null default false,
 	"Currency" text,
 	"Qty1" integer,
 	primary key ("ProductID")
@@ -657,7 +852,7 @@ create table "CustomProduct" (
 	"IsHot" boolean,
 	"Heat" integer,
 	"IsNew" boolean,
-	"CategoryID" integer,
+	"CategoryID" integer not null default 0,
 	"CreateTime" timestamp,
 	"UpdateTime" timestamp,
 	"CategoryName" text,
@@ -666,29 +861,29 @@ create table "CustomProduct" (
 	primary key ("ProductID")
 );
 create table "DailyInquirie" (
-	"Date" timestamp,
-	"TotalInquiry" integer,
-	"OctoPartInquiryNum" integer,
-	"SeoInquiryNum" integer,
-	"SeoInquiryReportNum" integer,
-	"SeoInquiryReporPer" numeric(20,6),
-	"PaidInquiryNum" integer,
-	"PaidInquiryReportNum" integer,
-	"PaidInquiryReportPer" numeric(20,6),
-	"PaidInquiryReporPer" numeric(20,6),
-	"QuotesNum" integer,
-	"NotInStockNum" integer,
-	"SeoNotInStockPer" numeric(20,6),
-	"PaidNotInStockNum" integer,
-	"PaidNotInStockPer" numeric(20,6)
+	"Date" timestamp not null default now(),
+	"TotalInquiry" integer not null default 0,
+	"OctoPartInquiryNum" integer not null default 0,
+	"SeoInquiryNum" integer not null default 0,
+	"SeoInquiryReportNum" integer not null default 0,
+	"SeoInquiryReporPer" numeric(20,6) not null default 0,
+	"PaidInquiryNum" integer not null default 0,
+	"PaidInquiryReportNum" integer not null default 0,
+	"PaidInquiryReportPer" numeric(20,6) not null default 0,
+	"PaidInquiryReporPer" numeric(20,6) not null default 0,
+	"QuotesNum" integer not null default 0,
+	"NotInStockNum" integer not null default 0,
+	"SeoNotInStockPer" numeric(20,6) not null default 0,
+	"PaidNotInStockNum" integer not null default 0,
+	"PaidNotInStockPer" numeric(20,6) not null default 0
 );
 create table "DailyNoStockProduct" (
 	"Id" integer generated by default as identity not null,
 	"Manufacturer" text,
 	"PartNo" text,
-	"ProductId" integer,
-	"State" integer,
-	"CreateTime" timestamp,
+	"ProductId" integer not null default 0,
+	"State" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
 	"UpdateTime" timestamp,
 	primary key ("Id")
 );
@@ -701,9 +896,9 @@ create table "DataAuthorize" (
 );
 create table "DataSyncLog" (
 	"ID" integer generated by default as identity not null,
-	"DataType" integer,
+	"DataType" integer not null default 0,
 	"State" integer,
-	"CountNum" integer,
+	"CountNum" integer not null default 0,
 	"MethodName" text,
 	"Params" text,
 	"ResultMsg" text,
@@ -718,7 +913,7 @@ create table "Dept" (
 	"FunctionType" integer,
 	"LeaderID" uuid,
 	"Desc" text,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	primary key ("DeptID")
 );
 create table "Dict" (
@@ -737,26 +932,27 @@ create table "DictLine" (
 	"DictValue" text,
 	"DictText" text,
 	"DictTextEn" text,
+	"DictTableName" text,
 	primary key ("DictLineID")
 );
 create table "DisplayStoreCustomPrice" (
 	"Id" uuid not null,
-	"DetailId" uuid,
-	"State" integer,
+	"DetailId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"State" integer not null default 0,
 	"PartNo" text,
 	"MFG" text,
-	"BaseQTY" integer,
-	"BasePrice" numeric(20,6),
+	"BaseQTY" integer not null default 0,
+	"BasePrice" numeric(20,6) not null default 0,
 	"CurrencyName" text,
 	"OrderNo" text,
 	"OrderId" uuid,
-	"CreateTime" timestamp,
-	"UpdateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp not null default now(),
 	primary key ("Id")
 );
 create table "ErrorLog" (
 	"Id" integer generated by default as identity not null,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	"Level" text,
 	"Logger" text,
 	"Message" text,
@@ -772,8 +968,8 @@ create table "ErrorLog" (
 );
 create table "EventQuestionnaire" (
 	"ID" integer generated by default as identity not null,
-	"Source" integer,
-	"Language" integer,
+	"Source" integer not null default 0,
+	"Language" integer not null default 0,
 	"FullName" text,
 	"Company" text,
 	"PhoneNo" text,
@@ -789,13 +985,13 @@ create table "EventQuestionnaire" (
 	"MultipleChoiceSpecify" text,
 	"QA1" text,
 	"QA2" text,
-	"CreateAt" timestamp,
-	"UpdateAt" timestamp,
+	"CreateAt" timestamp not null default now(),
+	"UpdateAt" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "EventRegistration" (
 	"ID" integer generated by default as identity not null,
-	"Source" integer,
+	"Source" integer not null default 0,
 	"Level" integer,
 	"FirstName" text,
 	"LastName" text,
@@ -806,14 +1002,14 @@ create table "EventRegistration" (
 	"JobTitle" text,
 	"Industry" text,
 	"PlanDate" text,
-	"CreateAt" timestamp,
+	"CreateAt" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "ExchangeRate" (
 	"ERID" uuid not null,
 	"Currency" text,
-	"Rate" numeric(20,6),
-	"LastRate" numeric(20,6),
+	"Rate" numeric(20,6) not null default 0,
+	"LastRate" numeric(20,6) not null default 0,
 	"CreateTime" timestamp,
 	"ExcuteTime" timestamp,
 	"Desc" text,
@@ -822,10 +1018,28 @@ create table "ExchangeRate" (
 create table "ExchangeRateRecord" (
 	"RecordID" uuid,
 	"Currency" text,
-	"Rate" numeric(20,6),
+	"Rate" numeric(20,6) not null default 0,
 	"CreateTime" timestamp,
 	"ExcuteTime" timestamp,
 	"Desc" text
+);
+create table "Express" (
+	"Id" uuid not null,
+	"SourceId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"SourceNo" text,
+	"Type" integer not null default 0,
+	"OrderId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"OrderNo" text,
+	"ExpressNo" text,
+	"ExpressCompany" text,
+	"Freight" numeric(20,6) not null default 0,
+	"FreightSettlement" integer not null default 0,
+	"Currency" text,
+	"SalesId" uuid,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	"FileUrls" text,
+	primary key ("Id")
 );
 create table "Feedback" (
 	"ID" uuid not null,
@@ -843,7 +1057,7 @@ create table "Feedback" (
 );
 create table "File" (
 	"FileID" uuid not null,
-	"Type" integer,
+	"Type" integer not null default 0,
 	"Url" text,
 	"FileName" text,
 	"CreateTime" timestamp,
@@ -867,16 +1081,16 @@ create table "FileLink" (
 create table "FinanceApplication" (
 	"Id" uuid not null,
 	"OrderID" uuid,
-	"Type" integer,
-	"Apply" integer,
-	"State" integer,
+	"Type" integer not null default 0,
+	"Apply" integer not null default 0,
+	"State" integer not null default 0,
 	primary key ("Id")
 );
 create table "FollowRecord" (
 	"ID" integer generated by default as identity not null,
 	"SourceBillID" uuid,
 	"Type" integer,
-	"FollowState" integer,
+	"FollowState" integer not null default 0,
 	"Remark" text,
 	"CreateTime" timestamp,
 	"UpdateTime" timestamp,
@@ -898,7 +1112,7 @@ create table "FreightPricing" (
 create table "FreightRelation" (
 	"RelationID" uuid not null,
 	"TemplateID" uuid,
-	"RegionID" integer,
+	"RegionID" integer not null default 0,
 	"RegionName" text,
 	"Desc" text,
 	primary key ("RelationID")
@@ -917,7 +1131,7 @@ create table "GoogleIndexApiUrl" (
 	"Url" text,
 	"CreatorID" uuid,
 	"CreateTime" timestamp,
-	"IsCommited" boolean,
+	"IsCommited" boolean not null default false,
 	primary key ("ID")
 );
 create table "IPAnalyzeResult" (
@@ -925,8 +1139,8 @@ create table "IPAnalyzeResult" (
 	"IP" text,
 	"UserAgent" text,
 	"Country" text,
-	"State" integer,
-	"CreateAt" timestamp,
+	"State" integer not null default 0,
+	"CreateAt" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "IPRequestRecord" (
@@ -935,10 +1149,10 @@ create table "IPRequestRecord" (
 	"UserAgent" text,
 	"RequestUrl" text,
 	"RequestParams" text,
-	"State" integer,
-	"Port" integer,
-	"RequestTimes" integer,
-	"CreateAt" timestamp,
+	"State" integer not null default 0,
+	"Port" integer not null default 0,
+	"RequestTimes" integer not null default 0,
+	"CreateAt" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "IPUALib" (
@@ -950,7 +1164,7 @@ create table "IPUALib" (
 create table "InquiryReport" (
 	"Id" integer generated by default as identity not null,
 	"MonthDate" text,
-	"TimeDate" timestamp,
+	"TimeDate" timestamp not null default now(),
 	"IsFirst" text,
 	"Source" text,
 	"IsNullify" text,
@@ -959,10 +1173,10 @@ create table "InquiryReport" (
 	"CustomerLevel" text,
 	"CheckState" text,
 	"SaleState" text,
-	"State" integer,
-	"ProcureManagerId" uuid,
+	"State" integer not null default 0,
+	"ProcureManagerId" uuid not null default '00000000-0000-0000-0000-000000000000',
 	"ProcureManagerName" text,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	"UpdateTime" timestamp,
 	primary key ("Id")
 );
@@ -1006,9 +1220,9 @@ create table "Mailbox" (
 	"Email" text,
 	"Password" text,
 	"Server" text,
-	"Port" integer,
-	"IsSSL" boolean,
-	"Type" integer,
+	"Port" integer not null default 0,
+	"IsSSL" boolean not null default false,
+	"Type" integer not null default 0,
 	primary key ("ID")
 );
 create table "Manufacturer" (
@@ -1016,17 +1230,17 @@ create table "Manufacturer" (
 	"Name" text,
 	"ImagePath" text,
 	"WebSiteLink" text,
-	"ProductCount" integer,
+	"ProductCount" integer not null default 0,
 	"CustomName" text,
 	"AliasName" text,
 	"StandardName" text,
-	"IsInStock" integer,
-	"IsHide" integer,
+	"IsInStock" integer not null default 0,
+	"IsHide" integer not null default 0,
 	primary key ("Id")
 );
 create table "ManufacturerRelation" (
-	"NewID" integer,
-	"OldID" integer,
+	"NewID" integer not null default 0,
+	"OldID" integer not null default 0,
 	"StandName" text,
 	"CustomName" text,
 	"MfgName" text
@@ -1084,17 +1298,17 @@ create table "Module" (
 	"Title" text,
 	"PicUrl" text,
 	"LinkUrl" text,
-	"IsEnabled" boolean,
-	"CreateTime" timestamp,
+	"IsEnabled" boolean not null default false,
+	"CreateTime" timestamp not null default now(),
 	primary key ("ModuleID")
 );
 create table "ModuleMap" (
 	"MapID" integer generated by default as identity not null,
-	"ModuleID" integer,
+	"ModuleID" integer not null default 0,
 	"Language" text,
 	"Title" text,
 	"Description" text,
-	"IsEnabled" boolean,
+	"IsEnabled" boolean not null default false,
 	primary key ("MapID")
 );
 create table "ModuleProduct" (
@@ -1103,7 +1317,7 @@ create table "ModuleProduct" (
 	"ProductID" integer,
 	"PartNo" text,
 	"MFG" text,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	"PicUrl" text,
 	"MallQty" integer,
 	"Currency" text,
@@ -1181,7 +1395,7 @@ create table "OProduct" (
 create table "OnlineOrder" (
 	"Id" integer generated by default as identity not null,
 	"MonthDate" text,
-	"TimeDate" timestamp,
+	"TimeDate" timestamp not null default now(),
 	"OrderType" text,
 	"IsFirst" text,
 	"IsNullify" text,
@@ -1196,7 +1410,7 @@ create table "OnlineOrder" (
 );
 create table "OperateLog" (
 	"Id" integer generated by default as identity not null,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	"Level" text,
 	"Logger" text,
 	"Message" text,
@@ -1214,7 +1428,7 @@ create table "OrderAddress" (
 	"OAID" uuid not null,
 	"OrderID" uuid,
 	"AddressID" uuid,
-	"AddressType" integer,
+	"AddressType" integer not null default 0,
 	"Contact" text,
 	"CompanyName" text,
 	"Country" text,
@@ -1253,12 +1467,12 @@ create table "Payments" (
 	"Amount" numeric(20,6),
 	"Remark" text,
 	"CreateTime" timestamp,
-	"PaymentReceiptStatus" integer,
+	"PaymentReceiptStatus" integer not null default 0,
 	"CreatorID" uuid,
 	"IsSync" boolean,
 	"AccountNum" text,
 	"ActualAmount" numeric(20,6),
-	"TargetAmount" numeric(20,6),
+	"TargetAmount" numeric(20,6) not null default 0,
 	"Freight" numeric(20,6),
 	"HandlingCharge" numeric(20,6),
 	primary key ("PaymentID")
@@ -1345,7 +1559,7 @@ create table "ProcureStock" (
 	"PartNo" text,
 	"Brand" text,
 	"Model" text,
-	"Quantity" integer,
+	"Quantity" integer not null default 0,
 	"UnaTaxPrice" numeric(20,6),
 	"TaxInclPrice" numeric(20,6),
 	"SalesOrderNo" text,
@@ -1390,8 +1604,8 @@ create table "Product" (
 	"Description" text,
 	"PicUrl" text,
 	"PdfUrl" text,
-	"EnabledLeadTimeQty" boolean,
-	"LeadTimeQty" integer,
+	"EnabledLeadTimeQty" boolean not null default false,
+	"LeadTimeQty" integer not null default 0,
 	"IsRoHS" boolean,
 	"ParentCategory" text,
 	"CategoryCustomName" text,
@@ -1419,15 +1633,15 @@ create table "ProductDescriptionKeyword" (
 	"Id" uuid not null,
 	"Keyword" text,
 	"RelatedUrl" text,
-	"Weight" integer,
-	"CreateTime" timestamp,
+	"Weight" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
 	primary key ("Id")
 );
 create table "ProductDescriptionNeedUpdate" (
 	"Id" uuid not null,
-	"ProductId" integer,
-	"State" integer,
-	"CreateTime" timestamp,
+	"ProductId" integer not null default 0,
+	"State" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
 	"UpdateTime" timestamp,
 	primary key ("Id")
 );
@@ -1460,22 +1674,208 @@ create table "Promotion" (
 	"Description" text,
 	primary key ("PID")
 );
+create table "PromotionProduct" (
+	"DID" integer generated by default as identity not null,
+	"PID" integer not null default 0,
+	"ProductID" integer,
+	"ActivityType" integer,
+	"Deduction" numeric(20,6),
+	"CreateTime" timestamp,
+	"PartNo" text,
+	"MFG" text,
+	"Category" text,
+	primary key ("DID")
+);
+create table "PurchaseOrder" (
+	"Id" uuid not null,
+	"No" text,
+	"State" integer not null default 0,
+	"PaymentState" integer not null default 0,
+	"ReceivedState" integer not null default 0,
+	"SupplierId" uuid,
+	"SupplierName" text,
+	"SupplierContactId" uuid,
+	"SupplierContactName" text,
+	"SettlementMethod" integer not null default 0,
+	"FreightMethod" integer not null default 0,
+	"DeliveryMethod" integer not null default 0,
+	"Tax" numeric(20,6) not null default 0,
+	"Currency" text,
+	"ExchangeRate" numeric(20,6),
+	"GoodsAmount" numeric(20,6) not null default 0,
+	"Freight" numeric(20,6) not null default 0,
+	"TotalAmount" numeric(20,6) not null default 0,
+	"BuyerId" uuid,
+	"BuyerName" text,
+	"Remark" text,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp,
+	primary key ("Id")
+);
+create table "PurchaseOrderBom" (
+	"Id" uuid not null,
+	"PurchasePendingId" uuid,
+	"PurchaseOrderId" uuid,
+	"PurchaseOrderNo" text,
+	"SupplierId" uuid,
+	"SupplierName" text,
+	"SalesOrderId" uuid,
+	"SalesOrderNo" text,
+	"SalesOrderBomId" uuid,
+	"PartNo" text,
+	"MFG" text,
+	"DateCode" text,
+	"Package" text,
+	"Packing" text,
+	"LeadTime" text,
+	"Quality" text,
+	"Origin" text,
+	"SilkScreen" text,
+	"CostSharing" numeric(20,6),
+	"Qty" integer not null default 0,
+	"PurchaseQty" integer not null default 0,
+	"InboundQty" integer not null default 0,
+	"InboundState" integer not null default 0,
+	"Currency" text,
+	"ExchangeRate" numeric(20,6),
+	"UnitPrice" numeric(20,6),
+	"Tax" numeric(20,6) not null default 0,
+	"UntaxUnitPrice" numeric(20,6),
+	"TaxUnitPrice" numeric(20,6),
+	"TaxAmount" numeric(20,6),
+	"Amount" numeric(20,6),
+	"UntaxAmount" numeric(20,6),
+	"BuyerId" uuid,
+	"BuyerName" text,
+	"Remark" text,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp,
+	primary key ("Id")
+);
 create table "PurchaseOrderFees" (
 	"Id" uuid not null,
-	"PurchaseOrderId" uuid,
+	"PurchaseOrderId" uuid not null default '00000000-0000-0000-0000-000000000000',
 	"Type" text,
 	"Name" text,
 	"Currency" text,
 	"ExchangeRate" numeric(20,6),
-	"Tax" numeric(20,6),
-	"Amount" numeric(20,6),
-	"TaxAmount" numeric(20,6),
-	"UntaxAmount" numeric(20,6),
+	"Tax" numeric(20,6) not null default 0,
+	"Amount" numeric(20,6) not null default 0,
+	"TaxAmount" numeric(20,6) not null default 0,
+	"UntaxAmount" numeric(20,6) not null default 0,
 	"Remark" text,
-	"CreatorId" uuid,
-	"CreateTime" timestamp,
+	"CreatorId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"CreateTime" timestamp not null default now(),
 	"UpdaterId" uuid,
 	"UpdateTime" timestamp,
+	primary key ("Id")
+);
+create table "PurchasePending" (
+	"Id" uuid not null,
+	"SalesOrderId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"SalesOrderNo" text,
+	"CustomerId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"CustomerCode" text,
+	"CustomerRemark" text,
+	"Country" text,
+	"Currency" text,
+	"ExchangeRate" numeric(20,6),
+	"SalesId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"SalesRemark" text,
+	"SalesOrderBomId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"PartNo" text,
+	"MFG" text,
+	"DateCode" text,
+	"Package" text,
+	"Qty" integer not null default 0,
+	"PurchaseQty" integer not null default 0,
+	"UnpurchaseQty" integer not null default 0,
+	"UnitPrice" numeric(20,6) not null default 0,
+	"IsNoStock" integer not null default 0,
+	"State" integer not null default 0,
+	"BuyerId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"BuyerRemark" text,
+	"IsExpedit" integer not null default 0,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp,
+	"SalesOrderBomState" integer not null default 0,
+	primary key ("Id")
+);
+create table "PurchaseQuote" (
+	"Id" uuid not null,
+	"No" text,
+	"State" integer not null default 0,
+	"RFQId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"RFQState" integer not null default 0,
+	"RFQNo" text,
+	"Country" text,
+	"Currency" text,
+	"SalesId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"BuyerId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"BuyerName" text,
+	"BomCount" integer not null default 0,
+	"QuoteCount" integer not null default 0,
+	"NoStockCount" integer not null default 0,
+	"IsExpedit" boolean not null default false,
+	"Remark" text,
+	"CreatorId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp,
+	"ProcureManagerId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"ProcureManagerName" text,
+	primary key ("Id")
+);
+create table "PurchaseQuoteBom" (
+	"Id" uuid not null,
+	"PurchaseQuoteId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"State" integer not null default 0,
+	"RFQId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"RFQNo" text,
+	"Country" text,
+	"Currency" text,
+	"SalesId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"BomId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"BomState" integer not null default 0,
+	"BomPartNo" text,
+	"BomMFG" text,
+	"BomDateCode" text,
+	"BomPackage" text,
+	"BomLeadTime" text,
+	"SortNo" integer not null default 0,
+	"BomQty" integer not null default 0,
+	"BomUnitPrice" numeric(20,6) not null default 0,
+	"SalesRemark" text,
+	"BuyerId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"QuotePartNo" text,
+	"QuoteMFG" text,
+	"QuoteDateCode" text,
+	"QuotePackage" text,
+	"QuoteLeadTime" text,
+	"IsNoStock" boolean not null default false,
+	"QuoteQty" integer not null default 0,
+	"CostPriceUSD" numeric(20,6) not null default 0,
+	"QuotePriceUSD" numeric(20,6) not null default 0,
+	"CostPriceCNY" numeric(20,6) not null default 0,
+	"QuotePriceCNY" numeric(20,6) not null default 0,
+	"IsExpedit" boolean not null default false,
+	"Remark" text,
+	"CreatorId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"CreateTime" timestamp not null default now(),
+	"QuoteTime" timestamp,
+	"UpdateTime" timestamp,
+	"BdNo" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"IsDelete" integer not null default 0,
+	"PartNo" text,
+	"MFG" text,
+	"Package" text,
+	"DateCode" text,
+	"LeadTime" text,
+	"Qty" integer not null default 0,
+	"PriceUSD" numeric(20,6) not null default 0,
+	"PriceCNY" numeric(20,6) not null default 0,
 	primary key ("Id")
 );
 create table "RedirectUrl" (
@@ -1488,7 +1888,7 @@ create table "RedirectUrl" (
 );
 create table "ReferrerRecord" (
 	"ID" uuid not null,
-	"Type" integer,
+	"Type" integer not null default 0,
 	"SourceBillID" uuid,
 	"Location" text,
 	"Referrer" text,
@@ -1500,7 +1900,7 @@ create table "ReferrerRecord" (
 	"CompanyName" text,
 	"EmailSuffix" text,
 	"NoStockCount" integer,
-	"IsAdvertiseSource" integer,
+	"IsAdvertiseSource" integer not null default 0,
 	"UtmSource" text,
 	"UtmMedium" text,
 	"CampaignId" text,
@@ -1535,20 +1935,84 @@ create table "RegionProduct" (
 	"PartNo" text,
 	"MFG" text
 );
+create table "ReleaseLog" (
+	"VersionID" uuid not null,
+	"Title" text,
+	"Content" text,
+	"Author" text,
+	"IsEnabled" boolean not null default false,
+	"UpdateTime" timestamp,
+	"CreateTime" timestamp,
+	primary key ("VersionID")
+);
+create table "ReturnSupplier" (
+	"Id" uuid not null,
+	"WarehouseSpotStockId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"LotNo" text,
+	"PartNo" text,
+	"MFG" text,
+	"DateCode" text,
+	"Package" text,
+	"Packing" text,
+	"Qty" integer not null default 0,
+	"UnitPrice" numeric(20,6) not null default 0,
+	"Amount" numeric(20,6) not null default 0,
+	"ReturnQty" integer not null default 0,
+	"ReturnAmount" numeric(20,6) not null default 0,
+	"Quality" text,
+	"SilkScreen" text,
+	"Origin" text,
+	"SupplierName" text,
+	"Remark" text,
+	"BuyerId" uuid,
+	"BuyerName" text,
+	"CreatorId" uuid,
+	"CreatorName" text,
+	"CreateTime" timestamp not null default now(),
+	primary key ("Id")
+);
+create table "ReturnSupplierDetail" (
+	"Id" uuid not null,
+	"ReturnSupplierId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"WarehouseSpotStockId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"PartNo" text,
+	"MFG" text,
+	"DateCode" text,
+	"Package" text,
+	"Packing" text,
+	"Qty" integer not null default 0,
+	"UnitPrice" numeric(20,6) not null default 0,
+	"Amount" numeric(20,6) not null default 0,
+	"ReturnQty" integer not null default 0,
+	"ReturnAmount" numeric(20,6) not null default 0,
+	"Quality" text,
+	"SilkScreen" text,
+	"Origin" text,
+	"SupplierName" text,
+	"BuyerId" uuid,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	primary key ("Id")
+);
+create table "RfqStatistic" (
+	"JSONobj" text,
+	"StatisticPeriodType" integer not null default 0,
+	"CreateTime" timestamp
+);
 create table "Role" (
 	"RoleID" uuid not null,
 	"RoleName" text,
 	"DeptID" uuid,
 	"Remark" text,
 	"CreateTime" timestamp,
-	"HasRole" boolean,
+	"HasRole" boolean not null default false,
 	primary key ("RoleID")
 );
 create table "RoleAction" (
 	"ID" uuid not null,
 	"RoleID" uuid,
 	"ActionID" uuid,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "RoleMembersConfig" (
@@ -1577,7 +2041,7 @@ create table "Route" (
 	"ExpendIcon" text,
 	"KeepAlive" boolean,
 	"IsSubheader" boolean,
-	"EnableApiCache" integer,
+	"EnableApiCache" integer not null default 0,
 	primary key ("RouteID")
 );
 create table "SEOKeyword" (
@@ -1585,48 +2049,48 @@ create table "SEOKeyword" (
 	"SKeyword" text,
 	"PKeyword" text,
 	"LinkUrl" text,
-	"Weight" integer,
+	"Weight" integer not null default 0,
 	"CreateTime" timestamp,
 	primary key ("KID")
 );
 create table "SalesAnalysisReport" (
 	"Id" integer generated by default as identity not null,
-	"Type" integer,
-	"Num" integer,
-	"StartDate" timestamp,
-	"EndDate" timestamp,
+	"Type" integer not null default 0,
+	"Num" integer not null default 0,
+	"StartDate" timestamp not null default now(),
+	"EndDate" timestamp not null default now(),
 	"SalesData" text,
 	primary key ("Id")
 );
 create table "SalesNotice" (
 	"Id" integer generated by default as identity not null,
-	"Type" integer,
+	"Type" integer not null default 0,
 	"TypeName" text,
 	"Title" text,
 	"Content" text,
-	"State" integer,
-	"CreatorId" uuid,
+	"State" integer not null default 0,
+	"CreatorId" uuid not null default '00000000-0000-0000-0000-000000000000',
 	"CreatorName" text,
-	"CreateTime" timestamp,
-	"UpdateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp not null default now(),
 	primary key ("Id")
 );
 create table "SalesNoticeLog" (
 	"Id" integer generated by default as identity not null,
 	"NoticeId" integer,
-	"Type" integer,
+	"Type" integer not null default 0,
 	"TypeName" text,
 	"Title" text,
 	"Content" text,
-	"CreatorId" uuid,
+	"CreatorId" uuid not null default '00000000-0000-0000-0000-000000000000',
 	"CreatorName" text,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	primary key ("Id")
 );
 create table "SalesOrder" (
 	"OrderID" uuid not null,
 	"OrderNo" text,
-	"OrderDate" timestamp,
+	"OrderDate" timestamp not null default now(),
 	"OrderSource" integer,
 	"CompanyID" uuid,
 	"CompanyName" text,
@@ -1671,9 +2135,9 @@ create table "SalesOrder" (
 	"RegSite" integer,
 	"OCompanyID" uuid,
 	"OCompanyName" text,
-	"IsTransfer" boolean,
+	"IsTransfer" boolean not null default false,
 	"PaymentStatus" integer,
-	"FollowState" integer,
+	"FollowState" integer not null default 0,
 	"AfterSalesState" integer,
 	"Belong" integer,
 	"CancelReasonId" integer,
@@ -1682,14 +2146,14 @@ create table "SalesOrder" (
 	"CustomerID" uuid,
 	"WarehouseID" uuid,
 	"PaymentType" integer,
-	"State" integer,
+	"State" integer not null default 0,
 	primary key ("OrderID")
 );
 create table "SalesOrderChangeLog" (
 	"ID" integer generated by default as identity not null,
-	"SourceID" uuid,
+	"SourceID" uuid not null default '00000000-0000-0000-0000-000000000000',
 	"Operator" text,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	"LogData" text,
 	primary key ("ID")
 );
@@ -1703,7 +2167,7 @@ create table "SalesOrderLine" (
 	"MFG" text,
 	"DateCode" text,
 	"Package" text,
-	"Qty" integer,
+	"Qty" integer not null default 0,
 	"UnitPrice" numeric(20,6),
 	"Amount" numeric(20,6),
 	"Remark" text,
@@ -1712,13 +2176,21 @@ create table "SalesOrderLine" (
 	"ErpID" integer,
 	"UID" text,
 	"ItemCode" text,
-	"InboundQty" integer,
-	"OutboundQty" integer,
-	"AvailableQty" integer,
-	"NoticeQty" integer,
+	"InboundQty" integer not null default 0,
+	"OutboundQty" integer not null default 0,
+	"AvailableQty" integer not null default 0,
+	"NoticeQty" integer not null default 0,
 	"CancelReasonId" integer,
-	"ReturnQty" integer,
+	"ReturnQty" integer not null default 0,
+	"IsPlatformStock" boolean not null default false,
 	primary key ("OrderLineID")
+);
+create table "Sequence" (
+	"Id" integer generated by default as identity not null,
+	"Type" integer not null default 0,
+	"Value" bigint not null default 0,
+	"Year" text,
+	primary key ("Id")
 );
 create table "Setting" (
 	"SettingID" text not null,
@@ -1741,7 +2213,7 @@ create table "Setting" (
 	"SalerIDs" text,
 	"AccessVerifyThreshold" integer,
 	"ExcludedKeywords" text,
-	"IsSyncToSatanErp" integer,
+	"IsSyncToSatanErp" integer not null default 0,
 	primary key ("SettingID")
 );
 create table "ShopCart" (
@@ -1751,21 +2223,21 @@ create table "ShopCart" (
 	"MFG" text,
 	"CartID" uuid,
 	"OrderID" uuid,
-	"CartQty" integer,
+	"CartQty" integer not null default 0,
 	"Remark" text,
 	"CreatorID" uuid,
 	"CreateTime" timestamp,
 	"CreateAccount" text,
-	"Status" integer,
+	"Status" integer not null default 0,
 	primary key ("DtlID")
 );
 create table "SiteMap" (
 	"SiteMapID" uuid not null,
 	"FileNo" integer,
 	"FileName" text,
-	"UrlCount" integer,
-	"CreateTime" timestamp,
-	"SiteMapType" integer,
+	"UrlCount" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
+	"SiteMapType" integer not null default 0,
 	primary key ("SiteMapID")
 );
 create table "SiteMapProduct" (
@@ -1776,12 +2248,12 @@ create table "SiteMapProduct" (
 );
 create table "StatisticSetting" (
 	"Id" uuid not null,
-	"RfqOnlineOrderRefValue" integer,
-	"RfqOutOfStockRate" numeric(20,6),
-	"UpperLimitRatio" numeric(20,6),
-	"LowerLimitRatio" numeric(20,6),
-	"StatisticPeriodType" integer,
-	"CreateTime" timestamp,
+	"RfqOnlineOrderRefValue" integer not null default 0,
+	"RfqOutOfStockRate" numeric(20,6) not null default 0,
+	"UpperLimitRatio" numeric(20,6) not null default 0,
+	"LowerLimitRatio" numeric(20,6) not null default 0,
+	"StatisticPeriodType" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
 	"UpdateTime" timestamp,
 	primary key ("Id")
 );
@@ -1793,9 +2265,21 @@ create table "StockFilter" (
 	"CreateTime" timestamp,
 	primary key ("ProductID")
 );
+create table "Supplier" (
+	"Id" uuid not null,
+	"Name" text,
+	"Code" text,
+	"Country" text,
+	"Address" text,
+	"State" integer not null default 0,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp,
+	primary key ("Id")
+);
 create table "SupplierContact" (
 	"Id" uuid not null,
-	"SupplierId" uuid,
+	"SupplierId" uuid not null default '00000000-0000-0000-0000-000000000000',
 	"Name" text,
 	"Telephone" text,
 	"Email" text,
@@ -1803,9 +2287,9 @@ create table "SupplierContact" (
 	"QQ" text,
 	"Position" text,
 	"Address" text,
-	"State" integer,
+	"State" integer not null default 0,
 	"CreatorId" uuid,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	"UpdateTime" timestamp,
 	primary key ("Id")
 );
@@ -1818,18 +2302,30 @@ create table "SysMessage" (
 	"IsEnabled" boolean,
 	primary key ("ID")
 );
+create table "Sys_OrgPermission" (
+	"Id" text not null,
+	"OrgId" text,
+	"PermissionId" text,
+	primary key ("Id")
+);
+create table "Sys_OrgType" (
+	"Id" integer generated by default as identity not null,
+	"Name" text,
+	"ParentId" integer,
+	primary key ("Id")
+);
 create table "SystemAlarmLog" (
 	"ID" integer generated by default as identity not null,
 	"Date" text,
-	"AlarmType" integer,
-	"AlarmCount" integer,
-	"SuccessCount" integer,
-	"FailureCount" integer,
+	"AlarmType" integer not null default 0,
+	"AlarmCount" integer not null default 0,
+	"SuccessCount" integer not null default 0,
+	"FailureCount" integer not null default 0,
 	"SuccessMarkTime" timestamp,
 	"FailureMarkTime" timestamp,
 	"Message" text,
-	"State" integer,
-	"CreateTime" timestamp,
+	"State" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
 	"UpdateTime" timestamp,
 	primary key ("ID")
 );
@@ -1889,10 +2385,10 @@ create table "TProduct" (
 	"InOctopart" boolean,
 	"InOemstrade" boolean,
 	"InDigipart" boolean,
-	"MainCategoryId" integer,
-	"CategoryId" integer,
-	"CreateTime" timestamp,
-	"UpdateTime" timestamp,
+	"MainCategoryId" integer not null default 0,
+	"CategoryId" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp not null default now(),
 	primary key ("ID")
 );
 create table "Task" (
@@ -1917,9 +2413,9 @@ create table "TaskJob" (
 	"CronExpression" text,
 	"CronDescription" text,
 	"LatestRunTime" timestamp,
-	"Status" integer,
-	"CreateTime" timestamp,
-	"UpdateTime" timestamp,
+	"Status" integer not null default 0,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp not null default now(),
 	primary key ("Id")
 );
 create table "TaskJobLog" (
@@ -1947,14 +2443,14 @@ create table "TempQty" (
 );
 create table "TemplateModel" (
 	"Id" integer generated by default as identity not null,
-	"State" integer,
+	"State" integer not null default 0,
 	"TemplateCode" text,
 	"TemplateData" text,
 	primary key ("Id")
 );
 create table "TraceLog" (
 	"Id" integer generated by default as identity not null,
-	"CreateTime" timestamp,
+	"CreateTime" timestamp not null default now(),
 	"Level" text,
 	"Logger" text,
 	"Message" text,
@@ -2004,8 +2500,8 @@ create table "UserAgent" (
 );
 create table "UserFavorites" (
 	"Id" integer generated by default as identity not null,
-	"UserId" uuid,
-	"ProductId" integer,
+	"UserId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"ProductId" integer not null default 0,
 	"Manufacturer" text,
 	"PartNo" text,
 	"ImageUrl" text,
@@ -2043,6 +2539,179 @@ create table "ViewedProduct" (
 	"CreateTime" timestamp,
 	"Views" integer,
 	primary key ("ProductID")
+);
+create table "WarehouseInbound" (
+	"Id" uuid not null,
+	"No" text,
+	"Type" integer not null default 0,
+	"SourceId" uuid,
+	"SourceNo" text,
+	"State" integer not null default 0,
+	"PartNo" text,
+	"MFG" text,
+	"DateCode" text,
+	"Package" text,
+	"Packing" text,
+	"Quality" text,
+	"SilkScreen" text,
+	"Origin" text,
+	"SupplierName" text,
+	"Qty" integer not null default 0,
+	"Currency" text,
+	"UnitPrice" numeric(20,6),
+	"Tax" numeric(20,6),
+	"TaxUnitPrice" numeric(20,6),
+	"TotalPrice" numeric(20,6) not null default 0,
+	"InboundQty" integer not null default 0,
+	"Tariffs" numeric(20,6) not null default 0,
+	"Freight" numeric(20,6) not null default 0,
+	"TestingFee" numeric(20,6) not null default 0,
+	"ProcessCost" numeric(20,6) not null default 0,
+	"OtherCost" numeric(20,6) not null default 0,
+	"OrderId" uuid,
+	"OrderNo" text,
+	"BomId" uuid,
+	"BuyerId" uuid,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp,
+	primary key ("Id")
+);
+create table "WarehouseOutbound" (
+	"Id" uuid not null,
+	"No" text,
+	"OrderId" uuid,
+	"OrderNo" text,
+	"UntaxAmount" numeric(20,6) not null default 0,
+	"CustomerName" text,
+	"Currency" text,
+	"TotalAmount" numeric(20,6) not null default 0,
+	"Freight" numeric(20,6) not null default 0,
+	"SalesId" uuid,
+	"BuyerId" uuid,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	"Num" integer not null default 0,
+	primary key ("Id")
+);
+create table "WarehouseOutboundDetail" (
+	"Id" uuid not null,
+	"WarehouseInboundId" uuid,
+	"WarehouseInboundNo" text,
+	"WarehouseOutboundId" uuid,
+	"WarehouseOutboundNo" text,
+	"WarehouseStockId" uuid,
+	"PartNo" text,
+	"MFG" text,
+	"DateCode" text,
+	"Package" text,
+	"Qty" integer not null default 0,
+	"Quality" text,
+	"SilkScreen" text,
+	"Origin" text,
+	"SupplierName" text,
+	"UnitPrice" numeric(20,6),
+	"Tax" numeric(20,6),
+	"TotalPrice" numeric(20,6) not null default 0,
+	"OutboundQty" integer not null default 0,
+	"OrderId" uuid,
+	"OrderNo" text,
+	"BomId" uuid,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp,
+	primary key ("Id")
+);
+create table "WarehouseSpotStock" (
+	"Id" uuid not null,
+	"Type" integer not null default 0,
+	"AfterSalesId" uuid,
+	"AfterSalesNo" text,
+	"LotNo" text,
+	"PartNo" text,
+	"MFG" text,
+	"DateCode" text,
+	"Package" text,
+	"Packing" text,
+	"Quality" text,
+	"SilkScreen" text,
+	"Origin" text,
+	"SupplierName" text,
+	"Qty" integer not null default 0,
+	"Currency" text,
+	"UnitPrice" numeric(20,6),
+	"Tax" numeric(20,6),
+	"TaxUnitPrice" numeric(20,6),
+	"TotalPrice" numeric(20,6) not null default 0,
+	"Tariffs" numeric(20,6) not null default 0,
+	"Freight" numeric(20,6) not null default 0,
+	"ProcessCost" numeric(20,6) not null default 0,
+	"OtherCost" numeric(20,6) not null default 0,
+	"AvailableQty" integer not null default 0,
+	"BuyerId" uuid,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp,
+	primary key ("Id")
+);
+create table "WarehouseSpotStockDetail" (
+	"Id" uuid not null,
+	"Type" integer not null default 0,
+	"AfterSalesId" uuid,
+	"AfterSalesNo" text,
+	"AfterSalesBomId" uuid,
+	"AfterSalesDetailId" uuid,
+	"PartNo" text,
+	"MFG" text,
+	"DateCode" text,
+	"Package" text,
+	"Packing" text,
+	"Quality" text,
+	"SilkScreen" text,
+	"Origin" text,
+	"SupplierName" text,
+	"Qty" integer not null default 0,
+	"Currency" text,
+	"UnitPrice" numeric(20,6),
+	"BuyerId" uuid,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	primary key ("Id")
+);
+create table "WarehouseStock" (
+	"Id" uuid not null,
+	"LotNo" text,
+	"PartNo" text,
+	"MFG" text,
+	"DateCode" text,
+	"Package" text,
+	"Packing" text,
+	"Quality" text,
+	"SilkScreen" text,
+	"Origin" text,
+	"SupplierName" text,
+	"Qty" integer not null default 0,
+	"Currency" text,
+	"UnitPrice" numeric(20,6),
+	"Tax" numeric(20,6),
+	"TaxUnitPrice" numeric(20,6),
+	"TotalPrice" numeric(20,6) not null default 0,
+	"Tariffs" numeric(20,6) not null default 0,
+	"Freight" numeric(20,6) not null default 0,
+	"ProcessCost" numeric(20,6) not null default 0,
+	"OtherCost" numeric(20,6) not null default 0,
+	"InboundId" uuid not null default '00000000-0000-0000-0000-000000000000',
+	"InboundNo" text,
+	"InboundQty" integer not null default 0,
+	"InboundType" integer not null default 0,
+	"AvailableQty" integer not null default 0,
+	"OrderId" uuid,
+	"OrderNo" text,
+	"BomId" uuid,
+	"BuyerId" uuid,
+	"CreatorId" uuid,
+	"CreateTime" timestamp not null default now(),
+	"UpdateTime" timestamp,
+	primary key ("Id")
 );
 create table "Warehouses" (
 	"WarehouseID" uuid not null,

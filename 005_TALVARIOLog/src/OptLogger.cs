@@ -26,4 +26,17 @@ public class OptLogger : AbsLogger
 
         logger.Log(eventInfo);
     }
+
+    public static void Log(string message, object? actionArguments, OptLoggerType type)
+    {
+        Log($"[{type}] {message}", actionArguments);
+    }
+}
+
+/// <summary>
+/// 操作日志类别
+/// </summary>
+public enum OptLoggerType
+{
+    ErpConflictLog
 }

@@ -45,4 +45,5 @@ public class PageList<T> : List<T>
 	public int PageIndex { get; set; }
 	public int PageSize { get; set; }
 	public int RecordCount { get; set; }
+	public List<T> ResultList => this;
 }

@@ -232,7 +232,7 @@ namespace Valrelio.Domain
         /// On failure the identity in the tuple is null, so callers must check the status before
         /// using it.
         /// </summary>
-        public (SignInStatus ,UserIdentity) PasswordSignInToken(string userName, string password, bool isPersistent)
+        public (SignInStatus Status, UserIdentity Identity) PasswordSignInToken(string userName, string password, bool isPersistent)
         {
             AdminUser user = FindByName(userName);
             if (user == null)

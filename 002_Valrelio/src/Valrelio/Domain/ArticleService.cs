@@ -98,18 +98,16 @@ namespace Valrelio.Domain
         public List<ArticleTag> GetTags(int count)
         {
             var lang = _Language;
-            IQuery<ArticleTag> query = DbContext.Query<ArticleTag>()
+            var list = DbContext.Query<ArticleTag>()
                 .InnerJoin<Article>((t, a) => t.ArticleNo == a.ArticleNo)
                 .Where((t, a) => a.IsEnabled == true && a.Language == lang)
                 .Select((t, a) => t)
                 .GroupBy(t => t.Tag)
                 .Select(t => new ArticleTag { Tag = t.Tag, Count = Chloe.Sql.Count() })
-                .OrderByDesc(t => t.Count);
-            if (count > 0)
-            {
-                query = query.Take(count);
-            }
-            var list = query.ToList();
+                .ToList()
+                .OrderByDescending(t => t.Count)
+                .Take(count > 0 ? count : int.MaxValue)
+                .ToList();
             list.ForEach(a => a.LinkUrl = UrlHandler.GetUrl(a, LinkLocation.ArticleTag));
             return list;
         }

@@ -19,6 +19,7 @@ using Elasticsearch.Net;
 using Nest;
 using System.Threading;
 using Newtonsoft.Json.Linq;
+using Language = Valrelio.Entity.Language;
 
 namespace Valrelio.Domain
 {
@@ -556,7 +557,7 @@ namespace Valrelio.Domain
                 throw new Warning("该公司存在联系人，请先删除联系人");
             }
             DbContext.Delete<Company>(a => a.CompanyID == companyID);
-            CommonHandler.client.Delete(new DeleteRequest("companyindex", typeof(CompanyBase), companyID ?? Guid.Empty));            
+            CommonHandler.client.Delete(new DeleteRequest("companyindex", companyID ?? Guid.Empty));            
             DbContext.Delete<CompanyRelation>(a => a.CompanyID_A == companyID || a.CompanyID_B == companyID);
             return "删除成功";
         }
@@ -1209,7 +1210,7 @@ namespace Valrelio.Domain
                 x => new CompanyTag
                 {
                     Tag = dto.Tag,
-                    State = dto.State == null ? x.State : dto.State,
+                    State = dto.State == null ? x.State : dto.State.Value,
                     UpdaterId= _CurrentUser.UserID.Value,
                     UpdateTime = DateTime.Now
 
@@ -1349,7 +1350,7 @@ namespace Valrelio.Domain
                 x => new CompanyContactTag
                 {
                     Tag = dto.Tag.Trim(),
-                    State = dto.State == null ? x.State : dto.State,
+                    State = dto.State == null ? x.State : dto.State.Value,
                     UpdaterId = _CurrentUser.UserID.Value,
                     UpdateTime = DateTime.Now
                 });

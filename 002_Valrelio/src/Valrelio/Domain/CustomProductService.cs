@@ -30,7 +30,7 @@ namespace Valrelio.Domain
             if (!newIds.IsListEmpty())
             {
                 var productList = result.ProductList.Where(a => newIds.Contains(a.ProductID)).ToList();
-                var esproductList = productList.MapTo<List<Product>>(new List<Product>());
+                var esproductList = productList.MapTo(new List<Product>());
                 // The search index is written before any database insert, so a failed bulk index
                 // throws before any row is added, while a later insert failure leaves the products
                 // indexed without curated rows.

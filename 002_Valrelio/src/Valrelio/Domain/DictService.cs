@@ -404,7 +404,7 @@ namespace Valrelio.Domain
             });
 
             //加载缓存
-            redisService.CacheDictionary(isDelete: true);
+            redisService.CacheDictionary(isForce: true);
 
             return "保存成功";
         }
@@ -426,7 +426,7 @@ namespace Valrelio.Domain
             DbContext.Delete<Entity.Dict>(a => a.DictID == dictID);
 
             //加载缓存
-            redisService.CacheDictionary(isDelete: true);
+            redisService.CacheDictionary(isForce: true);
 
             return "删除成功";
         }

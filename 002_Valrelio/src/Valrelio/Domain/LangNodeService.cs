@@ -403,7 +403,7 @@ namespace Valrelio.Domain
             var strarr = Constant.LanguageList.Select(a => a.Language).ToArray();
             strarr.ForEach(language =>
             {
-                var contentjson = language.GetLanguageJson(busContext);
+                var contentjson = LanguageExtensions.GetLanguageJson(language, busContext);
                 var filePath = HttpContextBase.MapPath("~/lang/" + language + ".json");
                 if (System.IO.File.Exists(filePath))
                 {

@@ -1,5 +1,5 @@
 // Marker interfaces of the services (no members are called through them), and the domain
-// namespaces that TaskService, TaskJobService and StoreDataService import without using.
+// namespaces that TaskService, TaskJobService (Model) and ProcureService (IRepository) import without using.
 namespace Valrelio.Domain
 {
     public interface IAddressService : IAppService { }
@@ -29,7 +29,6 @@ namespace Valrelio.Domain.IService
     public interface IReportService : IAppService { }
     public interface ISalesService : IAppService { }
     public interface ISupplierService : IAppService { }
-    public interface IStoreDataService : IAppService { }
 }
 
 namespace Valrelio.Domain.Model { }

@@ -2,6 +2,7 @@ using Chloe;
 using Valrelio.Domain.Model;
 using Valrelio.Entity;
 using TALVARIO.DB;
+using TALVARIO.AutoMapper;
 using TaskStatus = Valrelio.Entity.TaskStatus;
 using TALVARIO.Util;
 using System;

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Chloe;
 using static TALVARIO.Util.EnumExtension;
 using TALVARIO.Util;
+using TALVARIO.DB;
 using Valrelio.Entity;
 using TALVARIO.Log;
 using Microsoft.AspNetCore.Http;

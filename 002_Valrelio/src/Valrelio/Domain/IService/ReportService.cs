@@ -211,7 +211,7 @@ public class ReportService : AppServiceBase, IReportService
                     entities.Add(new Inquiry
                     {
                         MonthDate = row.GetCell(0) == null ? "" : row.GetCell(0).StringCellValue,
-                        TimeDate = DateTime.Parse(row.GetCell(1).DateCellValue.ToString("yyyy-MM-dd HH:mm:ss")),
+                        TimeDate = DateTime.Parse(row.GetCell(1).DateCellValue.Value.ToString("yyyy-MM-dd HH:mm:ss")),
                         IsFirst = row.GetCell(2) == null ? "" : row.GetCell(2).StringCellValue,
                         Source = row.GetCell(3) == null ? "" : row.GetCell(3).StringCellValue,
                         IsNullify = row.GetCell(4) == null ? "" : row.GetCell(4).StringCellValue,
@@ -435,7 +435,7 @@ public class ReportService : AppServiceBase, IReportService
                     entities.Add(new OnlineOrder
                     {
                         MonthDate = row.GetCell(0) == null ? "" : row.GetCell(0).StringCellValue,
-                        TimeDate = DateTime.Parse(row.GetCell(1).DateCellValue.ToString("yyyy-MM-dd HH:mm:ss")),
+                        TimeDate = DateTime.Parse(row.GetCell(1).DateCellValue.Value.ToString("yyyy-MM-dd HH:mm:ss")),
                         OrderType = row.GetCell(2) == null ? "" : row.GetCell(2).StringCellValue,
                         IsFirst = row.GetCell(3) == null ? "" : row.GetCell(3).StringCellValue,
                         IsNullify = row.GetCell(4) == null ? "" : row.GetCell(4).StringCellValue,

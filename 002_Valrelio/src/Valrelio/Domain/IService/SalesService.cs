@@ -1,6 +1,7 @@
 using Valrelio.Entity;
 using Valrelio.Entity.Dtos;
 using TALVARIO.DB;
+using TALVARIO.AutoMapper;
 
 namespace Valrelio.Domain.IService
 {
