@@ -85,6 +85,8 @@ public class Program
             })
             .ConfigureApiBehaviorOptions(options =>
             {
+                // Autofac can resolve arrays, so without this a string[] parameter is taken for a service
+                options.DisableImplicitFromServicesParameters = true;
                 options.InvalidModelStateResponseFactory = context =>
                 {
                     var messages = context.ModelState

@@ -30,7 +30,7 @@ namespace Valrelio.Domain
             // The order detail is loaded with the flag set to true before it is pushed to
             // SyncOrderData.
             var order = GetOrderDetail(orderID, true);
-            await SyncOrderData(order);
+            await SyncMallOrder(order);
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace Valrelio.Domain
             }
             if (query.OrderStatus != null)
             {
-                IEnumerable<int?> tmpIds = query.OrderStatus.Split(',').Select(x => x.ToInt());
+                IEnumerable<int> tmpIds = query.OrderStatus.Split(',').Select(x => x.ToInt());
                 queryExp = queryExp.Where((a, b) => tmpIds.Contains(a.OrderStatus.Value));
             }
             if (query.OrderSource != null)

@@ -33,7 +33,7 @@ namespace Valrelio.Domain
 
             #region 整体列表，需要查询数据
 
-            var dictLiens = _configService.GetDictLineList("CompanyLevel", "OrderCancelReason", "OrderRefundReason");
+            var dictLiens = _configService.GetDictLineList(new string[] { "CompanyLevel", "OrderCancelReason", "OrderRefundReason" });
             List<DictLine> companyLevels = dictLiens.Where(x => x.DictCode == "CompanyLevel").ToList();
             List<DictLine> orderCancelReasons = dictLiens.Where(x => x.DictCode == "OrderCancelReason").ToList();
             List<DictLine> orderRefundReasons = dictLiens.Where(x => x.DictCode == "OrderRefundReason").ToList();

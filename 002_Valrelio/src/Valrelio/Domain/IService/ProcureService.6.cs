@@ -173,7 +173,7 @@ public partial class ProcureService : AppServiceBase, IProcureService
 
         var salesOrderLines = await DbContext.Query<SalesOrderLine>().Where(p => p.OrderID == salesOrder.OrderID).ToListAsync().ConfigureAwait(false);
         var company = await DbContext.QueryByIdAsync<Company>(salesOrder.CompanyID).ConfigureAwait(false);
-        var user = await DbContext.Query<AdminUser>().FirstOrDefaultAsync(p => p.UserID == Client.Id).ConfigureAwait(false);
+        var user = await DbContext.Query<AdminUser>().FirstOrDefaultAsync(p => p.UserID == _CurrentUser.UserID).ConfigureAwait(false);
         var sendPurchasePendings = new List<PurchasePending>();
         var revertPurchasePendings = new List<PurchasePending>();
         foreach (var item in salesOrderLines)
