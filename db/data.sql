@@ -129,3 +129,109 @@ insert into "LangTag" ("TagID", "NodeID", "SerialNo", "Language", "TagKey", "Tag
 ('00000042-1b00-0000-0000-000000000000', '00000003-1a00-0000-0000-000000000000', 3, 'English', 'txt9', 'The payment record has been updated.'),
 ('00000043-1b00-0000-0000-000000000000', '00000003-1a00-0000-0000-000000000000', 4, 'English', 'txt17', 'Your password has been changed.'),
 ('00000044-1b00-0000-0000-000000000000', '00000003-1a00-0000-0000-000000000000', 5, 'English', 'txt51', 'The payment record has been added.');
+
+-- article: articles with tags, an author and FAQ (Article jobs: home, list, tags, detail, likes, comments, help, author)
+insert into "ArticleAuthor" ("AuthorID", "Name", "FullName", "Email", "Description", "CreateTime") values
+('d0000000-0000-0000-0000-000000000001', 'jane-doe', 'Jane Doe', 'jane@shop.example', 'Field application engineer.', '2024-01-01');
+
+insert into "Article" ("ArticleID", "ArticleNo", "ArticleTitle", "CustomName", "SerialNo", "ArticleType", "PublishTime", "CreateTime",
+	"Language", "Content", "Abstract", "Views", "Like", "IsEnabled", "IsTop", "AuthorID", "IsHandPick") values
+('e0000000-0000-0000-0000-000000000001', 'ART0001', 'MOSFET basics', 'mosfet-basics', 1, 'News', '2024-03-01', '2024-03-01',
+	'English', '<p>How a MOSFET switches.</p>', 'How a MOSFET switches.', 0, 0, true, true, 'd0000000-0000-0000-0000-000000000001', 3),
+('e0000000-0000-0000-0000-000000000002', 'ART0002', 'Choosing a buck converter', 'choosing-a-buck-converter', 2, 'Blog', '2024-02-01', '2024-02-01',
+	'English', '<p>Ripple, efficiency and layout.</p>', 'Ripple, efficiency and layout.', 0, 0, true, false, 'd0000000-0000-0000-0000-000000000001', 0),
+('e0000000-0000-0000-0000-000000000003', 'ART0003', 'Motor driver solution', 'motor-driver-solution', 3, 'Solution', '2024-01-01', '2024-01-01',
+	'English', '<p>A half-bridge motor driver.</p>', 'A half-bridge motor driver.', 0, 0, true, false, null, 0),
+('e0000000-0000-0000-0000-000000000004', 'ART0004', 'Shipping policy', 'shipping-policy', 1, 'Help', '2023-01-01', '2023-01-01',
+	'English', '<p>Orders ship within two days.</p>', 'Orders ship within two days.', 0, 0, true, false, null, 0),
+('e0000000-0000-0000-0000-000000000005', 'ART0005', 'Withdrawn MOSFET note', 'withdrawn-mosfet-note', 4, 'News', '2024-04-01', '2024-04-01',
+	'English', '<p>Withdrawn.</p>', 'Withdrawn.', 0, 0, false, false, 'd0000000-0000-0000-0000-000000000001', 0);
+
+insert into "ArticleTag" ("ArticleNo", "Tag") values
+('ART0001', 'MOSFET'), ('ART0001', 'Power'), ('ART0002', 'Power'), ('ART0003', 'Power'), ('ART0003', 'Motor'), ('ART0005', 'MOSFET');
+
+insert into "ArticleFAQ" ("ArticleID", "Question", "Answer") values
+('e0000000-0000-0000-0000-000000000001', 'What is the gate threshold?', 'The gate voltage at which the channel starts to conduct.');
+
+insert into "ArticleComments" ("ArticleID", "ArticleTitle", "UserName", "Email", "Content", "CreateTime", "IsVisible") values
+('e0000000-0000-0000-0000-000000000002', 'Choosing a buck converter', 'Reader', 'reader@shop.example', 'Very clear, thanks.', '2024-02-02', true),
+('e0000000-0000-0000-0000-000000000002', 'Choosing a buck converter', 'Spammer', 'spam@shop.example', 'Hidden spam comment.', '2024-02-03', false);
+insert into "ArticleComments" ("ArticleID", "ArticleTitle", "UserName", "Email", "Content", "ParentCommentsId", "CreateTime", "IsVisible")
+select "ArticleID", "ArticleTitle", 'Jane Doe', 'jane@shop.example', 'Glad it helped.', "ArticleCommentsID", '2024-02-04', true
+from "ArticleComments" where "Content" = 'Very clear, thanks.';
+
+-- simple: an advert with its pictures (English, Chinese) for Advert/GetAdvert; coupons for Coupon/GetCouponList and
+-- Coupon/CheckAndGetCoupon: 10% off, 10 USD off from 100 USD, one expired and one given to the sales user only.
+insert into "Advert" ("AdvertID", "SerialNo", "AdvertName", "AdvertCode", "AdvertType", "Desc", "Width", "Height", "IsEnabled", "CreateTime") values
+('a2000000-0000-0000-0000-000000000001', 1, 'Home banner', 'HomeBanner', 'Banner', 'Top of the home page', 1920, 400, true, now());
+insert into "AdvertMap" ("MapID", "AdvertID", "SerialNo", "Language", "PicUrl", "LinkUrl", "Title", "IsEnabled") values
+('a2100000-0000-0000-0000-000000000001', 'a2000000-0000-0000-0000-000000000001', 2, 'English', '/upload/advert/new-parts.jpg', '/products', 'New parts every week', true),
+('a2100000-0000-0000-0000-000000000002', 'a2000000-0000-0000-0000-000000000001', 1, 'English', '/upload/advert/free-shipping.jpg', '/help/shipping', 'Free shipping from 500 USD', true),
+('a2100000-0000-0000-0000-000000000003', 'a2000000-0000-0000-0000-000000000001', 1, 'Chinese', '/upload/advert/new-parts-cn.jpg', '/products', '每周新品', true);
+insert into "Coupon" ("CouponID", "CouponCode", "CouponName", "CouponType", "FaceAmount", "MinimumCharge", "Discount", "CreateTime", "EffectiveTime", "ExpirationTime", "Description", "IsEnabled") values
+('a3000000-0000-0000-0000-000000000001', 'SAVE10', '10% off', 1, 0, 0, 9, now(), now() - interval '1 day', now() + interval '10 years', '10% off the goods', true),
+('a3000000-0000-0000-0000-000000000002', 'MINUS10', '10 USD off', 2, 10, 100, 0, now(), now() - interval '1 day', now() + interval '10 years', '10 USD off from 100 USD', true),
+('a3000000-0000-0000-0000-000000000003', 'OLD5', '5 USD off (expired)', 2, 5, 50, 0, now(), now() - interval '2 years', now() - interval '1 year', 'Expired', true),
+('a3000000-0000-0000-0000-000000000004', 'SALES20', '20 USD off for one customer', 2, 20, 100, 0, now(), now() - interval '1 day', now() + interval '10 years', 'Given to one customer', true);
+insert into "CouponLink" ("UserID", "CouponID", "CreateTime", "UserName") values
+('a1000000-0000-0000-0000-000000000001', 'a3000000-0000-0000-0000-000000000004', now(), 'sales@shop.example');
+
+-- catalogue: curated categories, brands, products and modules, consistent with stubs/catalogue/data.json
+-- (categories 1/11/12/13, 2/21/22, 3/31; brands 101-106; products 1001-1010)
+insert into "Category" ("ID", "CategoryName", "Define", "ArticleIDs") values
+(1, 'Integrated Circuits (ICs)', 'Microcontrollers, op amps and voltage regulators from leading makers.', 'e0000000-0000-0000-0000-000000000002'),
+(2, 'Discrete Semiconductor Products', '', ''),
+(3, 'Capacitors', '', '');
+insert into "CategoryFAQ" ("CategoryID", "SortNo", "Question", "Answer") values
+(1, 1, 'Are all ICs RoHS compliant?', 'Every IC listed here is RoHS compliant.');
+insert into "CategoryRelated" ("CategoryID", "Related") values
+(1, 'Discrete Semiconductor Products');
+insert into "CategoryPopularProduct" ("CategoryID", "ProductID", "MFG", "PartNo") values
+(1, 1001, 'Texas Instruments', 'LM358DR'),
+(1, 1004, 'STMicroelectronics', 'STM32F103C8T6');
+insert into "CategoryRelation" ("NewID", "OldID", "ParentID", "StandName", "CustomName", "CategoryName") values
+(1, '5a000000-0000-0000-0000-000000000001', null, 'integrated-circuits-ics', 'integrated-circuits-ics', 'Integrated Circuits (ICs)'),
+(2, '5a000000-0000-0000-0000-000000000002', null, 'discrete-semiconductor-products', 'discretes', 'Discrete Semiconductor Products');
+insert into "CustomCategory" ("CategoryID", "CategoryName", "StandCategory", "IconPath", "InNavigation", "InPopular", "CreateTime", "UpdateTime") values
+(1, 'Integrated Circuits (ICs)', 'integrated-circuits-ics', 'icon/ics.png', true, true, now(), now()),
+(2, 'Discrete Semiconductor Products', 'discrete-semiconductor-products', 'icon/discretes.png', true, false, now(), now()),
+(3, 'Capacitors', 'capacitors', 'icon/capacitors.png', false, true, now(), now());
+insert into "CustomManufacturer" ("MfgID", "SerialNo", "MfgName", "InNavigation", "InFeatured", "CreateTime", "UpdateTime") values
+(101, 1, 'Texas Instruments', true, true, now(), now()),
+(102, 2, 'STMicroelectronics', true, true, now(), now()),
+(105, 3, 'Murata Electronics', false, true, now(), now());
+insert into "ManufacturerRelation" ("NewID", "OldID", "StandName", "CustomName", "MfgName") values
+(101, 1, 'texas-instruments', 'texas-instruments', 'Texas Instruments'),
+(102, 2, 'stmicroelectronics', 'stmicroelectronics', 'STMicroelectronics');
+insert into "RedirectUrl" ("ID", "Type", "CreateTime", "CustomName", "RedirectCustomName") values
+('5b000000-0000-0000-0000-000000000001', 2, now(), 'freescale', 'nxp-usa-inc');
+insert into "TDKConfig" ("TDKID", "TDKCode", "TDKName", "TDKType", "CreateTime") values
+('5c000000-0000-0000-0000-000000000001', 'MFDDetail', 'Manufacturer detail', 1, now());
+insert into "TDKMap" ("MapID", "TDKID", "CustomName", "MFG", "Description", "CreateTime") values
+('5d000000-0000-0000-0000-000000000001', '5c000000-0000-0000-0000-000000000001', 'texas-instruments', 'Texas Instruments', 'Texas Instruments: op amps, regulators and more, in stock.', now());
+insert into "CustomProduct" ("ProductID", "PartNo", "MFG", "IsFeatured", "IsHot", "IsNew", "CategoryID", "CategoryName", "CreateTime", "UpdateTime") values
+(1001, 'LM358DR', 'Texas Instruments', true, false, false, 1, 'Integrated Circuits (ICs)', now(), now()),
+(1003, 'LM317T', 'Texas Instruments', false, true, false, 1, 'Integrated Circuits (ICs)', now(), now()),
+(1004, 'STM32F103C8T6', 'STMicroelectronics', true, true, false, 1, 'Integrated Circuits (ICs)', now(), now()),
+(1007, '2N7002', 'onsemi', true, false, false, 2, 'Discrete Semiconductor Products', now(), now()),
+(1010, 'GRM188R71H104KA93D', 'Murata Electronics', false, true, false, 3, 'Capacitors', now(), now());
+insert into "Module" ("ModuleID", "Title", "PicUrl", "LinkUrl", "IsEnabled") values
+(1, 'Microcontrollers', 'module/mcu.png', '/module/1', true),
+(2, 'Old offers', 'module/old.png', '/module/2', false);
+insert into "ModuleMap" ("ModuleID", "Language", "Title", "Description", "IsEnabled") values
+(1, 'English', '32-bit microcontrollers', 'ARM Cortex-M parts from ST and NXP.', true),
+(2, 'English', 'Old offers', 'No longer shown.', true);
+insert into "ModuleProduct" ("ModuleID", "ProductID", "PartNo", "MFG") values
+(1, 1004, 'STM32F103C8T6', 'STMicroelectronics'),
+(1, 1005, 'STM32F030F4P6', 'STMicroelectronics'),
+(1, 1006, 'MKL25Z128VLK4', 'NXP USA Inc.'),
+(2, 1002, 'LM358N', 'Texas Instruments');
+insert into "PopularSearches" ("ProductID", "PartNo", "MFG", "CreateTime") values
+(1001, 'LM358DR', 'Texas Instruments', now()),
+(1004, 'STM32F103C8T6', 'STMicroelectronics', now()),
+(1009, '1N4007', 'onsemi', now());
+insert into "RegionProduct" ("ProductID", "PartNo", "MFG") values
+(1001, 'LM358DR', 'Texas Instruments'),
+(1005, 'STM32F030F4P6', 'STMicroelectronics'),
+(1008, 'BSS138', 'onsemi'),
+(1010, 'GRM188R71H104KA93D', 'Murata Electronics');

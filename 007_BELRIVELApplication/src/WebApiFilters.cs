@@ -65,4 +65,23 @@ namespace BELRIVEL.Application
 			context.ExceptionHandled = true;
 		}
 	}
+
+	/// <summary>
+	/// 操作签名：执行接口前记操作日志（操作名、用户、请求路径及参数）
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Method)]
+	public class OptSignatureAttribute : Attribute, IActionFilter
+	{
+		public string OptName { get; set; }
+
+		public void OnActionExecuting(ActionExecutingContext context)
+		{
+			var userName = (context.HttpContext.User.Identity as Valrelio.Entity.CustomIdentity)?.Name;
+			OptLogger.Log($"{OptName} {userName} {context.HttpContext.Request.Method} {context.HttpContext.Request.Path}", context.ActionArguments);
+		}
+
+		public void OnActionExecuted(ActionExecutedContext context)
+		{
+		}
+	}
 }

@@ -13,6 +13,9 @@ namespace BELRIVEL.WebApi.Tests;
 /// <summary>One start of the real program (Program.Main) shared by all tests, against the services that .ci/run starts.</summary>
 public class ApiFixture : WebApplicationFactory<Program>
 {
+	// Program also has CreateHostBuilder (the Startup path), which the factory would otherwise prefer to Program.Main
+	protected override Microsoft.Extensions.Hosting.IHostBuilder CreateHostBuilder() => null;
+
 	public static readonly string Db = Environment.GetEnvironmentVariable("ConnectionStrings__BusConnection") ?? "Host=127.0.0.1;Port=5432;Database=belrivel;Username=belrivel;Password=belrivel";
 
 	public HttpClient Client(string token = null)

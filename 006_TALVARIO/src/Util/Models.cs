@@ -135,12 +135,3 @@ public class EntityChangeTrackingItemAttribute : Attribute
 		SubItemType = subItemType;
 	}
 }
-
-/// <summary>
-/// 操作签名：记录操作日志时的操作名
-/// </summary>
-[AttributeUsage(AttributeTargets.Class | AttributeTargets.Method)]
-public class OptSignatureAttribute : Attribute
-{
-	public string OptName { get; set; }
-}

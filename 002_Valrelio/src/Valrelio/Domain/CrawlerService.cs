@@ -78,7 +78,7 @@ namespace Valrelio.Domain
             var today = DateTime.Now.Date;
             var visitKey = "IPVisits:" + today.ToString("yyyyMMdd") + ":" + ip;
             var visits = (RedisHelper.Exists(visitKey) ? RedisHelper.Get<int>(visitKey) : 0) + 1;
-            RedisHelper.Set(visitKey, visits, false, 0, TimeSpan.FromDays(5));
+            RedisHelper.Set(visitKey, visits, false, -1, TimeSpan.FromDays(5));
             if (setting.MaxVisitsPerIPDay.ToInt32() > 0 && visits > setting.MaxVisitsPerIPDay.ToInt32())
             {
                 if (setting.AutoAddCrawler.ToBooleanHasNull())
@@ -130,7 +130,7 @@ namespace Valrelio.Domain
             result.IsBlack = await db.Query<Crawler>().FirstOrDefaultAsync(a => a.IP == ip) != null;
             if (result.Success && !result.IsBlack)
             {
-                RedisHelper.Set("SiteVerified:" + ip, 1, false, 0, TimeSpan.FromDays(5));
+                RedisHelper.Set("SiteVerified:" + ip, 1, false, -1, TimeSpan.FromDays(5));
             }
             return result;
         }
