@@ -36,9 +36,6 @@ public class AccountTests(ApiFixture api)
 			.Select(f => File.ReadAllText(f.FullName)).Where(t => t.Contains($"To: {to}")).Select(t => t.Replace("=\r\n", "").Replace("=\n", "")).FirstOrDefault();
 	}
 
-	/// <summary>A field of a returned object, whatever the letter case of the serializer.</summary>
-	static string F(JToken obj, params string[] path) => (string)path.Aggregate(obj, (o, name) => ((JObject)o).GetValue(name, StringComparison.OrdinalIgnoreCase));
-
 	static string Token(HttpResponseMessage response) => response.Headers.TryGetValues("Authorization", out var v) ? string.Join("", v) : null;
 
 	static Task<JToken> Json(HttpResponseMessage response) => ApiFixture.Json(response);
@@ -63,7 +60,7 @@ public class AccountTests(ApiFixture api)
 	{
 		var (userName, token) = await api.SignedInUser();
 		Assert.Equal(1, Scalar("select \"Status\" from \"User\" where \"UserName\" = @p0", userName));
-		Assert.Equal(userName, F(await api.GetJson("/api/Account/getidentity", token), "userName"));
+		Assert.Equal(userName, (string)(await api.GetJson("/api/Account/getidentity", token))["userName"]);
 	}
 
 	[Fact]
@@ -71,7 +68,7 @@ public class AccountTests(ApiFixture api)
 	{
 		var (userName, _) = await api.SignedInUser();
 		var token = Token(await Login(userName, Pwd));
-		Assert.Equal(userName, F(await api.GetJson("/api/Account/getidentity", token), "userName"));
+		Assert.Equal(userName, (string)(await api.GetJson("/api/Account/getidentity", token))["userName"]);
 	}
 
 	[Fact]
@@ -81,11 +78,11 @@ public class AccountTests(ApiFixture api)
 		var response = await api.Client(token).PostAsync("/api/Account/ChangePasswordAsync", ApiFixture.Body(new { OldPassword = Pwd, NewPassword = "N3wPassword!" }));
 		var newToken = Token(response);
 		Assert.Equal(401, (int)(await api.GetJson("/api/Account/getidentity", token))["code"]);
-		Assert.Equal(userName, F(await api.GetJson("/api/Account/getidentity", newToken), "userName"));
-		Assert.NotNull(Token(await Login(userName, "N3wPassword!")));
-		Assert.Null(Token(await Login(userName, Pwd)));
+		Assert.Equal(userName, (string)(await api.GetJson("/api/Account/getidentity", newToken))["userName"]);
 		var wrongOld = await api.PostJson("/api/Account/ChangePasswordAsync", new { OldPassword = "Wrong0ld!", NewPassword = "Other0ne!" }, newToken);
 		Assert.Equal("The old password is incorrect.", (string)wrongOld["message"]);
+		Assert.NotNull(Token(await Login(userName, "N3wPassword!")));
+		Assert.Null(Token(await Login(userName, Pwd)));
 	}
 
 	[Fact]
@@ -105,7 +102,7 @@ public class AccountTests(ApiFixture api)
 		Assert.Contains(code, LastMail(userName));
 		var reset = new { UserName = userName, Token = code, NewPassword = "Res3tPass!", ConfirmPassword = "Res3tPass!" };
 		var token = Token(await api.Client().PostAsync("/api/Account/ResetPassword", ApiFixture.Body(reset)));
-		Assert.Equal(userName, F(await api.GetJson("/api/Account/getidentity", token), "userName"));
+		Assert.Equal(userName, (string)(await api.GetJson("/api/Account/getidentity", token))["userName"]);
 		Assert.NotNull(Token(await Login(userName, "Res3tPass!")));
 		Assert.Equal("The reset code is invalid or has expired.", (string)(await api.PostJson("/api/Account/ResetPassword", reset))["message"]);
 	}
@@ -129,12 +126,12 @@ public class AccountTests(ApiFixture api)
 	{
 		var (userName, token) = await api.SignedInUser();
 		var profile = await api.GetJson("/api/Account/Profile", token);
-		Assert.Equal(userName, F(profile, "user", "userName"));
-		Assert.Equal("Co " + userName, F(profile, "company", "companyName"));
-		Assert.Null(F(profile, "user", "passwordHash"));
+		Assert.Equal(userName, (string)profile["user"]["userName"]);
+		Assert.Equal("Co " + userName, (string)profile["company"]["companyName"]);
+		Assert.Null((string)profile["user"]["passwordHash"]);
 		var saved = await api.PostJson("/api/Account/SaveUser", new { NickName = "Renamed", Telephone = "5550199", Status = 2, UserName = "other@example.com" }, token);
-		Assert.Equal("Renamed", F(saved, "nickName"));
-		Assert.Equal(userName, F(await api.GetJson("/api/Account/Profile", token), "user", "userName"));
+		Assert.Equal("Renamed", (string)saved["nickName"]);
+		Assert.Equal(userName, (string)(await api.GetJson("/api/Account/Profile", token))["user"]["userName"]);
 		Assert.Equal(1, Scalar("select \"Status\" from \"User\" where \"UserName\" = @p0", userName));
 	}
 
@@ -151,7 +148,7 @@ public class AccountTests(ApiFixture api)
 		Assert.Equal("ok", await bind.Content.ReadAsStringAsync());
 		var signIn = await api.Client().PostAsync("/api/Account/VerifyThirdPartToken", ApiFixture.Body(check));
 		Assert.Equal("true", await signIn.Content.ReadAsStringAsync());
-		Assert.Equal(userName, F(await api.GetJson("/api/Account/getidentity", Token(signIn)), "userName"));
+		Assert.Equal(userName, (string)(await api.GetJson("/api/Account/getidentity", Token(signIn)))["userName"]);
 	}
 
 	[Fact]

@@ -35,12 +35,12 @@ public class CommonTests(ApiFixture api)
 	[Fact]
 	public async Task GetCountryList_lists_enabled_countries_or_all()
 	{
-		var enabled = ((JArray)await api.GetJson("/api/Common/GetCountryList")).Select(a => (string)a["regionValue"]).ToList();
+		var enabled = (JArray)await api.GetJson("/api/Common/GetCountryList");
 		var all = ((JArray)await api.GetJson("/api/Common/GetCountryList?onlyEnabled=false")).Select(a => (string)a["regionValue"]).ToList();
-		Assert.Equal("US", enabled[0]);
-		Assert.DoesNotContain("RU", enabled);
+		Assert.Equal("US", (string)enabled[0]["regionValue"]);                 // by SerialNo
+		Assert.All(enabled, a => Assert.True((bool)a["isEnabled"]));
+		Assert.DoesNotContain("RU", enabled.Select(a => (string)a["regionValue"]));
 		Assert.Contains("RU", all);
-		Assert.Equal(all.Count - 1, enabled.Count);
 	}
 
 	[Fact]

@@ -8,6 +8,7 @@ using Npgsql;
 using TALVARIO.Util;
 using Valrelio.Domain;
 using Valrelio.Entity;
+using Valrelio.Entity.Dtos.OutputDtos;
 using Xunit;
 
 namespace BELRIVEL.WebApi.Tests;
@@ -111,9 +112,11 @@ public class CrawlerLogTests(ApiFixture api)
 	[Fact]
 	public async Task Claimed_Googlebot_is_checked_only_when_VerifyBot_is_set()
 	{
-		var ip = NewIP();
-		var setting = RedisHelper.Get<Setting>("Setting");
+		// the check looks the IP up in reverse: loopback is answered from /etc/hosts, so no query leaves the machine
+		var ip = "127.0.0.1";
+		Scalar("delete from \"CrawlerList\" where \"IP\" = @p0", ip);
 		Assert.Equal("", await Check(Visitor(ip, "Mozilla/5.0 (compatible; Googlebot/2.1)")));
+		var setting = RedisHelper.Get<Setting>("Setting");
 		try
 		{
 			setting.VerifyBot = true;
@@ -136,7 +139,7 @@ public class CrawlerLogTests(ApiFixture api)
 		Assert.Equal("", await response.Content.ReadAsStringAsync());
 		using (var scope = api.Services.CreateScope())
 		{
-			var log = Assert.Single(scope.ServiceProvider.GetRequiredService<LogService>().GetClientSideErrorLogListPage(new ClientSideErrorLogQueryViewModel { Message = message, PageIndex = 1, PageSize = 10 }).ResultList);
+			var log = Assert.Single(scope.ServiceProvider.GetRequiredService<LogService>().GetClientSideErrorLogListPage(new ClientSideErrorLogQueryViewModel { Message = message }).ResultList);
 			Assert.Equal(("WARN", "TypeError: x is undefined", "/product/1"), (log.Level, log.Exception, log.RequestUrl));
 		}
 		var empty = await api.Client().PostAsync("/api/Log/LogClientSideError", new StringContent("", System.Text.Encoding.UTF8, "application/json"));
