@@ -7,6 +7,7 @@ using Newtonsoft.Json.Linq;
 using Npgsql;
 using TALVARIO.Util;
 using Xunit;
+using static BELRIVEL.WebApi.Tests.ApiFixture;
 
 namespace BELRIVEL.WebApi.Tests;
 
@@ -18,15 +19,6 @@ public class AccountTests(ApiFixture api)
 	static string NewName() => $"a{Guid.NewGuid():N}@example.com";
 
 	static object RegisterBody(string userName, string company = null) => new { UserName = userName, Password = Pwd, Contact = "Acc Tester", CompanyName = company ?? "Co " + userName, Country = "US", Telephone = "5550100" };
-
-	static object Scalar(string sql, params object[] args)
-	{
-		using var conn = new NpgsqlConnection(ApiFixture.Db);
-		conn.Open();
-		using var cmd = new NpgsqlCommand(sql, conn);
-		for (var i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("p" + i, args[i]);
-		return cmd.ExecuteScalar();
-	}
 
 	/// <summary>The text of the newest mail sent to this address (quoted-printable soft breaks joined).</summary>
 	static string LastMail(string to)

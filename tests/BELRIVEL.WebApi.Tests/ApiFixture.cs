@@ -37,15 +37,19 @@ public class ApiFixture : WebApplicationFactory<Program>
 
 	public async Task<JToken> PostJson(string url, object body, string token = null) => await Json(await Client(token).PostAsync(url, Body(body)));
 
-	/// <summary>The verification code that sign-up stored (and mailed) for this account.</summary>
-	public static string VerifyCode(string userName)
+	/// <summary>Runs one SQL statement with parameters @p0, @p1, … and returns the first value.</summary>
+	public static object Scalar(string sql, params object[] args)
 	{
 		using var conn = new NpgsqlConnection(Db);
 		conn.Open();
-		using var cmd = new NpgsqlCommand("select \"VerifyCode\" from \"VerifyInfo\" where \"UserAccount\" = @u order by \"CreateTime\" desc limit 1", conn);
-		cmd.Parameters.AddWithValue("u", userName);
-		return (string)cmd.ExecuteScalar();
+		using var cmd = new NpgsqlCommand(sql, conn);
+		for (var i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("p" + i, args[i]);
+		return cmd.ExecuteScalar();
 	}
+
+	/// <summary>The verification code that sign-up stored (and mailed) for this account.</summary>
+	public static string VerifyCode(string userName) =>
+		(string)Scalar("select \"VerifyCode\" from \"VerifyInfo\" where \"UserAccount\" = @p0 order by \"CreateTime\" desc limit 1", userName);
 
 	/// <summary>Signs up a new account, verifies it with the stored code and returns the sign-in token.</summary>
 	public async Task<(string UserName, string Token)> SignedInUser(string password = "Passw0rd!")

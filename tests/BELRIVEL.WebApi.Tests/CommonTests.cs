@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Npgsql;
 using Xunit;
+using static BELRIVEL.WebApi.Tests.ApiFixture;
 
 namespace BELRIVEL.WebApi.Tests;
 
@@ -14,15 +15,6 @@ namespace BELRIVEL.WebApi.Tests;
 [Collection("api")]
 public class CommonTests(ApiFixture api)
 {
-	static object Scalar(string sql, params object[] args)
-	{
-		using var conn = new NpgsqlConnection(ApiFixture.Db);
-		conn.Open();
-		using var cmd = new NpgsqlCommand(sql, conn);
-		for (var i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("p" + i, args[i]);
-		return cmd.ExecuteScalar();
-	}
-
 	async Task<string> Get(string url, string currency = null)
 	{
 		var client = api.Client();

@@ -10,6 +10,7 @@ using Valrelio.Domain;
 using Valrelio.Entity;
 using Valrelio.Entity.Dtos.OutputDtos;
 using Xunit;
+using static BELRIVEL.WebApi.Tests.ApiFixture;
 
 namespace BELRIVEL.WebApi.Tests;
 
@@ -17,15 +18,6 @@ namespace BELRIVEL.WebApi.Tests;
 [Collection("api")]
 public class CrawlerLogTests(ApiFixture api)
 {
-	static object Scalar(string sql, params object[] args)
-	{
-		using var conn = new NpgsqlConnection(ApiFixture.Db);
-		conn.Open();
-		using var cmd = new NpgsqlCommand(sql, conn);
-		for (var i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("p" + i, args[i]);
-		return cmd.ExecuteScalar();
-	}
-
 	static string NewIP() { var b = Guid.NewGuid().ToByteArray(); return $"10.{b[0]}.{b[1]}.{b[2] % 250 + 1}"; }
 
 	HttpClient Visitor(string ip, string userAgent = "Mozilla/5.0")

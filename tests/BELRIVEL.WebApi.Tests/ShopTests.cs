@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Npgsql;
 using Xunit;
+using static BELRIVEL.WebApi.Tests.ApiFixture;
 
 namespace BELRIVEL.WebApi.Tests;
 
@@ -13,15 +14,6 @@ namespace BELRIVEL.WebApi.Tests;
 [Collection("api")]
 public class ShopTests(ApiFixture api)
 {
-	static object Scalar(string sql, params object[] args)
-	{
-		using var conn = new NpgsqlConnection(ApiFixture.Db);
-		conn.Open();
-		using var cmd = new NpgsqlCommand(sql, conn);
-		for (var i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("p" + i, args[i]);
-		return cmd.ExecuteScalar();
-	}
-
 	static string Unique() => Guid.NewGuid().ToString("N")[..12];
 
 	async Task<string> Post(string url, object body, string token = null) => await (await api.Client(token).PostAsync(url, ApiFixture.Body(body))).Content.ReadAsStringAsync();
