@@ -34,7 +34,7 @@ public class CatalogueTests(ApiFixture api)
 		Assert.Equal(header.ToString(), (await Get("/api/Category/GetCategoryList")).ToString());
 
 		var banner = await Get("/api/Category/NavigationForBanner");
-		Assert.Equal(1, (int)banner.Single()["categoryID"]);
+		Assert.Equal(new[] { 1, 2 }, banner.Select(c => (int)c["categoryID"]));
 		Assert.Equal("icon/ics.png", (string)banner[0]["iconPath"]);
 		Assert.Equal(3, banner[0]["childList"].Count());
 	}

@@ -1,7 +1,8 @@
 /*
  * Account, menu, category, task and status kinds named across the services and controllers.
  * AccountType.Customer and CategoryLocation.HeaderMenu are 0 because the controllers pass them
- * as a count, where 0 means "all".
+ * as a count, where 0 means "all"; HomeWin is the count of featured parents on the home page
+ * (CategoryService.GetCategoryList's example: 6).
  */
 namespace Valrelio.Entity
 {
@@ -23,7 +24,7 @@ namespace Valrelio.Entity
         /// <summary>
         /// 首页橱窗
         /// </summary>
-        HomeWin = 1
+        HomeWin = 6
     }
 
     public enum CompanyCategoryEnum
