@@ -22,6 +22,8 @@ namespace Valrelio.Domain
     {
         public AddressService addressService { get; set; }
 
+        public DictService dictService { get; set; }
+
         public AdminAuthenticator adminAuthenticator { get; set; }
 
         public MemberAuthenticator memberAuthenticator { get; set; }
@@ -171,8 +173,7 @@ namespace Valrelio.Domain
             {
                 return 0;
             }
-            var dictList = RedisHelper.Exists("Dictionary") ? RedisHelper.Get<List<DictLine>>("Dictionary") : DbContext.Query<DictLine>().ToList();
-            var line = dictList.FirstOrDefault(a => a.DictCode == "HandlingCharge" && string.Equals(a.DictValue, paymentMethod, StringComparison.OrdinalIgnoreCase));
+            var line = dictService.GetDictLineList("HandlingCharge").FirstOrDefault(a => string.Equals(a.DictValue, paymentMethod, StringComparison.OrdinalIgnoreCase));
             if (line == null)
             {
                 return 0;

@@ -45,10 +45,10 @@ namespace Valrelio.Domain
             var db = context.RequestServices.GetRequiredService<BusContext>();
             if (ip.IsEmpty())
             {
-                ip = IPHelper.GetTrueIP().Split(',')[0].Trim();
+                ip = IPHelper.GetTrueIP();
             }
             var userAgent = context.Request.Headers["User-Agent"].ToString();
-            var setting = RedisHelper.Exists("Setting") ? RedisHelper.Get<Setting>("Setting") : db.Query<Setting>().FirstOrDefault();
+            var setting = context.RequestServices.GetRequiredService<DataAccessor>().GetSetting();
 
             if (sid.IsNotEmpty())
             {
@@ -111,7 +111,7 @@ namespace Valrelio.Domain
         public async Task<SiteVerifyRes> ExecuteSiteVerify(string token)
         {
             var context = HttpContextBase.Current;
-            var ip = IPHelper.GetTrueIP().Split(',')[0].Trim();
+            var ip = IPHelper.GetTrueIP();
             var param = new SiteVerifyParam
             {
                 secret = Globals.Configuration["SiteVerify:Secret"],
@@ -156,19 +156,19 @@ namespace Valrelio.Domain
             }
         }
 
+        /// <summary>
+        /// 加入爬虫名单（调用前已确认该IP不在名单中）
+        /// </summary>
         private static async Task AddCrawler(BusContext db, string ip, string userAgent, string remark)
         {
-            if (await db.Query<Crawler>().FirstOrDefaultAsync(a => a.IP == ip) == null)
+            await db.InsertAsync(new Crawler
             {
-                await db.InsertAsync(new Crawler
-                {
-                    ID = Guid.NewGuid(),
-                    IP = ip,
-                    UserAgent = userAgent,
-                    Remark = remark,
-                    CreateTime = DateTime.Now
-                });
-            }
+                ID = Guid.NewGuid(),
+                IP = ip,
+                UserAgent = userAgent,
+                Remark = remark,
+                CreateTime = DateTime.Now
+            });
         }
     }
 }

@@ -1,5 +1,4 @@
-// Marker interfaces of the services (no members are called through them), and the domain
-// namespaces that TaskService, TaskJobService (Model) and ProcureService (IRepository) import without using.
+// Marker interfaces of the services (no members are called through them).
 namespace Valrelio.Domain
 {
     public interface IAddressService : IAppService { }
@@ -31,5 +30,3 @@ namespace Valrelio.Domain.IService
     public interface ISupplierService : IAppService { }
 }
 
-namespace Valrelio.Domain.Model { }
-namespace Valrelio.Domain.IRepository { }

@@ -1,0 +1,22 @@
+// Namespaces that the domain services import but from which they need no type.
+namespace Valrelio.Common { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Common.Attribute { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Common.Cache { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Common.Data { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Common.Enum { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Common.Exceptions { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Common.Extension { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Common.Http { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Common.Print { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Common.Response { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Common.Util { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Core.API { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Core.Assistant { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Core.Cache { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Core.Log { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Infrastructure { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.IDomain { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Domain.Common { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Domain.IRepository { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Domain.Model { internal static class DomainNamespaceMarker { } }
+namespace Valrelio.Domain.Utils { internal static class DomainNamespaceMarker { } }
