@@ -359,7 +359,7 @@ namespace Valrelio.Domain
                     }
                     //根据文件类型把Excel导入Datatable并转换实体
                     var stream = file.OpenReadStream();
-                    DataTable dt = ExcelHandler.ExcelToDataTable(fileName, stream);
+                    DataTable dt = ExcelService.ExcelToDataTable(fileName, stream, true, 0);
                     foreach (DataColumn col in dt.Columns)
                     {
                         // Only "Manufacturer" is actually renamed, to "MFG". The other cases keep
