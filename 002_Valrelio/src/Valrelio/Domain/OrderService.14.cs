@@ -9,7 +9,7 @@ using Valrelio.Entity.Orders.SelectInput;
 using Valrelio.Entity.Purchase.SelectInput;
 using Valrelio.Entity.ViewModel.MyOrder;
 using TALVARIO.Util;
-using Valrelio.Entity.Enums;
+using static Valrelio.Entity.Enums;
 
 namespace Valrelio.Domain
 {
@@ -73,15 +73,15 @@ namespace Valrelio.Domain
                     CreatorID = _CurrentUser.UserID,
                     CreateTime = model.CreateTime,
                     AccountNum = model.AccountNum,
-                    PaymentReceiptStatus = PaymentReceiptStatusEnum.待审核.ToInt()
+                    PaymentReceiptStatus = PaymentReceiptStatusEnum.待确认.ToInt()
                 };
                 DbContext.Insert(payments);
 
                 if (order.OrderStatus == OrderEnum.待付款.ToInt())
                 {
-                    order.OrderStatus = OrderEnum.Paid.ToInt(); //付款完成自动同意审核
+                    order.OrderStatus = OrderEnum.已付款.ToInt(); //付款完成自动同意审核
                 }
-                await DbContext.UpdateAsync<SalesOrder>(x => x.OrderID == order.OrderID, x => new SalesOrder { OrderStatus = order.OrderStatus, PaymentStatus = OrderPaymentStatusEnum.FullPaid.ToInt() });
+                await DbContext.UpdateAsync<SalesOrder>(x => x.OrderID == order.OrderID, x => new SalesOrder { OrderStatus = order.OrderStatus, PaymentStatus = OrderPaymentStatusEnum.全付.ToInt() });
 
 
                 //New:发送消息 根据订单支付方式区分站内(http)/第三方聊天(Java Web Socket|WSocket)
@@ -149,7 +149,7 @@ namespace Valrelio.Domain
             {
                 //查询订单
                 SalesOrder order = DbContext.Query<SalesOrder>().Where(x => x.OrderID == payments.SourceBillID).FirstOrDefault();
-                if (payments.PaymentType == PaymentType.Receipt.ToInt())
+                if (payments.PaymentType == PaymentType.收款.ToInt())
                 {
                     //收款
                     decimal paid = await DbContext.Query<Payments>().Where(x => x.SourceBillID == order.OrderID && x.PaymentType != (int)PaymentType.退款 && (x.PaymentReceiptStatus == 1 || x.PaymentReceiptStatus == null) && x.PaymentID != payments.PaymentID).Select(x => x.TargetAmount).SumAsync();
@@ -168,7 +168,7 @@ namespace Valrelio.Domain
                         {
                             await DbContext.UpdateAsync<SalesOrder>(x => x.OrderID == order.OrderID, x => new SalesOrder
                             {
-                                PaymentStatus = OrderPaymentStatusEnum.FullPaid.ToInt()
+                                PaymentStatus = OrderPaymentStatusEnum.全付.ToInt()
                             });
                         }
 
@@ -177,7 +177,7 @@ namespace Valrelio.Domain
                     {
                         await DbContext.UpdateAsync<SalesOrder>(x => x.OrderID == order.OrderID, x => new SalesOrder
                         {
-                            PaymentStatus = OrderPaymentStatusEnum.PartPaid.ToInt()
+                            PaymentStatus = OrderPaymentStatusEnum.部分支付.ToInt()
                         });
                     }
                 }
@@ -312,7 +312,7 @@ namespace Valrelio.Domain
 
                 await DbContext.UpdateAsync<Payments>(x => x.PaymentID == id, x => new Payments
                 {
-                    PaymentReceiptStatus = PaymentReceiptStatusEnum.已审核.ToInt()
+                    PaymentReceiptStatus = PaymentReceiptStatusEnum.已确认.ToInt()
                 });
 
                 DbContext.Session.CommitTransaction();
@@ -330,13 +330,13 @@ namespace Valrelio.Domain
         public async Task<bool> PaymentSync(Guid id)
         {
             SalesOrder order = (await DbContext.GetByIdAsync<SalesOrder>(id)).CheckNotNull("订单ID不存在，请重试");
-            if (order.PaymentStatus != OrderPaymentStatusEnum.FullPaid.ToInt())
+            if (order.PaymentStatus != OrderPaymentStatusEnum.全付.ToInt())
             {
                 decimal paid = await DbContext.Query<Payments>().Where(x => x.SourceBillID == order.OrderID && x.PaymentType != (int)PaymentType.退款 && (x.PaymentReceiptStatus == 1 || x.PaymentReceiptStatus == null)).Select(x => x.TargetAmount).SumAsync();
 
                 await DbContext.UpdateAsync<SalesOrder>(x => x.OrderID == order.OrderID, x => new SalesOrder
                 {
-                    PaymentStatus = OrderPaymentStatusEnum.FullPaid.ToInt()
+                    PaymentStatus = OrderPaymentStatusEnum.全付.ToInt()
                 });
             }
             return true;

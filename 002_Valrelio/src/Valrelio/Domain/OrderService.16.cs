@@ -20,9 +20,9 @@ namespace Valrelio.Domain
         {
             // Only after-sales cases whose state is above Cancel are listed, so cancelled cases
             // never appear whatever StateList asks for.
-            var query = DbContext.Query<AfterSales>().Where(x => x.State > AfterSalesStateEnum.Cancelled.ToInt());
+            var query = DbContext.Query<AfterSales>().Where(x => x.State > AfterSalesStateEnum.Cancel.ToInt());
 
-            if (_CurrentUser.UserType == UserType.Saler)
+            if (_CurrentUser.UserType == UserType.SaleUser)
             {
                 // Sales users see only cases whose SalesId is among the user IDs authorised for
                 // them. Other user types are not limited by salesperson.
@@ -155,7 +155,7 @@ namespace Valrelio.Domain
             //1 未收款的作废不提示
             //2 备货中,挂起中,不论什么方式有入库单的话,提示
             //3 已收款
-            if (order.State != (int)OrderStateEnum.NoPay)
+            if (order.State != OrderStateEnum.NoPay)
             {
                 // The warehouse intake flow check applies only to orders that have left the NoPay
                 // state.
@@ -164,7 +164,7 @@ namespace Valrelio.Domain
                 if (isExistEnterFlow)
                 {
                     //挂起中,备货中
-                    if (order.State == (int)OrderStateEnum.Hang || order.State == (int)OrderStateEnum.Preparing)
+                    if (order.State == OrderStateEnum.Hang || order.State == OrderStateEnum.Preparing)
                     {
                         // Orders that are hanging or in preparation cannot be voided once an
                         // intake flow exists.

@@ -103,7 +103,7 @@ namespace Valrelio.Domain
                     ShipmentMethod = model.ShipmentMethod,
                     UseAccount = model.UseAccount,
                     ExpressAccount = StringExt.ToBooleanHasNull(model.UseAccount) ? model.ExpressAccount : null,
-                    OrderStatus = OrderEnum.待审核.ToInt() //等待审核
+                    OrderStatus = OrderEnum.WaitAudit.ToInt() //等待审核
                 };
 
                 order.OrderDate = DateTime.Now.Date;
@@ -113,8 +113,8 @@ namespace Valrelio.Domain
 
                 // 币种
                 order.Currency = _Currency;
-                order.ExchangeRate = _commonService.CalcExchangeRate(_Currency, Currency.USD.ToString());
-                order.CNYExchangeRate = _commonService.CalcExchangeRate(_Currency, Currency.CNY.ToString());
+                order.ExchangeRate = _commonService.CalcExchangeRate(_Currency, Currency.美元.ToString());
+                order.CNYExchangeRate = _commonService.CalcExchangeRate(_Currency, Currency.人民币.ToString());
 
                 // 创建用户
                 order.CreatorID = _CurrentUser.UserID;
@@ -314,7 +314,7 @@ namespace Valrelio.Domain
                     Order = orderEx,
                     CompanyName = compToCheck.CompanyName,
                     Contact = compToCheck.Contact,
-                    Country = _commonService.GetCountryNameByCode(compToCheck.Country, null, Language.English),
+                    Country = _commonService.GetCountryNameByCode(compToCheck.Country, null, Language.EN),
                     Email = orderEx.CreateAccount,
                     Telephone = compToCheck.Telephone,
                     Remark = orderEx.CRemark
@@ -353,7 +353,7 @@ namespace Valrelio.Domain
                 DataSyncModel dataModel = new DataSyncModel
                 {
                     RequestType = 2,
-                    RequestTypeName = DataSyncEnum.Order.GetName(),
+                    RequestTypeName = DataSyncEnum.StoreDataAddOrder.GetName(),
                     TimeSpan = DateTime.Now.ToString(),
                     Data = syncOrderData.ToJsonString()
                 };
@@ -373,7 +373,7 @@ namespace Valrelio.Domain
 
                 string url = HttpContextBase.Current.Request.Path.ToString();
                 string jsonStr = JsonConvert.SerializeObject(model);
-                await AddBadRequest(HttpRouteEnum.Ordinary, url, jsonStr, model.Company.Country, model.Company.CompanyName, model.Company.Contact, model.Company.Email);
+                await AddBadRequest(HttpRouteEnum.StoreApi, url, jsonStr, model.Company.Country, model.Company.CompanyName, model.Company.Contact, model.Company.Email);
 
 
                 throw ex;

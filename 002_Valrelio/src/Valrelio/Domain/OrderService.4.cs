@@ -1,4 +1,3 @@
-using Valrelio.Entity.ViewModels;
 using Chloe;
 using Chloe.Query;
 using Chloe.Extension;
@@ -46,7 +45,7 @@ namespace Valrelio.Domain
                     var ipNum = DbContext.Query<SalesOrder>().Where(a => a.IPAddress.Equals(ip) && a.CreateTime >= beginTime && a.CreateTime < endtime).Count();
                     if (ipNum > 2)
                     {
-                        throw new Warning(_configData.WarningMsg.txt47, _configData.WarningMsg.title);
+                        throw new Warning(_configData.txt47, _configData.WarningMsg);
                     }
                 }
 
@@ -72,21 +71,21 @@ namespace Valrelio.Domain
 
                 //检查参数
                 if (string.IsNullOrEmpty(model.ShipmentMethod))
-                    throw new Warning(_configData.WarningMsg.txt36, _configData.WarningMsg.title);
+                    throw new Warning(_configData.txt36, _configData.WarningMsg);
                 if (TALVARIO.Util.StringExt.ToGuid(model.ShipAddressID) == Guid.Empty)
-                    throw new Warning(_configData.WarningMsg.txt34, _configData.WarningMsg.title);
+                    throw new Warning(_configData.txt34, _configData.WarningMsg);
                 if (TALVARIO.Util.StringExt.ToGuid(model.BillingAddressID) == Guid.Empty)
-                    throw new Warning(_configData.WarningMsg.txt35, _configData.WarningMsg.title);
+                    throw new Warning(_configData.txt35, _configData.WarningMsg);
 
                 AddressInfo shipAddress = _commonService.GetAddress(model.ShipAddressID);
                 if (shipAddress == null)
-                    throw new Warning(_configData.WarningMsg.txt37, _configData.WarningMsg.title);
+                    throw new Warning(_configData.txt37, _configData.WarningMsg);
 
                 AddressInfo billingAddress = _commonService.GetAddress(model.BillingAddressID);
                 if (billingAddress == null)
-                    throw new Warning(_configData.WarningMsg.txt38, _configData.WarningMsg.title);
+                    throw new Warning(_configData.txt38, _configData.WarningMsg);
                 if (model.Company == null)
-                    throw new Warning(_configData.WarningMsg.txt28, _configData.WarningMsg.title);
+                    throw new Warning(_configData.txt28, _configData.WarningMsg);
 
                 #endregion
 
@@ -96,23 +95,23 @@ namespace Valrelio.Domain
                 var company = model.Company;
                 if (string.IsNullOrEmpty(company.CompanyName))
                 {
-                    throw new Warning(_configData.Validate.txt14, _configData.Validate.title);
+                    throw new Warning(_configData.txt14, _configData.Validate);
                 }
                 if (string.IsNullOrEmpty(company.Contact))
                 {
-                    throw new Warning(_configData.Validate.txt12, _configData.Validate.title);
+                    throw new Warning(_configData.txt12, _configData.Validate);
                 }
                 if (string.IsNullOrEmpty(company.Email))
                 {
-                    throw new Warning(_configData.Validate.txt2, _configData.Validate.title);
+                    throw new Warning(_configData.txt2, _configData.Validate);
                 }
                 if (!Regex.IsMatch(company.Email, @"^(\w-*\.*)+@(\w-?){1,30}(\.\w{2,})+$"))
                 {
-                    throw new Warning(_configData.Validate.txt3, _configData.Validate.title);
+                    throw new Warning(_configData.txt3, _configData.Validate);
                 }
                 if (string.IsNullOrEmpty(company.Country))
                 {
-                    throw new Warning(_configData.Validate.txt16, _configData.Validate.title);
+                    throw new Warning(_configData.txt16, _configData.Validate);
                 }
 
                 _commonService.CheckCompanyBlack(company.CompanyName);
@@ -120,20 +119,20 @@ namespace Valrelio.Domain
 
                 if (model.OrderLineList == null || !model.OrderLineList.Any())//订单详情为空检查
                 {
-                    throw new Warning(_configData.WarningMsg.txt54, _configData.WarningMsg.title);
+                    throw new Warning(_configData.txt54, _configData.WarningMsg);
                 }
                 var expressList = _commonService.GetExpressList(shipAddress.Country, true);
                 if (expressList == null || expressList.Count == 0)
                 {
                     //国家编码未命中
-                    throw new Warning(_configData.WarningMsg.txt39, _configData.WarningMsg.title);
+                    throw new Warning(_configData.txt39, _configData.WarningMsg);
                 }
                 else
                 {
 
                     if (!expressList.Exists(a => a.ExpressName == model.ShipmentMethod))
                     {
-                        throw new Warning(_configData.WarningMsg.txt40, _configData.WarningMsg.title);
+                        throw new Warning(_configData.txt40, _configData.WarningMsg);
                     }
                 }
 
@@ -195,8 +194,8 @@ namespace Valrelio.Domain
                     OrderSource = (int)OrderSourceEnum.官网,
                     CRemark = model.CRemark,
                     Currency = this._Currency,
-                    ExchangeRate = _commonService.CalcExchangeRate(this._Currency, Currency.USD.ToString()),
-                    CNYExchangeRate = _commonService.CalcExchangeRate(this._Currency, Currency.CNY.ToString()),
+                    ExchangeRate = _commonService.CalcExchangeRate(this._Currency, Currency.usd.ToString()),
+                    CNYExchangeRate = _commonService.CalcExchangeRate(this._Currency, Currency.cny.ToString()),
                     CreateTime = DateTime.Now,
                     IPAddress = ip,
                     CreatorID = user.UserID,
@@ -216,7 +215,7 @@ namespace Valrelio.Domain
                     EntityHandler.CopyObjToObj(shipAddress, orderShipAddress);
                     orderShipAddress.OAID = Guid.NewGuid();
                     orderShipAddress.OrderID = order.OrderID;
-                    orderShipAddress.AddressType = (int)OrderAddressTypeEnum.ShipAddress;
+                    orderShipAddress.AddressType = (int)OrderAddressTypeEnum.物流信息;
                     this.DbContext.Insert(orderShipAddress);
                 }
 
@@ -227,7 +226,7 @@ namespace Valrelio.Domain
                     EntityHandler.CopyObjToObj(billingAddress, billingShipAddress);
                     billingShipAddress.OAID = Guid.NewGuid();
                     billingShipAddress.OrderID = order.OrderID;
-                    billingShipAddress.AddressType = (int)OrderAddressTypeEnum.BillingAddress;
+                    billingShipAddress.AddressType = (int)OrderAddressTypeEnum.发票信息;
                     this.DbContext.Insert(billingShipAddress);
                 }
 
@@ -340,23 +339,23 @@ namespace Valrelio.Domain
                 }
 
                 //保存常用物流地址
-                var orgShipAddress = this.DbContext.Query<CompanyAddress>().FirstOrDefault(a => a.CompanyID == _company.CompanyID && a.AddressType == (int)OrderAddressTypeEnum.ShipAddress);
+                var orgShipAddress = this.DbContext.Query<CompanyAddress>().FirstOrDefault(a => a.CompanyID == _company.CompanyID && a.AddressType == (int)OrderAddressTypeEnum.物流信息);
                 if (orgShipAddress == null)
                 {
                     orgShipAddress = shipAddress.MapTo(new CompanyAddress());
                     orgShipAddress.ID = Guid.NewGuid();
                     orgShipAddress.CompanyID = _company.CompanyID;
-                    orgShipAddress.AddressType = (int)OrderAddressTypeEnum.ShipAddress;
+                    orgShipAddress.AddressType = (int)OrderAddressTypeEnum.物流信息;
                     this.DbContext.Insert(orgShipAddress);
                 }
                 //保存常用发票地址
-                var orgBillAddress = this.DbContext.Query<CompanyAddress>().FirstOrDefault(a => a.CompanyID == _company.CompanyID && a.AddressType == (int)OrderAddressTypeEnum.BillingAddress);
+                var orgBillAddress = this.DbContext.Query<CompanyAddress>().FirstOrDefault(a => a.CompanyID == _company.CompanyID && a.AddressType == (int)OrderAddressTypeEnum.发票信息);
                 if (orgBillAddress == null)
                 {
                     orgBillAddress = billingAddress.MapTo(new CompanyAddress());
                     orgBillAddress.ID = Guid.NewGuid();
                     orgBillAddress.CompanyID = _company.CompanyID;
-                    orgBillAddress.AddressType = (int)OrderAddressTypeEnum.BillingAddress;
+                    orgBillAddress.AddressType = (int)OrderAddressTypeEnum.发票信息;
                     this.DbContext.Insert(orgBillAddress);
                 }
 
@@ -482,8 +481,8 @@ namespace Valrelio.Domain
                 //推送正式订单通知ERP同步数据
                 var requestModel = new DataSyncModel
                 {
-                    RequestType = (int)DataSyncEnum.Order,
-                    RequestTypeName = DataSyncEnum.Order.GetName(),
+                    RequestType = (int)DataSyncEnum.订单同步,
+                    RequestTypeName = DataSyncEnum.订单同步.GetName(),
                     TimeSpan = DateTime.Now.ToString(),
                     Data = dataModel.ToJsonString()
                 };
@@ -511,7 +510,7 @@ namespace Valrelio.Domain
                 var reqUrl = HttpContextBase.Current.Request.Path.ToString();
                 var reqData = JsonConvert.SerializeObject(model);
                 //通过RequestID 进行badRequest标记
-                await this.AddBadRequest(HttpRouteEnum.Quickly, reqUrl, reqData, model.Company?.Country, model.Company?.CompanyName, model.Company?.Contact, model.Company?.Email);
+                await this.AddBadRequest(HttpRouteEnum.下单, reqUrl, reqData, model.Company?.Country, model.Company?.CompanyName, model.Company?.Contact, model.Company?.Email);
                 throw ex;
             }
             finally

@@ -113,8 +113,8 @@ namespace Valrelio.Domain
                         };
 
                         DataSyncModel requestData = new DataSyncModel();
-                        requestData.RequestType = (int)DataSyncEnum.Payment;
-                        requestData.RequestTypeName = DataSyncEnum.Payment.GetName();
+                        requestData.RequestType = (int)DataSyncEnum.PaymentsSync;
+                        requestData.RequestTypeName = DataSyncEnum.PaymentsSync.GetName();
                         requestData.TimeSpan = DateTime.Now.ToString();
                         requestData.Data = JsonHelper.ToJsonString(pmModel);
                         string key = AppSettingsConfig.GetConfigValue("StoreDataSyncKey");

@@ -1,4 +1,4 @@
-using BELRIVEL.Entity.Validation;
+using Valrelio.Entity;
 using System;
 using System.ComponentModel.DataAnnotations;
 

@@ -2,6 +2,8 @@
  * Links one article to a list of products, and separately describes one titled content column
  * attached to a product.
  */
+using Valrelio.Entity;
+
 namespace BELRIVEL.Entity
 {
     /// <summary>

@@ -3,6 +3,7 @@
  * user, company, contact and login data.
  */
 using System.Collections.Generic;
+using Valrelio.Entity;
 
 namespace BELRIVEL.Entity
 {

@@ -160,7 +160,7 @@ public partial class ProcureService : AppServiceBase, IProcureService
 				x => dto.IdList.Contains(x.Id),
 				x => new PurchaseQuoteBom
 				{
-					State = (int)PurchaseQuoteBomStateEnum.Cancelled,
+					State = (int)PurchaseQuoteBomStateEnum.已取消,
 					UpdateTime = DateTime.UtcNow
 				});
 
@@ -196,7 +196,7 @@ public partial class ProcureService : AppServiceBase, IProcureService
 			{            
 				(int)PurchaseQuoteBomStateEnum.已确认,
 				(int)PurchaseQuoteBomStateEnum.已关闭,
-				(int)PurchaseQuoteBomStateEnum.Cancelled,
+				(int)PurchaseQuoteBomStateEnum.已取消,
 				(int)PurchaseQuoteBomStateEnum.已过期
 			};
 
@@ -238,14 +238,14 @@ public partial class ProcureService : AppServiceBase, IProcureService
 	{
 		if (canceledCount == totalCount)
 		{
-			return (int)PurchaseQuoteStateEnum.Cancelled;
+			return (int)PurchaseQuoteStateEnum.已取消;
 		}
 
 		if (paddingCount == 0)
 		{
 			return confirmedCount > 0
 				? (int)PurchaseQuoteStateEnum.已确认
-				: (int)PurchaseQuoteStateEnum.Cancelled;
+				: (int)PurchaseQuoteStateEnum.已取消;
 		}
 
 		return confirmedCount > 0

@@ -34,7 +34,7 @@ namespace Valrelio.Domain.IService {
       // quote state and writes the remark.
       foreach (var item in dto.PurchaseQuoteBomIds) {
         var quoteBom = quoteBoms.FirstOrDefault(x=>x.Id== item)?? throw new Warning("采购报价单明细不存在");
-        if (quoteBom.State == PurchaseQuoteBomStateEnum.已确认.ToInt()) {
+        if (quoteBom.State == PurchaseQuoteBomStateEnum.确认.ToInt()) {
           throw new Warning("已确的不允许取消");
         }
         // Changing the loaded entity also changes its entry in quoteBoms, so the state counts
@@ -62,7 +62,7 @@ namespace Valrelio.Domain.IService {
         var quoteCount = groupInfo.GetValueOrDefault(PurchaseQuoteBomStateEnum.供应商报价.ToInt(),0)
                     + groupInfo.GetValueOrDefault(PurchaseQuoteBomStateEnum.代采购报价.ToInt(), 0);
         //已确认数
-        var canceledCount = groupInfo.GetValueOrDefault(PurchaseQuoteBomStateEnum.已确认.ToInt(), 0);
+        var canceledCount = groupInfo.GetValueOrDefault(PurchaseQuoteBomStateEnum.确认.ToInt(), 0);
         //重新判断当前报价单
         var quoteState =DetermineQuoteState(totalCount, unQuote, quoteCount, canceledCount);
         // The quote, its lines and the inquiry items are all written inside one transaction, so

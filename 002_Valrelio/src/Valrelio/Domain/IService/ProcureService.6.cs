@@ -2,6 +2,7 @@ using Valrelio.Entity;
 using Valrelio.Util;
 using TALVARIO.DB;
 using TALVARIO.Util;
+using static Valrelio.Domain.IService.PayPalService;
 
 namespace Valrelio.Domain.IService;
 public partial class ProcureService : AppServiceBase, IProcureService
@@ -35,9 +36,9 @@ public partial class ProcureService : AppServiceBase, IProcureService
 
         // Ordering by creation time fixes the tie order used when picking the least-loaded
         // manager.
-        var users = await DbContext.Query<AdminUser>().Where(p => userIds.Contains(p.UserID.Value)).OrderBy(p => p.CreateTime).ToListAsync().ConfigureAwait(false);
+        var users = await DbContext.Query<AdminUser>().Where(p => userIds.Contains(p.Id)).OrderBy(p => p.CreateTime).ToListAsync().ConfigureAwait(false);
         // Counts start at zero for every run. Work assigned in earlier runs is not weighed.
-        var usersDict = users.ToDictionary(p => p.UserID.Value, p => 0);
+        var usersDict = users.ToDictionary(p => p.Id, p => 0);
         var quotes = await DbContext.Query<PurchaseQuote>().Where(p => p.State == (int)PurchaseQuoteStateEnum.Submit).OrderBy(p => p.CreateTime).ToListAsync().ConfigureAwait(false);
         if (quotes?.Count > 0)
         {
@@ -47,7 +48,7 @@ public partial class ProcureService : AppServiceBase, IProcureService
                 // so on a tie the earlier entry wins. Example: with managers A and B and three
                 // quotes, they go to A, B, A.
                 var userId = usersDict.OrderBy(p => p.Value).FirstOrDefault().Key;
-                var user = users.First(p => p.UserID.Value == userId);
+                var user = users.First(p => p.Id == userId);
                 item.ProcureManagerId = userId;
                 // The display name is built as the user name without its mail suffix, followed by
                 // the nickname in parentheses.
@@ -69,7 +70,7 @@ public partial class ProcureService : AppServiceBase, IProcureService
                 // inquiries together. Example: after A, B, A for quotes, the first inquiry goes to
                 // B.
                 var userId = usersDict.OrderBy(p => p.Value).FirstOrDefault().Key;
-                var user = users.First(p => p.UserID.Value == userId);
+                var user = users.First(p => p.Id == userId);
                 item.ProcureManagerId = userId;
                 item.ProcureManagerName = string.Concat(user.UserName.RemoveMailSuffix(), "(", user.NickName, ")");
                 item.State = (int)InquiryStateEnum.Assign;
@@ -113,7 +114,7 @@ public partial class ProcureService : AppServiceBase, IProcureService
         for (var i = 0; i < quotes.Count; i++)
         {
             var quote = quotes[i];
-            var user = users.FirstOrDefault(x => x.UserID == quote.SalesId);
+            var user = users.FirstOrDefault(x => x.Id == quote.SalesId);
             if (user != null)
             {
                 quote.SalesName = string.Concat(user.UserName.RemoveMailSuffix(), "(", user.NickName, ")");
@@ -121,7 +122,7 @@ public partial class ProcureService : AppServiceBase, IProcureService
 
             // Only BOM lines whose state is up to and including Quoted are exported, in SortNo
             // order.
-            quote.PurchaseQuoteBoms = await DbContext.Query<PurchaseQuoteBom>().Where(x => x.PurchaseQuoteId == quote.Id && x.State <= PurchaseQuoteBomStateEnum.采购已报价.ToInt()).OrderBy(x => x.SortNo).ToListAsync();
+            quote.PurchaseQuoteBoms = await DbContext.Query<PurchaseQuoteBom>().Where(x => x.PurchaseQuoteId == quote.Id && x.State <= PurchaseQuoteBomStateEnum.Quoted.ToInt()).OrderBy(x => x.SortNo).ToListAsync();
             if (quote.PurchaseQuoteBoms == null || quote.PurchaseQuoteBoms.Count == 0)
             {
                 // A quote with no eligible lines adds no rows and does not advance the row number.
@@ -171,9 +172,9 @@ public partial class ProcureService : AppServiceBase, IProcureService
             throw new Warning("已经在备货中");
         }
 
-        var salesOrderLines = await DbContext.Query<SalesOrderLine>().Where(p => p.OrderID == salesOrder.OrderID).ToListAsync().ConfigureAwait(false);
-        var company = await DbContext.QueryByIdAsync<Company>(salesOrder.CompanyID).ConfigureAwait(false);
-        var user = await DbContext.Query<AdminUser>().FirstOrDefaultAsync(p => p.UserID == _CurrentUser.UserID).ConfigureAwait(false);
+        var salesOrderLines = await DbContext.Query<SalesOrderLine>().Where(p => p.SaleOrderId == salesOrder.Id).ToListAsync().ConfigureAwait(false);
+        var company = await DbContext.QueryByIdAsync<Company>(salesOrder.CompanyId).ConfigureAwait(false);
+        var user = await DbContext.Query<AdminUser>().FirstOrDefaultAsync(p => p.Id == Client.Id).ConfigureAwait(false);
         var sendPurchasePendings = new List<PurchasePending>();
         var revertPurchasePendings = new List<PurchasePending>();
         foreach (var item in salesOrderLines)

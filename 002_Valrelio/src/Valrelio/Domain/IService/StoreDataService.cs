@@ -84,15 +84,15 @@ namespace Valrelio.Domain.IService
             // 1,支付资金流水,2,订单,3,询价 数据同步
             switch (requestType)
             {
-                case DataSyncEnum.Payment:
+                case DataSyncEnum.资金流水:
                     //支付资金流水
                     resultDataModel = await _payPalService.PaymentSyncAsync(model);
                     break;
-                case DataSyncEnum.Order:
+                case DataSyncEnum.订单同步:
                     //订单数据同步
                     resultDataModel = await _orderService.OrderSyncAsync(model);
                     break;
-                case DataSyncEnum.RFQ:
+                case DataSyncEnum.询价同步:
                     //询价数据同步
                     resultDataModel = await _rfqService.RFQSyncAsync(model);
                     break;
