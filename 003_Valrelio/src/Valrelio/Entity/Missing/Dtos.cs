@@ -162,6 +162,9 @@ namespace Valrelio.Entity
         public string CompanyName { get; set; }
         public string Email { get; set; }
         public string Country { get; set; }
+        public string State { get; set; }
+        public string City { get; set; }
+        public string Address { get; set; }
         public string Contact { get; set; }
         public string Telephone { get; set; }
         public Guid? SalerID { get; set; }
