@@ -28,7 +28,6 @@ namespace BELRIVEL.WebApi.Controllers
         }
 
         [HttpGet("getidentity")]
-        [ApiAuthorize]
         public UserIdentity GetIdentity()
         {
             return Service.GetIdentity();
@@ -54,7 +53,6 @@ namespace BELRIVEL.WebApi.Controllers
         }
 
         [HttpPost("ChangePasswordAsync")]
-        [ApiAuthorize]
         public async Task ChangePasswordAsync(ChangePwdInputDto model)
         {
              await Service.ChangePasswordAsync(model);
@@ -80,21 +78,18 @@ namespace BELRIVEL.WebApi.Controllers
         }
 
         [HttpGet("Profile")]
-        [ApiAuthorize]
         public ProfileOutputDto Profile()
         {
             return Service.Profile();
         }
 
         [HttpPost("SaveUser")]
-        [ApiAuthorize]
         public User SaveUser(User model)
         {
             return Service.SaveUser(model);
         }
 
         [HttpPost("LogOff")]
-        [ApiAuthorize]
         public void LogOff()
         {
             Service.LogOff();

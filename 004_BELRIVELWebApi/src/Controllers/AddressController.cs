@@ -11,7 +11,6 @@ namespace BELRIVEL.WebApi.Controllers
 {
     [Route("api/[controller]")]
     [ApiController]
-    [ApiAuthorize]
     public class AddressController : WebApiBaseController<AddressService>
     {
         /// <summary>

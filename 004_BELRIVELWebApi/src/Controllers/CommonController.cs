@@ -134,7 +134,6 @@ namespace BELRIVEL.WebApi.Controllers
         /// </summary>
         [HttpPost]
         [Route("InitCompanyAndContact")]
-        [ApiAuthorize]
         public Company InitCompanyAndContact()
         {
             return Service.InitCompanyAndContact();

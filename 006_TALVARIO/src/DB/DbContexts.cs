@@ -9,7 +9,7 @@ namespace TALVARIO.DB;
 /// </summary>
 public class BusContext : DbContext
 {
-	public BusContext(string connectionString) : base(connectionString) { }
+    public BusContext(string connectionString) : base(connectionString) { }
 }
 
 /// <summary>
@@ -17,19 +17,19 @@ public class BusContext : DbContext
 /// </summary>
 public class PubContext : DbContext
 {
-	public PubContext(string connectionString) : base(connectionString) { }
+    public PubContext(string connectionString) : base(connectionString) { }
 }
 
 public static class DatabaseExtensions
 {
-	/// <summary>
-	/// 注册数据库上下文，每个请求一个实例；IDbContext 即业务库上下文
-	/// </summary>
-	public static IServiceCollection AddDatabase(this IServiceCollection services, IConfiguration configuration)
-	{
-		services.AddScoped(sp => new BusContext(configuration.GetConnectionString("BusConnection")));
-		services.AddScoped(sp => new PubContext(configuration.GetConnectionString("PubConnection")));
-		services.AddScoped<IDbContext>(sp => sp.GetRequiredService<BusContext>());
-		return services;
-	}
+    /// <summary>
+    /// 注册数据库上下文，每个请求一个实例；IDbContext 即业务库上下文
+    /// </summary>
+    public static IServiceCollection AddDatabase(this IServiceCollection services, IConfiguration configuration)
+    {
+        services.AddScoped(sp => new BusContext(configuration.GetConnectionString("BusConnection")));
+        services.AddScoped(sp => new PubContext(configuration.GetConnectionString("PubConnection")));
+        services.AddScoped<IDbContext>(sp => sp.GetRequiredService<BusContext>());
+        return services;
+    }
 }

@@ -7,34 +7,34 @@ namespace TALVARIO.Util;
 /// </summary>
 public class Warning : Exception
 {
-	public string Title { get; }
+    public string Title { get; }
 
-	public Warning(string message) : base(message) { }
+    public Warning(string message) : base(message) { }
 
-	public Warning(string message, string title) : base(message)
-	{
-		Title = title;
-	}
+    public Warning(string message, string title) : base(message)
+    {
+        Title = title;
+    }
 }
 
 public class InvalidInputException : Exception
 {
-	public InvalidInputException(string message) : base(message) { }
+    public InvalidInputException(string message) : base(message) { }
 }
 
 public class HttpException : Exception
 {
-	public int StatusCode { get; }
+    public int StatusCode { get; }
 
-	public HttpException(int statusCode, string message) : base(message)
-	{
-		StatusCode = statusCode;
-	}
+    public HttpException(int statusCode, string message) : base(message)
+    {
+        StatusCode = statusCode;
+    }
 
-	public HttpException(HttpStatusCode statusCode, string message) : this((int)statusCode, message) { }
+    public HttpException(HttpStatusCode statusCode, string message) : this((int)statusCode, message) { }
 }
 
 public class NotFoundException : HttpException
 {
-	public NotFoundException() : base(404, "Not Found") { }
+    public NotFoundException() : base(404, "Not Found") { }
 }
