@@ -128,6 +128,7 @@ namespace BELRIVEL.Domain
                 throw new Warning("未获取要删除的记录ID");
             }
             this.DbContext.Delete<ExchangeRate>(a => a.ERID == erid);
+            redisService.CacheExchangeRate(true);
 
             return "删除成功";
         }
@@ -181,6 +182,7 @@ namespace BELRIVEL.Domain
             record.RecordID = Guid.NewGuid();
             record.CreateTime = DateTime.Now;
             this.DbContext.Insert(record);
+            redisService.CacheExchangeRate(true);
             try
             {
                 //DingTalk 发送钉钉推送。
