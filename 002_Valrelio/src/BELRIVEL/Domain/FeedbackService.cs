@@ -131,6 +131,10 @@ namespace BELRIVEL.Domain
         public TemplateMessage PreviewReply(FeedbackReplyInputDto model)
         {
             var entity = DbContext.Query<Feedback>().Where(a => a.ID == model.ID).FirstOrDefault();
+            if (entity == null)
+            {
+                throw new Warning("未查询到记录");
+            }
             TemplateMessage templateMessage = new TemplateMessage()
             {
                 TemplateCode = "1009",               
@@ -179,6 +183,10 @@ namespace BELRIVEL.Domain
                 DbContext.Update<Feedback>(entity);
                 
             }     
+            else
+            {
+                throw new Warning("未查询到记录");
+            }
             //客服回复邮件通知，发送邮件给用户
             var sender = DbContext.Query<Mailbox>().FirstOrDefault(x => x.Email == "support@shopmail.example");
             TemplateMessage templateMessage = new TemplateMessage()
