@@ -49,7 +49,7 @@ public class GoogleIndexApiService : AppServiceBase, IGoogleIndexApiService
             throw new Warning("Url已存在！");
         }
         var model = new GoogleIndexApiUrl();
-        model.Url = url;
+        model.Url = url.Trim();
         model.CreatorID = _CurrentUser.UserID;
         model.CreateTime = DateTime.Now;
         model.IsCommited = false;
@@ -60,7 +60,7 @@ public class GoogleIndexApiService : AppServiceBase, IGoogleIndexApiService
 
     public string DeleteUrl(int? id)
     {
-        if (id < 0)
+        if (!id.HasValue || id < 0)
         {
             throw new Warning("未获取要删除的记录ID");
         }
@@ -74,11 +74,11 @@ public class GoogleIndexApiService : AppServiceBase, IGoogleIndexApiService
 
     public string BatchUploadUrl()
     {
-        var file = HttpContextBase.Current.Request.Form.Files[0];
+        var file = HttpContextBase.Current.Request.Form.Files.FirstOrDefault();
         if (file != null)
         {
             string ext = Path.GetExtension(file.FileName);//获取文件后缀名
-            if (ext != null && !".txt".Contains(ext))//验证文件类型是否为txt
+            if (!string.Equals(ext, ".txt", StringComparison.OrdinalIgnoreCase))//验证文件类型是否为txt
             {
                 throw new Warning("只能上传文本文件");
             }
@@ -88,8 +88,8 @@ public class GoogleIndexApiService : AppServiceBase, IGoogleIndexApiService
             {
                 while (!sr.EndOfStream)
                 {
-                    var url = sr.ReadLine();  //获取每一行数据
-                    if (!urlList.Contains(url)) //防止黏贴多行重复地址
+                    var url = sr.ReadLine().Trim();  //获取每一行数据
+                    if (!string.IsNullOrEmpty(url) && !urlList.Contains(url)) //防止黏贴多行重复地址
                     {
                         urlList.Add(url);
                     }
@@ -122,6 +122,10 @@ public class GoogleIndexApiService : AppServiceBase, IGoogleIndexApiService
                 list.Add(model);
             });
             DbContext.InsertRange(list);
+        }
+        else
+        {
+            throw new Warning("请选择要上传的文件");
         }
         return "批量上传成功";
     }
