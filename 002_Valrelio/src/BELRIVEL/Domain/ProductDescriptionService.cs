@@ -100,7 +100,7 @@ public class ProductDescriptionService : AppServiceBase<ProductDescription>, IPr
 
     public string BatchImportProductDescription()
     {
-        var file = HttpContextBase.Current.Request.Form.Files[0];
+        var file = HttpContextBase.Current.Request.Form.Files.FirstOrDefault();
         if (file is not null)
         {
             #region dataFromExcel
@@ -201,7 +201,7 @@ public class ProductDescriptionService : AppServiceBase<ProductDescription>, IPr
             .Distinct()
             .ToListAsync();
 
-        importList = importList.Where(p => !existProductIds.Contains(p.ProductId)).ToList();
+        importList = importList.Where(p => !existProductIds.Contains(p.ProductId)).DistinctBy(p => p.ProductId).ToList();
 
         List<ProductDescriptionNeedUpdate> newList = new();
 
