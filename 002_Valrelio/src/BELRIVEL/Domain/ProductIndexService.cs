@@ -13,7 +13,7 @@ public class ProductIndexService : AppServiceBase, IProductIndexService
         }
         var indexSql = DbContext.Query<ProductIndex>().Where(a => a.Index == query.Index);
         var randomNo = GetProductIdRandomNo();
-        var pageList = indexSql.Where(w => w.ProductID % randomNo == 0 || w.ProductID % randomNo == randomNo + 1 || w.ProductID % randomNo == randomNo + 2 ).ToPageList(query, true);
+        var pageList = indexSql.Where(w => w.ProductID % randomNo == 0 || w.ProductID % randomNo == 1 || w.ProductID % randomNo == 2 ).ToPageList(query, true);
         var pageDataList = pageList.ToList();
         pageDataList.ForEach(a =>
         {
