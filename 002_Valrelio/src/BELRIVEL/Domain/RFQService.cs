@@ -86,6 +86,7 @@ namespace BELRIVEL.Domain
             }
             model.Master.Country = CountryCode;
 
+            BomOutputDto committedResult = null;
             try
             {
                 BomOutputDto result = new BomOutputDto();
@@ -186,6 +187,7 @@ namespace BELRIVEL.Domain
                 await DbContext.InsertAsync<BomMaster>(master);
                 await DbContext.InsertRangeAsync<BomDetail>(model.DetailList);
                 DbContext.Session.CommitTransaction();
+                committedResult = result;
 
                 ReferrerRecordDto referrerRecord = new ReferrerRecordDto()
                 {
@@ -218,6 +220,7 @@ namespace BELRIVEL.Domain
                     {
                         TemplateCode = "1001",
                         ToAccount = user.UserName,
+                        UserName = user.UserName,
                         Contact = user.NickName,
                         VerifyCode = Guid.NewGuid().ToString("N"),
                         CompanyCode = _company.CompanyCode,
@@ -288,8 +291,13 @@ namespace BELRIVEL.Domain
 
                 return result;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                if (committedResult != null)
+                {
+                    ExLogger.Log("询盘后续处理:" + ex.Message, ex);
+                    return committedResult;
+                }
                 if (DbContext.Session.IsInTransaction)
                 {
                     DbContext.Session.RollbackTransaction();
@@ -326,8 +334,7 @@ namespace BELRIVEL.Domain
             {
                 return new ResultDataModel()
                 {
-                    State = true,
-                    Code = 200,
+                    State = false,
                     Message = "询盘数据同步失败(PaymentSyncAsync)：" + e.Message
                 };
             }
@@ -950,7 +957,7 @@ namespace BELRIVEL.Domain
                 {
                     rfqParameter.ChannelSource = referrerRecord.Referrer;
                     var tempList = referrerRecord.Referrer.Split('/');
-                    if (tempList.Length > 1)
+                    if (tempList.Length > 2)
                     {
                         rfqParameter.ChannelType = tempList[2];
                     }
