@@ -106,8 +106,10 @@ namespace BELRIVEL.Domain
         {
             
 
+            var guestCartIds = new List<Guid>();
             if (_CurrentUser != null && tempCartID != null)
             {
+                guestCartIds = DbContext.Query<ShopCart>().Where(p => p.CartID == tempCartID && p.CreatorID == null).Select(p => p.DtlID).ToList();
                 await DbContext.UpdateAsync<ShopCart>(
                                         p => p.CartID == tempCartID && p.CreatorID == null,
                                         p => new ShopCart()
@@ -168,8 +170,8 @@ namespace BELRIVEL.Domain
             if (_CurrentUser != null && tempCartID != null)
             {
                 //处理多余的重复数据
-                var tempCartList = shopCartExList.Where(p => p.CartID == tempCartID && p.CreatorID == null).ToList();//临时购物车
-                shopCartExList = shopCartExList.Where(p => p.CreatorID == _CurrentUser.UserID).ToList();//当前用户购物车
+                var tempCartList = shopCartExList.Where(p => guestCartIds.Contains(p.DtlID)).ToList();//临时购物车
+                shopCartExList = shopCartExList.Where(p => p.CreatorID == _CurrentUser.UserID && !guestCartIds.Contains(p.DtlID)).ToList();//当前用户购物车
                 var willDelShopCartIds = new List<Guid>();
                 tempCartList.ForEach(tp =>
                 {
