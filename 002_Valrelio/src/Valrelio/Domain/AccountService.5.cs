@@ -49,6 +49,8 @@ namespace Valrelio.Domain
                 await UpdataUserAfterLogin(user.UserName);
                 await UpdateShopCart(user.UserName);
             }
+            if (!result.Succeeded)
+                throw new Warning(result.Errors.First().Description);
             //设置验证码失效
             DbContext.Update<VerifyInfo>(a => a.UserAccount == resetPwdEx.UserName && a.RegSite == _REGSITE, a => new VerifyInfo { InvalidTime = now });
             return "ok";
