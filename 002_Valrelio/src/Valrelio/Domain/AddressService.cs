@@ -27,6 +27,8 @@ public class AddressService : AppServiceBase<AddressInfo>, IAddressService
             {
                 // Filtering on CreatorID means an ID belonging to another user matches no row.
                 entity = DbContext.Query<AddressInfo>().FirstOrDefault(a => a.AddressID == addressID && a.CreatorID == uid);
+                if (entity == null)
+                    throw new Warning(_configData.WarningMsg.txt68);
                 DbContext.TrackEntity(entity);
                 sql = SQLAction.Update;
             }
@@ -51,10 +53,10 @@ public class AddressService : AppServiceBase<AddressInfo>, IAddressService
             CheckAndSetDefault(entity);
             return _configData.SuccessMsg.txt2;
         }
-        catch (Exception ex)
+        catch (Exception ex) when (ex is not Warning)
         {
-            // Any failure is replaced by a configured message, with the original kept as the inner
-            // exception.
+            // Any failure other than a Warning is replaced by a configured message, with the original
+            // kept as the inner exception.
             throw new Exception(_configData.WarningMsg.txt68, ex);
         }
     }
