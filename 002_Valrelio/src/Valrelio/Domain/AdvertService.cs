@@ -153,8 +153,8 @@ namespace Valrelio.Domain
                     sQLAction = SQLAction.Insert;
                     if (a.MapID.ToGuid() == Guid.Empty)
                     {
-                        map.MapID = Guid.NewGuid();
-                        map.AdvertID = entity.AdvertID;
+                        a.MapID = Guid.NewGuid();
+                        a.AdvertID = entity.AdvertID;
                     }
                     else
                     {
@@ -224,8 +224,12 @@ namespace Valrelio.Domain
 
             if (model.AdvertID != null && model.AdvertID != Guid.Empty)
             {
-                // On edit no uniqueness check is made for AdvertCode, unlike the insert branch.
+                // On edit AdvertCode must stay unique among the other slots, as in the insert branch.
                 var advert = DbContext.Query<Advert>().FirstOrDefault(p => p.AdvertID.Value == model.AdvertID) ?? throw new Warning("未查询到当前记录");
+                if (DbContext.Query<Advert>().FirstOrDefault(a => a.AdvertCode == model.AdvertCode && a.AdvertID != advert.AdvertID) != null)
+                {
+                    throw new Warning("广告位编码重复！");
+                }
                 entity.AdvertID = advert.AdvertID;
                 DbContext.Update(entity);
             }
