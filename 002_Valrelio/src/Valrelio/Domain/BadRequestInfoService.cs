@@ -35,11 +35,11 @@ namespace Valrelio.Domain
 			}
 			if (!string.IsNullOrEmpty(query.IP))
 			{
-				output = output.Where(a => a.RequestUrl.Contains(query.IP));
+				output = output.Where(a => a.IP.Contains(query.IP));
 			}
 			if (!string.IsNullOrEmpty(query.Email))
 			{
-				output = output.Where(a => a.RequestUrl.Contains(query.Email));
+				output = output.Where(a => a.Email.Contains(query.Email));
 			}
 			if (!string.IsNullOrEmpty(query.RequestUrl))
 			{
@@ -47,7 +47,7 @@ namespace Valrelio.Domain
 			}
 			if (!string.IsNullOrEmpty(query.RequestParams))
 			{
-				output = output.Where(a => a.RequestUrl.Contains(query.RequestParams));
+				output = output.Where(a => a.RequestParams.Contains(query.RequestParams));
 			}
 			if (query.StartTime != null)
 			{
