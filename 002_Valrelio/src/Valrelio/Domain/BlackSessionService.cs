@@ -101,6 +101,10 @@ namespace Valrelio.Domain
 			}
 			else
 			{
+				if (DbContext.Query<BlackSession>().FirstOrDefault(s => s.Session == model.Session) != null)
+				{
+					throw new Warning("当前会话已存在,请重新输入");
+				}
 				output = new BlackSession();
 				output.ID = Guid.NewGuid();
 				output.Session = model.Session;
