@@ -46,7 +46,7 @@ namespace Valrelio.Domain
             }
             CompanyBlack companyBlack = null;
             companyBlack = new CompanyBlack();
-            companyBlack.CompanyName = companyName;
+            companyBlack.CompanyName = companyName.Trim();
             DbContext.Insert(companyBlack);
             return "添加成功";
         }
