@@ -444,7 +444,7 @@ namespace Valrelio.Domain
                 Task.Factory.StartNew(async () =>
                 {
                     return await this._followRecordService.SaveFollowRecordV2(new FollowRecordModel() { SourceBillID = id, Remark = remarkStr });
-                }).Wait();
+                }).Unwrap().Wait();
             }
         }
 
