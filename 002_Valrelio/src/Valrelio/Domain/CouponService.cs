@@ -77,6 +77,10 @@ namespace Valrelio.Domain
             else
             {
                 Coupon coupon = DbContext.Query<Coupon>().FirstOrDefault(s => s.CouponID == model.CouponID);
+                if (coupon == null)
+                {
+                    throw new Warning("未查询到记录");
+                }
 
                 // Checks the code against every coupon except this one, so keeping an unchanged
                 // code is allowed.
