@@ -113,8 +113,8 @@ namespace Valrelio.Domain
                 throw new Warning("没有需要保存的对象");
             }
             var custModel = new CustomCategory();
-            // When categoryID is zero or negative, a blank entity is mapped and passed to Update,
-            // not Insert.
+            // When categoryID is zero or negative, a blank entity is mapped and inserted as a new
+            // row.
             if (categoryID > 0)
             {
                 custModel = DbContext.Query<CustomCategory>().FirstOrDefault(p => p.CategoryID == categoryID);
@@ -130,7 +130,14 @@ namespace Valrelio.Domain
             // Mapping runs after UpdateTime is set, so a time carried by the input would replace
             // it.
             model.MapTo(custModel);
-            DbContext.Update<CustomCategory>(custModel);
+            if (categoryID > 0)
+            {
+                DbContext.Update<CustomCategory>(custModel);
+            }
+            else
+            {
+                DbContext.Insert(custModel);
+            }
             return "更新成功";
         }
 
