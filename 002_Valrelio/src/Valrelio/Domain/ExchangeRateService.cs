@@ -113,6 +113,7 @@ namespace Valrelio.Domain
                 throw new Warning("未获取要删除的记录ID");
             }
             DbContext.Delete<ExchangeRate>(a => a.ERID == erid);
+            redisService.CacheExchangeRate();
             return "删除成功";
         }
         #region 兑换记录
@@ -140,9 +141,13 @@ namespace Valrelio.Domain
                 throw new Warning("没有需要保存的对象");
             }
             result.Validate();
-            // This assumes the pushed currency already has a rate row. If it doesn't, model is
-            // null and reading Rate throws.
+            // The pushed currency must already have a rate row. If it doesn't, a warning is
+            // thrown.
             var model = DbContext.Query<ExchangeRate>().FirstOrDefault(a => a.Currency == result.Currency);
+            if (model == null)
+            {
+                throw new Warning("未查询到当前汇率设置记录");
+            }
             // The old rate is captured before the mapping overwrites it. It becomes LastRate and
             // is also shown in the alert.
             var OldRate = model.Rate;
