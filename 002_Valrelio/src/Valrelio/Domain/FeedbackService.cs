@@ -95,8 +95,12 @@ namespace Valrelio.Domain
         /// </summary>
         public TemplateMessage PreviewReply(FeedbackReplyInputDto model)
         {
-            // If the ID is unknown, data is null and reading Email throws.
+            // If the ID is unknown, a warning is raised.
             var data = DbContext.Query<Feedback>().FirstOrDefault(a => a.ID == model.ID);
+            if (data == null)
+            {
+                throw new Warning("未查询到记录");
+            }
             TemplateMessage message = new TemplateMessage
             {
                 TemplateCode = "1009",
@@ -133,8 +137,7 @@ namespace Valrelio.Domain
                 throw new Warning("ID不能为空");
             }
             var data = DbContext.Query<Feedback>().FirstOrDefault(a => a.ID == model.ID);
-            // If no feedback matches the ID, nothing is updated, but data.Email is still read
-            // below, which throws.
+            // If no feedback matches the ID, a warning is raised before anything is updated.
             if (data != null)
             {
                 DbContext.TrackEntity(data);
@@ -142,6 +145,10 @@ namespace Valrelio.Domain
                 data.ReplyTime = DateTime.Now;
                 data.Reply = content;
                 DbContext.Update(data);
+            }
+            else
+            {
+                throw new Warning("未查询到记录");
             }
             // The sender mailbox is looked up by address. If it is missing, reading EmailBox.Email
             // throws, after the reply has already been saved.
