@@ -96,9 +96,11 @@ namespace Valrelio.Domain
             orders.ForEach(x =>
             {
                 // This queries the database once per order. An order with no address gives null,
-                // and the next line then dereferences it.
+                // and its country name is then left empty.
                 var orderAddress = orderAddressSource.FirstOrDefault(a => a.OrderID == x.OrderID);
-                var countryName = countryList.FirstOrDefault(f => f.RegionValue == orderAddress.Country)?.NameCN;
+                var countryName = orderAddress == null
+                    ? null
+                    : countryList.FirstOrDefault(f => f.RegionValue == orderAddress.Country)?.NameCN;
                 var orderLines = orderLineSource.Where(a => a.OrderID == x.OrderID).ToList();
                 var salesUser = adminUsers.FirstOrDefault(a => a.UserID == x.SalerID);
                 var tmpRecords = followRecords.Where(a => a.SourceBillID == x.OrderID).Select(o => new RecordModel()
