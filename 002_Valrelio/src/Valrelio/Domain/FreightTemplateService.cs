@@ -95,7 +95,7 @@ namespace Valrelio.Domain
         public string BatchImportFreightPricing()
         {
             // Only the first uploaded file is read, and its sheet must be named "Sheet1".
-            var file = HttpContextBase.Current.Request.Form.Files[0];
+            var file = HttpContextBase.Current.Request.Form.Files.FirstOrDefault();
             if (file != null)
             {
                 var IFPList = new List<FreightPricing>();
@@ -122,8 +122,8 @@ namespace Valrelio.Domain
                     else
                     {
                         // Rows with an unknown Code are collected and inserted in one batch.
-                        // Duplicate new codes within the same sheet are all inserted, because the
-                        // lookup only covers rows that were already stored.
+                        // For duplicate new codes within the same sheet, the last row wins.
+                        newList.RemoveAll(s => s.Code == IFP.Code);
                         newList.Add(IFP);
                     }
                 });
@@ -205,11 +205,9 @@ namespace Valrelio.Domain
             // Region.TemplateIDs is a comma-separated list of template ids. Matching on whole
             // split items keeps an id of 1 from matching 12.
             AccociatedCountryRegionList = AccociatedCountryRegionList.Where(s => s.TemplateIDs.ToStringHasNull().Split(',').Contains(id.ToString())).ToList();
-            // RegionIDs is only set when at least one region references the template.
-            if (AccociatedCountryRegionList.Count > 0)
+            // RegionIDs is only set when the template exists and at least one region references it.
+            if (model != null && AccociatedCountryRegionList.Count > 0)
             {
-                // If no template has this id, model is null here while regions still reference the
-                // id.
                 model.RegionIDs = AccociatedCountryRegionList.Select(s => s.RegionID).ToList();
             }
             return model;
@@ -269,8 +267,8 @@ namespace Valrelio.Domain
         /// <exception cref="Warning"></exception>
         public string DelFreightTemplate(int? id)
         {
-            // A null id passes this check, because comparing null with <= gives false.
-            if (id <= 0)
+            // A null id is rejected explicitly, because comparing null with <= gives false.
+            if (id == null || id <= 0)
             {
                 throw new Warning("没有删除的条目");
             }
