@@ -52,14 +52,14 @@ namespace Valrelio.Domain
             {
                 throw new Warning("未获取到需要保存的Url!");
             }
-            // The duplicate check compares the trimmed url, but the untrimmed url is what gets
-            // stored, so a padded url can later be saved again.
+            // The duplicate check compares the trimmed url, and the trimmed url is what gets
+            // stored.
             if (DbContext.Query<GoogleIndexApiUrl>().FirstOrDefault(a => url.Trim() == a.Url) != null)
             {
                 throw new Warning("Url已存在！");
             }
             GoogleIndexApiUrl model = new GoogleIndexApiUrl();
-            model.Url = url;
+            model.Url = url.Trim();
             model.CreatorID = _CurrentUser.UserID;
             model.CreateTime = DateTime.Now;
             // New urls always start as not yet submitted for indexing.
@@ -76,9 +76,9 @@ namespace Valrelio.Domain
         /// <exception cref="Warning"></exception>
         public string DeleteUrl(int? id)
         {
-            // Only negative ids are rejected. Zero and null reach the delete, which then matches
+            // Null and negative ids are rejected. Zero reaches the delete, which then matches
             // nothing.
-            if (id < 0)
+            if (!id.HasValue || id < 0)
             {
                 throw new Warning("未获取要删除的记录ID");
             }
@@ -92,13 +92,12 @@ namespace Valrelio.Domain
         /// <returns></returns>
         public string BatchUploadUrl()
         {
-            var file = HttpContextBase.Current.Request.Form.Files[0];
+            var file = HttpContextBase.Current.Request.Form.Files.FirstOrDefault();
             if (file != null)
             {
                 var txt = Path.GetExtension(file.FileName);
-                // The extension check is case-sensitive and substring-based, so ".TXT" is refused
-                // while "" or ".t" pass.
-                if (txt != null && !".txt".Contains(txt))
+                // The extension check accepts only ".txt", ignoring case.
+                if (!string.Equals(txt, ".txt", StringComparison.OrdinalIgnoreCase))
                 {
                     throw new Warning("只能上传文本文件");
                 }
@@ -109,9 +108,9 @@ namespace Valrelio.Domain
                 while (!sr.EndOfStream)
                 {
                     // Each line is one url. Exact duplicate lines within the file are kept once.
-                    // Lines are neither trimmed nor skipped when blank.
-                    var s = sr.ReadLine();
-                    if (!urlList.Contains(s))
+                    // Lines are trimmed and skipped when blank.
+                    var s = sr.ReadLine()?.Trim();
+                    if (!string.IsNullOrEmpty(s) && !urlList.Contains(s))
                     {
                         urlList.Add(s);
                     }
@@ -148,6 +147,10 @@ namespace Valrelio.Domain
                 // When every url already exists, the list is empty and InsertRange receives no
                 // rows.
                 DbContext.InsertRange(list);
+            }
+            else
+            {
+                throw new Warning("请选择要上传的文件");
             }
             return "批量上传成功";
         }
