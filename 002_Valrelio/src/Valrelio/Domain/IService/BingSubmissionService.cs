@@ -54,7 +54,7 @@ namespace Valrelio.Domain.IService
             if (url.IsEmpty())
                 throw new Warning("未获取到需要保存的Url!");
 
-            // The duplicate check compares the trimmed url, but the untrimmed value is stored
+            // The duplicate check compares the trimmed url, and the trimmed value is stored
             // below.
             var exist = DbContext.Query<BingSubmission>().FirstOrDefault(a => url.Trim() == a.Url);
 
@@ -62,7 +62,7 @@ namespace Valrelio.Domain.IService
                 throw new Warning("Url已存在！");
 
             var model = new BingSubmission();
-            model.Url = url;
+            model.Url = url.Trim();
             model.CreateTime = DateTime.Now;
             // New entries always start in state 0.
             model.State = 0;
@@ -77,9 +77,9 @@ namespace Valrelio.Domain.IService
         /// <returns></returns>
         public string DeleteUrl(int? id)
         {
-            // Only negative ids are refused; null or zero pass through and the delete simply
+            // Null or negative ids are refused; zero passes through and the delete simply
             // matches no row.
-            if (id is < 0)
+            if (id is null or < 0)
                 throw new Warning("未获取要删除的记录ID");
             DbContext.Delete<BingSubmission>(a => a.ID == id);
             return "删除成功";
@@ -92,13 +92,12 @@ namespace Valrelio.Domain.IService
         public string BatchUploadUrl()
         {
             // Only the first uploaded file is read.
-            var file = HttpContextBase.Current.Request.Form.Files[0];
+            var file = HttpContextBase.Current.Request.Form.Files.FirstOrDefault() ?? throw new Warning("请选择要上传的文件");
             if (file != null)
             {
                 var type = Path.GetExtension(file.FileName);
-                // The check is a substring test against ".txt", so an empty extension or ".t" also
-                // passes.
-                if (type != null && (!".txt".Contains(type)))
+                // The extension must be exactly ".txt".
+                if (type != null && (!string.Equals(type, ".txt", StringComparison.OrdinalIgnoreCase)))
                     throw new Warning("只能上传文本文件");
                 var stream = file.OpenReadStream();
                 var urlList = new List<string>();
@@ -106,7 +105,8 @@ namespace Valrelio.Domain.IService
                 {
                     while (!reader.EndOfStream)
                     {
-                        var url = reader.ReadLine();
+                        var url = reader.ReadLine().Trim();
+                        if (url.IsEmpty()) continue;
                         var domain = commonService.GetDomain();
                         url = url.Contains(domain) ? url : domain + (url.StartsWith("/") ? url : "/" + url);
                         // Duplicates within the file are dropped, keeping the first occurrence.
