@@ -36,7 +36,7 @@ namespace Valrelio.Domain.IService
                                 .ToListAsync();
 
 
-            // With no Following records anywhere in the range, an empty list comes back instead of
+            // With no inquiry records anywhere in the range, an empty list comes back instead of
             // one zero row per day.
             if (recordData.Count == 0) return data;
 
@@ -53,7 +53,8 @@ namespace Valrelio.Domain.IService
                 var tmpDate = date.AddDays(i);
 
                 var aoResult = await recordQuery
-                        .Where(w => w.CreateTime > tmpDate &&
+                        .Where(w => w.Type == ReferrerRecordTypeEnum.RequestForQuotation.ToInt())
+                        .Where(w => w.CreateTime >= tmpDate &&
                                     w.CreateTime < date.AddDays(i+1))
                         .ToListAsync();
 
