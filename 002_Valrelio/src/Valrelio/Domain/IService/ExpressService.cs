@@ -107,7 +107,7 @@ namespace Valrelio.Domain.IService
                 }
                 DbContext.Session.BeginTransaction();
 
-                if (dto.Type == ExpressTypeEnum.Outbound)
+                if (model.Type == ExpressTypeEnum.Outbound)
                 {
                     var out1 = await DbContext.Query<WarehouseOutbound>().FirstOrDefaultAsync(x => x.Id == model.SourceId) 
                         ?? throw new Warning("快递信息不存在");
@@ -142,7 +142,26 @@ namespace Valrelio.Domain.IService
         /// <returns></returns>
         public async Task<string> DelExpressAsync(Guid id)
         {
-            await DbContext.DeleteAsync<Express>(x => x.Id == id);
+            var model = await DbContext.Query<Express>().FirstOrDefaultAsync(x => x.Id == id);
+            DbContext.Session.BeginTransaction();
+            try
+            {
+                if (model != null && model.Type == ExpressTypeEnum.Outbound && model.Freight > 0)
+                {
+                    await DbContext.UpdateAsync<WarehouseOutbound>(x => x.Id == model.SourceId, x => new WarehouseOutbound
+                    {
+                        Freight = x.Freight - model.Freight,
+                    });
+                }
+                await DbContext.DeleteAsync<Express>(x => x.Id == id);
+                DbContext.Session.CommitTransaction();
+            }
+            catch (Exception)
+            {
+                DbContext.Session.RollbackTransaction();
+                throw new Warning("删除失败");
+            }
+            finally { DbContext.Session.Dispose(); }
             return "删除成功";
         }
 
@@ -155,7 +174,7 @@ namespace Valrelio.Domain.IService
         public async Task<PageResult<Express>> GetExpressPageListAsync(GetExpressPageListDto dto) 
         {
             var query = DbContext.Query<Express>();
-            if (_CurrentUser.IsAdmin.ToBooleanHasNull() && _CurrentUser.UserType == UserType.Employee)
+            if (!_CurrentUser.IsAdmin.ToBooleanHasNull() && _CurrentUser.UserType == UserType.Employee)
             {
                 query = query.Where(x => x.CreatorId == _CurrentUser.UserID);
             }
