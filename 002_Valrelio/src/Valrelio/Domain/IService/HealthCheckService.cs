@@ -52,7 +52,7 @@ namespace Valrelio.Domain.IService
                 var alarmLogs = await DbContext.Query<SystemAlarmLog>().Where(x => x.Date == date)
                     .ToListAsync();
                 alarmLogs ??= new List<SystemAlarmLog>();
-                var alarmLog = alarmLogs.FirstOrDefault(x => x.Date == date && x.AlarmType == 2);
+                var alarmLog = alarmLogs.FirstOrDefault(x => x.Date == date && x.AlarmType == (int)alarmEnum);
                 // With no stored row a fresh log is built, and its ID of 0 later selects insert
                 // over update.
                 alarmLog ??= new SystemAlarmLog();
