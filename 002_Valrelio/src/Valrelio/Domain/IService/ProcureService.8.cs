@@ -23,6 +23,8 @@ namespace Valrelio.Domain.IService
                 throw new Warning("报价单Id不能为空");
             List<PurchaseQuoteBom> quoteBoms = await DbContext.Query<PurchaseQuoteBom>().Where(x=> ids.Contains(x.Id))
                 .ToListAsync() ?? throw new Warning("采购报价不存在");
+            if (quoteBoms.Count == 0)
+                throw new Warning("采购报价不存在");
             var item= quoteBoms.FirstOrDefault(x => x.State == PurchaseQuoteBomStateEnum.作废.ToInt() || x.State == PurchaseQuoteBomStateEnum.Cancelled.ToInt());
             if (item != null)
             {
