@@ -192,7 +192,8 @@ public class ReportService : AppServiceBase, IReportService
         try
         {
             // Only the first sheet of an .xlsx workbook is read.
-            var xssfworkbook = new NPOI.XSSF.UserModel.XSSFWorkbook(file.OpenReadStream());
+            using var stream = file.OpenReadStream();
+            var xssfworkbook = new NPOI.XSSF.UserModel.XSSFWorkbook(stream);
             var sheet = xssfworkbook.GetSheetAt(0);
 
             List<Inquiry> entities = new List<Inquiry>();
@@ -421,7 +422,8 @@ public class ReportService : AppServiceBase, IReportService
 
         try
         {
-            var xssfworkbook = new NPOI.XSSF.UserModel.XSSFWorkbook(file.OpenReadStream());
+            using var stream = file.OpenReadStream();
+            var xssfworkbook = new NPOI.XSSF.UserModel.XSSFWorkbook(stream);
             var sheet = xssfworkbook.GetSheetAt(0);
 
             List<OnlineOrder> entities = new List<OnlineOrder>();
@@ -499,6 +501,11 @@ public class ReportService : AppServiceBase, IReportService
         // At most one stored analysis is read for each Type and Num pair. SalesData holds JSON
         // that is turned into the list of data rows.
         var result = await DbContext.Query<SalesAnalysisReport>().FirstOrDefaultAsync(x => x.Type == dto.Type && x.Num == dto.Num);
+
+        if (result == null)
+        {
+            return new SalesAnalysisData { DataList = new List<SalesDataModel>() };
+        }
 
         return new SalesAnalysisData
         {
