@@ -23,10 +23,10 @@ namespace Valrelio.Domain.IService
             try
             {
                 //如果Id有值则为编辑
-                if (dto.Id.HasValue)
+                if (dto.Id.HasValue && dto.Id.Value > 0)
                 {
-                    // An Id of zero or below counts as neither an edit nor a new notice; nothing
-                    // is written and the method still reports success.
+                    // Only a positive Id is an edit; an Id of zero or below is saved as a new
+                    // notice.
                     if (dto.Id.Value > 0)
                     {
                         //执行修改操作
@@ -35,8 +35,8 @@ namespace Valrelio.Domain.IService
                         var log = new SalesNoticeLog
                         {
                             NoticeId = notice.Id,
-                            Type = dto.Type,
-                            TypeName = dto.TypeName,
+                            Type = notice.Type,
+                            TypeName = notice.TypeName,
                             Title = notice.Title,
                             Content = notice.Content,
                             CreatorId = _CurrentUser.UserID!.Value,
