@@ -16,13 +16,15 @@ namespace Valrelio.Domain.IService
             // Numbers restart every calendar year for each sequence type.
             int type = (int)sequence;
             string year = DateTime.Now.ToString("yyyy");
-            // Reading and then writing without a lock or transaction lets two concurrent callers
-            // receive the same number.
-            var seq = await DbContext.Query<Sequence>().FirstOrDefaultAsync(x => x.Type == type && x.Year == year);
+            // The increment and the read are one statement, so concurrent callers, also inside a
+            // transaction, queue on the row and each receive a distinct number.
+            var values = await DbContext.SqlQueryAsync<long>(
+                "update \"Sequence\" set \"Value\" = \"Value\" + 1 where \"Type\" = @type and \"Year\" = @year returning \"Value\" - 1",
+                new { type, year });
             long res = 0;
             // The first call of a year stores 1 and returns 0; later calls return the stored value
             // and then increase it, giving 0, 1, 2 and so on.
-            if (seq == null)
+            if (values.Count == 0)
             {
                 await DbContext.InsertAsync(new Sequence
                 {
@@ -33,9 +35,7 @@ namespace Valrelio.Domain.IService
             }
             else
             {
-                res = seq.Value;
-                seq.Value += 1;
-                await DbContext.UpdateAsync(seq);
+                res = values[0];
             }
 
             return res;
