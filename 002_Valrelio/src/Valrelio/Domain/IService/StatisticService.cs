@@ -49,16 +49,18 @@ namespace Valrelio.Domain.IService
                     }
                     else
                     {
-                        // A row without an id gets a fresh Guid before mapping, so the cached list
-                        // below carries the same id as the inserted row.
+                        // A row without an id gets a fresh Guid before mapping.
                         model.Id = Guid.NewGuid();
                         var dto = model.MapTo<StatisticSetting>();
+                        dto.UpperLimitRatio = model.UpperLimitRatio / 100;
+                        dto.LowerLimitRatio = model.LowerLimitRatio / 100;
                         dto.CreateTime = DateTime.Now;
                         await DbContext.InsertAsync(dto);
                     }
                 }
                 //设置缓存
-                await RedisHelper.SetAsync("StatisticSetting", statisticSettingDtoList);
+                var savedSettings = await DbContext.Query<StatisticSetting>().ToListAsync();
+                await RedisHelper.SetAsync("StatisticSetting", savedSettings.MapTo<List<StatisticSettingDto>>());
             }
             return "保存成功";
         }
