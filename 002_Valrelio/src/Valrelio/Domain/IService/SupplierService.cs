@@ -20,7 +20,7 @@ namespace Valrelio.Domain.IService
         /// </summary>
         public async Task<Guid?> AddSupplierAsync(AddSupplierDto dto)
         {
-            if (dto.Name.IsEmail())
+            if (dto.Name.IsEmpty())
                 throw new Warning("供应商名称不能为空");
 
             // The duplicate check compares the trimmed name against all suppliers, deleted ones
@@ -124,20 +124,17 @@ namespace Valrelio.Domain.IService
                 // Each contact filter gets matching supplier ids first and then narrows the
                 // supplier query, so name, email and telephone filters combine with AND.
                 var supplierIds = await DbContext.Query<SupplierContact>().Where(x => x.Name.Contains(dto.ContactName.Trim())).Select(x => x.SupplierId).ToListAsync();
-                if (supplierIds.Count > 0)
-                    query = query.Where(x => supplierIds.Contains(x.Id));
+                query = query.Where(x => supplierIds.Contains(x.Id));
             }
             if (!dto.Email.IsEmpty())
             {
                 var supplierIds = await DbContext.Query<SupplierContact>().Where(x => x.Email.Contains(dto.Email.Trim())).Select(x => x.SupplierId).ToListAsync();
-                if (supplierIds.Count > 0)
-                    query = query.Where(x => supplierIds.Contains(x.Id));
+                query = query.Where(x => supplierIds.Contains(x.Id));
             }
             if (!dto.Telephone.IsEmpty())
             {
                 var supplierIds = await DbContext.Query<SupplierContact>().Where(x => x.Telephone.Contains(dto.Telephone.Trim())).Select(x => x.SupplierId).ToListAsync();
-                if (supplierIds.Count > 0)
-                    query = query.Where(x => supplierIds.Contains(x.Id));
+                query = query.Where(x => supplierIds.Contains(x.Id));
             }
 
             // The whole filtered set is loaded and paged in memory, so RecordCount is the full
