@@ -209,8 +209,8 @@ namespace Valrelio.Domain.IService
             inbound.CreatorId = _CurrentUser.UserID;
             inbound.CreatorName = _CurrentUser.UserName;
 
-            // A new stock lot is built from the edited receipt and gets a fresh lot number. The
-            // lot takes the receipt's order and line Ids, which must be set, or Value throws.
+            // The edited values for the receipt's stock lot. The receipt's order and line Ids
+            // must be set, or Value throws.
             var stockModel = new WarehouseStock
             {
                 Id = Guid.NewGuid(),
@@ -245,17 +245,41 @@ namespace Valrelio.Domain.IService
                 CreatorId = inbound.CreatorId,
                 CreatorName = inbound.CreatorName,
             };
-            var lotNumber = await _sequenceService.GetNextNumber(SequenceTypeEnum.KuCun);
-            stockModel.LotNo = lotNumber.PrefixSerialNo($"{DateTime.Now:yyyyMMdd}");
 
-            // The receipt and its new stock lot are written in one transaction, so neither is
+            // The receipt and its stock lot are written in one transaction, so neither is
             // saved without the other.
             DbContext.Session.BeginTransaction();
             try
             {
-                await DbContext.InsertAsync(inbound);
+                await DbContext.UpdateAsync(inbound);
 
-                await DbContext.InsertAsync(stockModel);
+                // The receipt's own lot takes the edited values; its available quantity moves by the
+                // change in received quantity, so stock already shipped from it stays counted.
+                await DbContext.UpdateAsync<WarehouseStock>(x => x.InboundId == inbound.Id, x => new WarehouseStock
+                {
+                    PartNo = stockModel.PartNo,
+                    MFG = stockModel.MFG,
+                    DateCode = stockModel.DateCode,
+                    Package = stockModel.Package,
+                    Qty = stockModel.Qty,
+                    Quality = stockModel.Quality,
+                    SilkScreen = stockModel.SilkScreen,
+                    Origin = stockModel.Origin,
+                    SupplierName = stockModel.SupplierName,
+                    UnitPrice = stockModel.UnitPrice,
+                    Currency = stockModel.Currency,
+                    Tax = stockModel.Tax,
+                    TaxUnitPrice = stockModel.TaxUnitPrice,
+                    TotalPrice = stockModel.TotalPrice,
+                    Tariffs = stockModel.Tariffs,
+                    Freight = stockModel.Freight,
+                    ProcessCost = stockModel.ProcessCost,
+                    OtherCost = stockModel.OtherCost,
+                    InboundQty = stockModel.InboundQty,
+                    InboundType = stockModel.InboundType,
+                    AvailableQty = x.AvailableQty + stockModel.InboundQty - x.InboundQty,
+                    UpdateTime = DateTime.Now
+                });
 
                 DbContext.Session.CommitTransaction();
 
@@ -357,8 +381,14 @@ namespace Valrelio.Domain.IService
                 // A stock row matches a line only when both its sales line Id and its own Id match
                 // the request.
                 var stock = warehouseStock.FirstOrDefault(x => x.BomId == item.BomId && x.Id == item.WarehouseStockId);
-                if (stock.AvailableQty - item.Qty < 0)
-                    errorMessages.AppendLine($"{stock.PartNo} 库存不足，可用数量: {stock.AvailableQty}，发货数量: {item.Qty}");
+                if (stock is null)
+                {
+                    errorMessages.AppendLine($"库存不存在, BomId: {item.BomId}, WarehouseStockId: {item.WarehouseStockId}");
+                    continue;
+                }
+                int requestQty = dto.Outbounds.Where(o => o.BomId == item.BomId && o.WarehouseStockId == item.WarehouseStockId).Sum(o => o.Qty);
+                if (stock.AvailableQty - requestQty < 0)
+                    errorMessages.AppendLine($"{stock.PartNo} 库存不足，可用数量: {stock.AvailableQty}，发货数量: {requestQty}");
             }
             if (errorMessages.Length > 0)
                 throw new Warning(errorMessages.ToString());
@@ -426,19 +456,18 @@ namespace Valrelio.Domain.IService
                         OrderNo = stock.OrderNo,
                         BomId = stock.BomId,
                     };
-                    // The header total adds up the line totals at the untaxed unit price. For
-                    // example, lines of 10×2 and 5×4 give 40.
-                    warehouseOutbound.TotalAmount += detailModel.TotalPrice;
-                    warehouseOutbound.UntaxAmount += detailModel.TotalPrice * (1 + detailModel.Tax.Value);
+                    // The untaxed amount adds up the line totals at the untaxed unit price. For
+                    // example, lines of 10×2 and 5×4 give 40. The header total adds the tax on top.
+                    warehouseOutbound.TotalAmount += detailModel.TotalPrice * (1 + detailModel.Tax.Value);
+                    warehouseOutbound.UntaxAmount += detailModel.TotalPrice;
 
                     await DbContext.InsertAsync(detailModel);
 
-                    // The new available quantity is worked out from the value read before the
-                    // transaction and written as an absolute number, not as a relative decrement.
-                    int qty = stock.AvailableQty - item.Qty;
+                    // The available quantity is lowered relative to the stored value, so lines that
+                    // share a lot add up.
                     await DbContext.UpdateAsync<WarehouseStock>(o => o.Id == stock.Id, o => new WarehouseStock
                     {
-                        AvailableQty = qty
+                        AvailableQty = o.AvailableQty - item.Qty
                     });
 
                     // The sales line moves the same quantity from available to shipped, so
@@ -704,71 +733,73 @@ namespace Valrelio.Domain.IService
             };
 
             DbContext.Session.BeginTransaction();
-            // When an after-sales line is given, the lot and its detail take the after-sales
-            // document's number and salesperson, and that line's returned quantity goes up by this
-            // quantity.
-            if (!dto.AfterSalesDetailId.IsEmpty())
-            {
-                afterSalesDetail = await DbContext.Query<AfterSalesDetail>().FirstOrDefaultAsync(x => x.Id == dto.AfterSalesDetailId);
-                afterSales = await DbContext.Query<AfterSales>().FirstOrDefaultAsync(x => x.Id == afterSalesDetail.AfterSalesId);
-                var warehouseSpotStockDetails = await DbContext.Query<WarehouseSpotStockDetail>().Where(x => x.AfterSalesId == afterSales.Id).ToListAsync();
-                model.AfterSalesId = afterSales.Id;
-                model.AfterSalesNo = afterSales.No;
-                model.BuyerId = afterSales.SalesId;
-                model.BuyerName = afterSales.SalesName;
-
-                detailModel.AfterSalesId = afterSales.Id;
-                detailModel.AfterSalesNo = afterSales.No;
-                detailModel.PartNo = model.PartNo;
-                detailModel.MFG = model.MFG;
-                detailModel.DateCode = model.DateCode;
-                detailModel.Package = model.Package;
-                detailModel.Packing = model.Packing;
-                detailModel.Qty = model.Qty;
-                detailModel.Quality = model.Quality;
-                detailModel.SilkScreen = model.SilkScreen;
-                detailModel.Origin = model.Origin;
-                detailModel.SupplierName = model.SupplierName;
-                detailModel.UnitPrice = model.UnitPrice;
-                detailModel.Currency = model.Currency;
-                detailModel.BuyerId = model.BuyerId;
-                detailModel.BuyerName = model.BuyerName;
-                // The returned quantity is raised relative to the stored value, so repeated
-                // returns add up.
-                await DbContext.UpdateAsync<AfterSalesDetail>(o => o.Id == dto.AfterSalesDetailId, o => new AfterSalesDetail
-                {
-                    ReturnedQty = o.ReturnedQty + dto.Qty,
-                });
-
-                // The return is Full once this quantity plus all earlier spot details for the same
-                // after-sales document reach its total count. For example, with 10 in total, 6
-                // earlier and 4 now, it becomes Full.
-                var inboundState = (dto.Qty + warehouseSpotStockDetails.Sum(x => x.Qty)) < afterSales.TotalCount ? AfterSalesInboundStateEnum.Partial.ToInt() : AfterSalesInboundStateEnum.Full.ToInt() ;
-                await DbContext.UpdateAsync<AfterSales>(o => o.Id == afterSales.Id, o => new AfterSales
-                {
-                    InboundState = inboundState,
-                });
-            }
-            else
-            {
-                detailModel.PartNo = afterSalesDetail.PartNo;
-                detailModel.MFG = afterSalesDetail.MFG;
-                detailModel.DateCode = afterSalesDetail.DateCode;
-                detailModel.Package = afterSalesDetail.Package;
-                detailModel.Packing = afterSalesDetail.Packing;
-                detailModel.Qty = afterSalesDetail.Qty;
-                detailModel.Quality = afterSalesDetail.Quality;
-                detailModel.SilkScreen = afterSalesDetail.SilkScreen;
-                detailModel.Origin =  afterSalesDetail.Origin;
-                detailModel.SupplierName = afterSalesDetail.SupplierName;
-                detailModel.UnitPrice = afterSalesDetail.UnitPrice;
-                detailModel.Currency = model.Currency;
-                detailModel.BuyerId = afterSalesDetail.BuyerId;
-                detailModel.BuyerName = afterSalesDetail.BuyerName;
-            }
-
             try
             {
+                // When an after-sales line is given, the lot and its detail take the after-sales
+                // document's number and salesperson, and that line's returned quantity goes up by this
+                // quantity.
+                if (!dto.AfterSalesDetailId.IsEmpty())
+                {
+                    afterSalesDetail = await DbContext.Query<AfterSalesDetail>().FirstOrDefaultAsync(x => x.Id == dto.AfterSalesDetailId);
+                    detailModel.AfterSalesBomId = afterSalesDetail.BomId;
+                    detailModel.AfterSalesDetailId = afterSalesDetail.Id;
+                    afterSales = await DbContext.Query<AfterSales>().FirstOrDefaultAsync(x => x.Id == afterSalesDetail.AfterSalesId);
+                    var warehouseSpotStockDetails = await DbContext.Query<WarehouseSpotStockDetail>().Where(x => x.AfterSalesId == afterSales.Id).ToListAsync();
+                    model.AfterSalesId = afterSales.Id;
+                    model.AfterSalesNo = afterSales.No;
+                    model.BuyerId = afterSales.SalesId;
+                    model.BuyerName = afterSales.SalesName;
+
+                    detailModel.AfterSalesId = afterSales.Id;
+                    detailModel.AfterSalesNo = afterSales.No;
+                    detailModel.PartNo = model.PartNo;
+                    detailModel.MFG = model.MFG;
+                    detailModel.DateCode = model.DateCode;
+                    detailModel.Package = model.Package;
+                    detailModel.Packing = model.Packing;
+                    detailModel.Qty = model.Qty;
+                    detailModel.Quality = model.Quality;
+                    detailModel.SilkScreen = model.SilkScreen;
+                    detailModel.Origin = model.Origin;
+                    detailModel.SupplierName = model.SupplierName;
+                    detailModel.UnitPrice = model.UnitPrice;
+                    detailModel.Currency = model.Currency;
+                    detailModel.BuyerId = model.BuyerId;
+                    detailModel.BuyerName = model.BuyerName;
+                    // The returned quantity is raised relative to the stored value, so repeated
+                    // returns add up.
+                    await DbContext.UpdateAsync<AfterSalesDetail>(o => o.Id == dto.AfterSalesDetailId, o => new AfterSalesDetail
+                    {
+                        ReturnedQty = o.ReturnedQty + dto.Qty,
+                    });
+
+                    // The return is Full once this quantity plus all earlier spot details for the same
+                    // after-sales document reach its total count. For example, with 10 in total, 6
+                    // earlier and 4 now, it becomes Full.
+                    var inboundState = (dto.Qty + warehouseSpotStockDetails.Sum(x => x.Qty)) < afterSales.TotalCount ? AfterSalesInboundStateEnum.Partial.ToInt() : AfterSalesInboundStateEnum.Full.ToInt() ;
+                    await DbContext.UpdateAsync<AfterSales>(o => o.Id == afterSales.Id, o => new AfterSales
+                    {
+                        InboundState = inboundState,
+                    });
+                }
+                else
+                {
+                    detailModel.PartNo = model.PartNo;
+                    detailModel.MFG = model.MFG;
+                    detailModel.DateCode = model.DateCode;
+                    detailModel.Package = model.Package;
+                    detailModel.Packing = model.Packing;
+                    detailModel.Qty = model.Qty;
+                    detailModel.Quality = model.Quality;
+                    detailModel.SilkScreen = model.SilkScreen;
+                    detailModel.Origin =  model.Origin;
+                    detailModel.SupplierName = model.SupplierName;
+                    detailModel.UnitPrice = model.UnitPrice;
+                    detailModel.Currency = model.Currency;
+                    detailModel.BuyerId = model.BuyerId;
+                    detailModel.BuyerName = model.BuyerName;
+                }
+
                 // The lot and its detail row are inserted together, after the after-sales updates
                 // above, inside the same transaction.
                 await DbContext.InsertAsync(model);
@@ -807,112 +838,113 @@ namespace Valrelio.Domain.IService
 
             var afterSales = new AfterSales();
             var afterSalesDetail = new AfterSalesDetail();
-            // Each item gets its own spot lot and lot number.
-            foreach (var item in dto.SpotStocks)
-            {
-                var model = new WarehouseSpotStock
-                {
-                    Id = Guid.NewGuid(),
-                    Type = dto.Type.ToInt(),
-                    PartNo = item.PartNo,
-                    MFG = item.MFG ?? string.Empty,
-                    DateCode = item.DateCode ?? string.Empty,
-                    Package = item.Package ?? string.Empty,
-                    Packing = item.Packing ?? string.Empty,
-                    Qty = item.Qty,
-                    Quality = item.Quality ?? string.Empty,
-                    SilkScreen = item.SilkScreen ?? string.Empty,
-                    Origin = item.Origin ?? string.Empty,
-                    SupplierName = item.SupplierName ?? string.Empty,
-                    UnitPrice = item.UnitPrice,
-                    Currency = item.Currency ?? string.Empty,
-                    Tax = item.Tax ?? 0,
-                    TaxUnitPrice = item.Tax.GetValueOrDefault() * item.UnitPrice.GetValueOrDefault() + item.UnitPrice.GetValueOrDefault(),
-                    TotalPrice = item.Qty * item.UnitPrice.GetValueOrDefault(),
-                    Tariffs = item.Tariffs ?? 0,
-                    Freight = item.Freight ?? 0,
-                    ProcessCost = item.ProcessCost ?? 0,
-                    OtherCost = item.OtherCost ?? 0,
-                    AvailableQty = item.Qty,
-                    CreatorId = _CurrentUser.UserID,
-                    CreatorName = _CurrentUser.UserName,
-                };
-
-                var number = await _sequenceService.GetNextNumber(SequenceTypeEnum.KuCun);
-                model.LotNo = number.PrefixSerialNo($"{DateTime.Now:yyyyMMdd}");
-                var detailModel = new WarehouseSpotStockDetail
-                {
-                    Id = Guid.NewGuid(),
-                    Type = dto.Type.ToInt(),
-                    AfterSalesBomId = afterSalesDetail.BomId,
-                    AfterSalesDetailId = afterSalesDetail.Id,
-                    CreatorId = _CurrentUser.UserID,
-                    CreatorName = _CurrentUser.UserName,
-                };
-
-                DbContext.Session.BeginTransaction();
-                if (!dto.AfterSalesDetailId.IsEmpty())
-                {
-                    afterSalesDetail = await DbContext.Query<AfterSalesDetail>().FirstOrDefaultAsync(x => x.Id == dto.AfterSalesDetailId);
-                    afterSales = await DbContext.Query<AfterSales>().FirstOrDefaultAsync(x => x.Id == afterSalesDetail.AfterSalesId);
-                    var warehouseSpotStockDetails = await DbContext.Query<WarehouseSpotStockDetail>().Where(x => x.AfterSalesId == afterSales.Id).ToListAsync();
-                    model.AfterSalesId = afterSales.Id;
-                    model.AfterSalesNo = afterSales.No;
-                    model.BuyerId = afterSales.SalesId;
-                    model.BuyerName = afterSales.SalesName;
-
-                    detailModel.AfterSalesId = afterSales.Id;
-                    detailModel.AfterSalesNo = afterSales.No;
-                    detailModel.PartNo = model.PartNo;
-                    detailModel.MFG = model.MFG;
-                    detailModel.DateCode = model.DateCode;
-                    detailModel.Package = model.Package;
-                    detailModel.Packing = model.Packing;
-                    detailModel.Qty = model.Qty;
-                    detailModel.Quality = model.Quality;
-                    detailModel.SilkScreen = model.SilkScreen;
-                    detailModel.Origin = model.Origin;
-                    detailModel.SupplierName = model.SupplierName;
-                    detailModel.UnitPrice = model.UnitPrice;
-                    detailModel.Currency = model.Currency;
-                    detailModel.BuyerId = model.BuyerId;
-                    detailModel.BuyerName = model.BuyerName;
-                    await DbContext.UpdateAsync<AfterSalesDetail>(o => o.Id == dto.AfterSalesDetailId, o => new AfterSalesDetail
-                    {
-                        ReturnedQty = o.ReturnedQty + item.Qty,
-                    });
-
-                    // The return state is worked out from this item plus the details that were
-                    // already saved when the item was read.
-                    var inboundState = (item.Qty + warehouseSpotStockDetails.Sum(x => x.Qty)) < afterSales.TotalCount ? AfterSalesInboundStateEnum.Partial.ToInt() : AfterSalesInboundStateEnum.Full.ToInt();
-                    await DbContext.UpdateAsync<AfterSales>(o => o.Id == afterSales.Id, o => new AfterSales
-                    {
-                        InboundState = inboundState,
-                    });
-                }
-                else
-                {
-                    detailModel.PartNo = afterSalesDetail.PartNo;
-                    detailModel.MFG = afterSalesDetail.MFG;
-                    detailModel.DateCode = afterSalesDetail.DateCode;
-                    detailModel.Package = afterSalesDetail.Package;
-                    detailModel.Packing = afterSalesDetail.Packing;
-                    detailModel.Qty = afterSalesDetail.Qty;
-                    detailModel.Quality = afterSalesDetail.Quality;
-                    detailModel.SilkScreen = afterSalesDetail.SilkScreen;
-                    detailModel.Origin = afterSalesDetail.Origin;
-                    detailModel.SupplierName = afterSalesDetail.SupplierName;
-                    detailModel.UnitPrice = afterSalesDetail.UnitPrice;
-                    detailModel.Currency = model.Currency;
-                    detailModel.BuyerId = afterSalesDetail.BuyerId;
-                    detailModel.BuyerName = afterSalesDetail.BuyerName;
-                }
-                await DbContext.InsertAsync(model);
-                await DbContext.InsertAsync(detailModel);
-            }
-
+            DbContext.Session.BeginTransaction();
             try
             {
+                // Each item gets its own spot lot and lot number.
+                foreach (var item in dto.SpotStocks)
+                {
+                    var model = new WarehouseSpotStock
+                    {
+                        Id = Guid.NewGuid(),
+                        Type = dto.Type.ToInt(),
+                        PartNo = item.PartNo,
+                        MFG = item.MFG ?? string.Empty,
+                        DateCode = item.DateCode ?? string.Empty,
+                        Package = item.Package ?? string.Empty,
+                        Packing = item.Packing ?? string.Empty,
+                        Qty = item.Qty,
+                        Quality = item.Quality ?? string.Empty,
+                        SilkScreen = item.SilkScreen ?? string.Empty,
+                        Origin = item.Origin ?? string.Empty,
+                        SupplierName = item.SupplierName ?? string.Empty,
+                        UnitPrice = item.UnitPrice,
+                        Currency = item.Currency ?? string.Empty,
+                        Tax = item.Tax ?? 0,
+                        TaxUnitPrice = item.Tax.GetValueOrDefault() * item.UnitPrice.GetValueOrDefault() + item.UnitPrice.GetValueOrDefault(),
+                        TotalPrice = item.Qty * item.UnitPrice.GetValueOrDefault(),
+                        Tariffs = item.Tariffs ?? 0,
+                        Freight = item.Freight ?? 0,
+                        ProcessCost = item.ProcessCost ?? 0,
+                        OtherCost = item.OtherCost ?? 0,
+                        AvailableQty = item.Qty,
+                        CreatorId = _CurrentUser.UserID,
+                        CreatorName = _CurrentUser.UserName,
+                    };
+
+                    var number = await _sequenceService.GetNextNumber(SequenceTypeEnum.KuCun);
+                    model.LotNo = number.PrefixSerialNo($"{DateTime.Now:yyyyMMdd}");
+                    var detailModel = new WarehouseSpotStockDetail
+                    {
+                        Id = Guid.NewGuid(),
+                        Type = dto.Type.ToInt(),
+                        AfterSalesBomId = afterSalesDetail.BomId,
+                        AfterSalesDetailId = afterSalesDetail.Id,
+                        CreatorId = _CurrentUser.UserID,
+                        CreatorName = _CurrentUser.UserName,
+                    };
+
+                    if (!dto.AfterSalesDetailId.IsEmpty())
+                    {
+                        afterSalesDetail = await DbContext.Query<AfterSalesDetail>().FirstOrDefaultAsync(x => x.Id == dto.AfterSalesDetailId);
+                        detailModel.AfterSalesBomId = afterSalesDetail.BomId;
+                        detailModel.AfterSalesDetailId = afterSalesDetail.Id;
+                        afterSales = await DbContext.Query<AfterSales>().FirstOrDefaultAsync(x => x.Id == afterSalesDetail.AfterSalesId);
+                        var warehouseSpotStockDetails = await DbContext.Query<WarehouseSpotStockDetail>().Where(x => x.AfterSalesId == afterSales.Id).ToListAsync();
+                        model.AfterSalesId = afterSales.Id;
+                        model.AfterSalesNo = afterSales.No;
+                        model.BuyerId = afterSales.SalesId;
+                        model.BuyerName = afterSales.SalesName;
+
+                        detailModel.AfterSalesId = afterSales.Id;
+                        detailModel.AfterSalesNo = afterSales.No;
+                        detailModel.PartNo = model.PartNo;
+                        detailModel.MFG = model.MFG;
+                        detailModel.DateCode = model.DateCode;
+                        detailModel.Package = model.Package;
+                        detailModel.Packing = model.Packing;
+                        detailModel.Qty = model.Qty;
+                        detailModel.Quality = model.Quality;
+                        detailModel.SilkScreen = model.SilkScreen;
+                        detailModel.Origin = model.Origin;
+                        detailModel.SupplierName = model.SupplierName;
+                        detailModel.UnitPrice = model.UnitPrice;
+                        detailModel.Currency = model.Currency;
+                        detailModel.BuyerId = model.BuyerId;
+                        detailModel.BuyerName = model.BuyerName;
+                        await DbContext.UpdateAsync<AfterSalesDetail>(o => o.Id == dto.AfterSalesDetailId, o => new AfterSalesDetail
+                        {
+                            ReturnedQty = o.ReturnedQty + item.Qty,
+                        });
+
+                        // The return state is worked out from this item plus the details that were
+                        // already saved when the item was read.
+                        var inboundState = (item.Qty + warehouseSpotStockDetails.Sum(x => x.Qty)) < afterSales.TotalCount ? AfterSalesInboundStateEnum.Partial.ToInt() : AfterSalesInboundStateEnum.Full.ToInt();
+                        await DbContext.UpdateAsync<AfterSales>(o => o.Id == afterSales.Id, o => new AfterSales
+                        {
+                            InboundState = inboundState,
+                        });
+                    }
+                    else
+                    {
+                        detailModel.PartNo = model.PartNo;
+                        detailModel.MFG = model.MFG;
+                        detailModel.DateCode = model.DateCode;
+                        detailModel.Package = model.Package;
+                        detailModel.Packing = model.Packing;
+                        detailModel.Qty = model.Qty;
+                        detailModel.Quality = model.Quality;
+                        detailModel.SilkScreen = model.SilkScreen;
+                        detailModel.Origin = model.Origin;
+                        detailModel.SupplierName = model.SupplierName;
+                        detailModel.UnitPrice = model.UnitPrice;
+                        detailModel.Currency = model.Currency;
+                        detailModel.BuyerId = model.BuyerId;
+                        detailModel.BuyerName = model.BuyerName;
+                    }
+                    await DbContext.InsertAsync(model);
+                    await DbContext.InsertAsync(detailModel);
+                }
                 // Every item is committed at once, after the loop has finished.
                 DbContext.Session.CommitTransaction();
                 return "添加成功";
@@ -961,7 +993,7 @@ namespace Valrelio.Domain.IService
             data.Tax = dto.Tax ?? 0;
             // The tax-inclusive price is worked out again from the edited unit price and rate.
             data.TaxUnitPrice = dto.Tax.GetValueOrDefault() * dto.UnitPrice.GetValueOrDefault() + dto.UnitPrice.GetValueOrDefault();
-            data.TotalPrice = dto.Qty * dto.TaxUnitPrice.GetValueOrDefault();
+            data.TotalPrice = dto.Qty * data.TaxUnitPrice.Value;
             data.Tariffs = dto.Tariffs ?? 0;
             data.Freight = dto.Freight ?? 0;
             data.ProcessCost = dto.ProcessCost ?? 0;
@@ -1108,7 +1140,7 @@ namespace Valrelio.Domain.IService
                         Currency = order.Currency,
                         Tax = spotStock.Tax,
                         TaxUnitPrice = spotStock.TaxUnitPrice,
-                        TotalPrice = spotStock.TotalPrice,
+                        TotalPrice = model.TotalPrice,
                         Tariffs = spotStock.Tariffs,
                         Freight = spotStock.Freight,
                         ProcessCost = spotStock.ProcessCost,
@@ -1205,9 +1237,9 @@ namespace Valrelio.Domain.IService
             }
 
             var warehouseSpotStock = await DbContext.Query<WarehouseSpotStock>().FirstOrDefaultAsync(x => x.Id == dto.WarehouseSpotStockId) ?? throw new Warning("现货库存不存在");
-            // A return cannot exceed the lot's current quantity. For example, a lot of 50 allows
-            // returns of up to 50.
-            if(dto.ReturnQty >  warehouseSpotStock.Qty)
+            // A return cannot exceed the lot's available quantity. For example, a lot with 50
+            // available allows returns of up to 50.
+            if(dto.ReturnQty >  warehouseSpotStock.AvailableQty)
             {
                 throw new Warning("退货数量不能大于现货库存数量");    
             }
@@ -1242,7 +1274,7 @@ namespace Valrelio.Domain.IService
                 var number = await _sequenceService.GetNextNumber(SequenceTypeEnum.ReturnSupplier);
                 returnSupplier.LotNo = number.PrefixSerialNo($"{DateTime.Now:yyyyMMdd}");
                 var user = await DbContext.Query<AdminUser>().FirstOrDefaultAsync(x => x.UserID == warehouseSpotStock.BuyerId);
-                returnSupplier.BuyerName = user.NickName;
+                returnSupplier.BuyerName = user?.NickName ?? returnSupplier.BuyerName;
             }
 
             var returnSupplierDetail = new ReturnSupplierDetail
@@ -1270,6 +1302,7 @@ namespace Valrelio.Domain.IService
             // The document's returned quantity adds up all of its details. For example, returns of
             // 5 and then 3 give 8.
             returnSupplier.ReturnQty += returnSupplierDetail.ReturnQty;
+            returnSupplier.Amount = returnSupplier.UnitPrice * returnSupplier.ReturnQty;
 
             DbContext.Session.BeginTransaction();
             try
