@@ -192,7 +192,7 @@ namespace Valrelio.Domain
                 //新加的标签
                 param.TagList.Where(s => s.NodeID.ToGuid() == Guid.Empty).ForEach(f =>
                 {
-                    var isf = DbContext.Query<LangTag>().FirstOrDefault(s => s.NodeID == f.NodeID && s.TagKey == f.TagKey && s.Language == f.Language);
+                    var isf = DbContext.Query<LangTag>().FirstOrDefault(s => s.NodeID == node.NodeID && s.TagKey == f.TagKey && s.Language == f.Language);
                     if (isf != null)
                     {
                         // A duplicate key only sets the flag and skips that tag. The error is
@@ -267,6 +267,10 @@ namespace Valrelio.Domain
                     a.SerialNo = langTag.SerialNo;
                     DbContext.Update(a);
                 });
+                if (istaghas)
+                {
+                    throw new Warning("同一配置节点下不能存在相同的标签");
+                }
             }
             // The language files, the settings version and the cache are refreshed after every
             // save, even when no tags were submitted.
