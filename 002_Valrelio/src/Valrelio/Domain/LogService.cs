@@ -223,6 +223,7 @@ namespace Valrelio.Domain
         public TaskJobLogDto GetTaskJobLogDetail(int id)
         {
             var log = scheduledTaskContext.Query<TaskJobLog>().FirstOrDefault(a => a.Id == id);
+            if (log == null) return null;
             var dto = log.MapTo<TaskJobLogDto>();
             var logDto = log.Properties.ToModel<TaskJobLogDto>();
             dto.RequestUrl = logDto.RequestUrl;
