@@ -168,9 +168,8 @@ namespace Valrelio.Domain
                 }
             }
 
-            // Only level-1 menus with a null ParentCode become roots. An empty-string ParentCode
-            // would leave the menu out of the tree.
-            var menus = list.Where(a => a.Level == 1 && a.ParentCode == null).OrderBy(a => a.MenuCode).ToList();
+            // Only level-1 menus with a null or empty ParentCode become roots.
+            var menus = list.Where(a => a.Level == 1 && string.IsNullOrEmpty(a.ParentCode)).OrderBy(a => a.MenuCode).ToList();
 
             // All sub-pages are loaded once and matched in memory, so each child does not need its
             // own query.
@@ -380,8 +379,12 @@ namespace Valrelio.Domain
             {
                 throw new Warning("未获取到菜单编码");
             }
-            // If no menu matches the id, this throws on SubList rather than raising a Warning.
+            // If no menu matches the id, a Warning is raised.
             var menu = DbContext.Query<Menu>().FirstOrDefault(a => a.MenuID == menuID);
+            if (menu == null)
+            {
+                throw new Warning("未查询到当前记录");
+            }
 
             var subPageList = DbContext.Query<MenuSub>().Where(a => a.MenuID == menuID).ToList();
 
@@ -698,10 +701,9 @@ namespace Valrelio.Domain
 
             var maxIndex = menuCodes.Count - 1;
 
-            // Direction 1 moves the menu up and 2 moves it down. If the code is not in the sibling
-            // list, IndexOf gives -1 and neither bound matches, so moving up would read index -2
-            // and throw.
-            if ((direction == 1 && index == 0) || (index == maxIndex && direction == 2))
+            // Direction 1 moves the menu up and 2 moves it down. A code that is not in the sibling
+            // list is refused.
+            if (index < 0 || (direction == 1 && index == 0) || (index == maxIndex && direction == 2))
             {
                 throw new Warning("当前操作不允许");
             }
@@ -724,12 +726,26 @@ namespace Valrelio.Domain
                 if (StringExt.IsNotEmpty(anotherMenuCode))
                 {
                     // Swapping the two codes goes through a temporary code so the same code is
-                    // never held by two rows at once. The three updates run outside any
-                    // transaction, so a failure between them can leave a row holding "9999". Any
-                    // menu that already has code "9999" would be renamed by the third update.
-                    DbContext.Update<Menu>(a => a.MenuCode == menuCode, a => new Menu() { MenuCode = "9999" });
-                    DbContext.Update<Menu>(a => a.MenuCode == anotherMenuCode, a => new Menu() { MenuCode = menuCode });
-                    DbContext.Update<Menu>(a => a.MenuCode == "9999", a => new Menu() { MenuCode = anotherMenuCode });
+                    // never held by two rows at once. The three updates run in one transaction and
+                    // target the two menus by id.
+                    var currentMenuId = list.First(a => a.MenuCode == menuCode).MenuID;
+                    var anotherMenuId = list.First(a => a.MenuCode == anotherMenuCode).MenuID;
+                    DbContext.Session.BeginTransaction();
+                    try
+                    {
+                        DbContext.Update<Menu>(a => a.MenuID == currentMenuId, a => new Menu() { MenuCode = "9999" });
+                        DbContext.Update<Menu>(a => a.MenuID == anotherMenuId, a => new Menu() { MenuCode = menuCode });
+                        DbContext.Update<Menu>(a => a.MenuID == currentMenuId, a => new Menu() { MenuCode = anotherMenuCode });
+                        DbContext.Session.CommitTransaction();
+                    }
+                    catch
+                    {
+                        if (DbContext.Session.IsInTransaction)
+                        {
+                            DbContext.Session.RollbackTransaction();
+                        }
+                        throw;
+                    }
 
                     return "顺序调整成功";
                 }
