@@ -51,6 +51,10 @@ namespace Valrelio.Domain
                 {
                     throw new Warning("未查询到当前记录");
                 }
+                if (DbContext.Query<MessageTemplate>().FirstOrDefault(a => a.TemplateID != templateID && a.TemplateCode == model.TemplateCode && a.OwnSite.Contains(model.OwnSite)) != null)
+                {
+                    throw new Warning("编码重复");
+                }
                 // Tracking before the edits lets the later Update write only the changed columns.
                 DbContext.TrackEntity(query);
                 query.OwnSite = model.OwnSite;
@@ -63,8 +67,8 @@ namespace Valrelio.Domain
             }
             else
             {
-                // The duplicate-code check runs only on create, so an edit can change the code to
-                // one already in use. OwnSite is matched by containment, not equality.
+                // The duplicate-code check on create considers every existing template. OwnSite is
+                // matched by containment, not equality.
                 if (DbContext.Query<MessageTemplate>().FirstOrDefault(a => a.TemplateCode == model.TemplateCode && a.OwnSite.Contains(model.OwnSite)) != null)
                 {
                     throw new Warning("编码重复");
