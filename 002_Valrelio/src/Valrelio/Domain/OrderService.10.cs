@@ -33,9 +33,8 @@ namespace Valrelio.Domain
         public async Task<string> CopyOrder(Guid? orderID)
         {
             var oldData = DbContext.Query<SalesOrder>().FirstOrDefault(a => a.OrderID == orderID);
-            // Only the first line of the order is read, so the copy gets one line even when the
-            // source order has several.
-            var oldLine = DbContext.Query<SalesOrderLine>().FirstOrDefault(a => a.OrderID == orderID);
+            // Every line of the order is read, so the copy gets all of them.
+            var oldLine = DbContext.Query<SalesOrderLine>().Where(a => a.OrderID == orderID).ToList();
             var oldAddress = DbContext.Query<OrderAddress>().Where(a => a.OrderID == orderID).ToList();
 
             // An order without an order number cannot be copied. If no order matches orderID,
@@ -50,14 +49,15 @@ namespace Valrelio.Domain
             copyOrder.OrderNo = CommonHandler.GetNewCode("PO", this.busContext, false, true, false); ;
             DbContext.Insert(copyOrder);
 
-            // The line and every address are re-keyed and pointed at the new OrderID so they
+            // Every line and every address are re-keyed and pointed at the new OrderID so they
             // attach to the copy rather than the source order.
-            var copyLine = new SalesOrderLine();
+            var copyLine = new List<SalesOrderLine>();
             oldLine.MapTo(copyLine);
-            copyLine.OrderLineID = Guid.NewGuid();
-            copyLine.OrderID = copyOrder.OrderID;
-            copyLine.CreateTime = DateTime.Now;
-            DbContext.Insert(copyLine);
+            copyLine.ForEach(a =>
+            {
+                a.OrderLineID = Guid.NewGuid(); a.OrderID = copyOrder.OrderID; a.CreateTime = DateTime.Now;
+            });
+            DbContext.InsertRange(copyLine);
 
             var copyAddress = new List<OrderAddress>();
             oldAddress.MapTo(copyAddress);
@@ -65,7 +65,7 @@ namespace Valrelio.Domain
             {
                 a.OAID = Guid.NewGuid(); a.OrderID = copyOrder.OrderID; a.CreateTime = DateTime.Now;
             });
-            // The order, its line and its addresses are inserted in separate calls, with no
+            // The order, its lines and its addresses are inserted in separate calls, with no
             // transaction started in this method.
             DbContext.InsertRange(copyAddress);
 
@@ -201,6 +201,7 @@ namespace Valrelio.Domain
             }
             var afterSales = new AfterSales();
             var afterSalesDetail = new AfterSalesDetail();
+            // Runs inside the caller's transaction, which commits or rolls back these writes.
             foreach (var item in dto.SpotStocks)
             {
                 var warehouseSpotStock = new WarehouseSpotStock()
@@ -233,10 +234,8 @@ namespace Valrelio.Domain
                     LotNo = (await _sequenceService.GetNextNumber(SequenceTypeEnum.LotNo)).PrefixSerialNo($"{DateTime.Now:yyyyMMdd}"),
                 };
 
-                // The detail is built before the branch below, so AfterSalesBomId and
-                // AfterSalesDetailId come from afterSalesDetail as it stood at that point: on the
-                // first item that is the blank object created above, on later items whatever the
-                // previous iteration loaded.
+                // The detail is built before the branch below; AfterSalesBomId and
+                // AfterSalesDetailId are set again there once the after-sales detail is loaded.
                 var warehouseSpotStockDetail = new WarehouseSpotStockDetail()
                 {
                     Id = Guid.NewGuid(),
@@ -247,14 +246,9 @@ namespace Valrelio.Domain
                     CreatorName = _CurrentUser.UserName,
                 };
 
-                // A transaction is begun on every item of the loop, and this method never commits
-                // or rolls it back; the caller's handling of the session decides what is kept.
-                DbContext.Session.BeginTransaction();
-
                 // With an after-sales detail id, the after-sales record and buyer data are copied
                 // onto both the stock row and its detail, and ReturnedQty is raised by this line's
-                // Qty. Without one, the detail takes its fields from afterSalesDetail, which here
-                // is the blank object created before the loop.
+                // Qty. Without one, the detail takes its fields from the stock row.
                 if (!dto.AfterSalesDetailId.IsEmpty())
                 {
                     afterSalesDetail = await DbContext.Query<AfterSalesDetail>().FirstOrDefaultAsync(x => x.Id == dto.AfterSalesDetailId);
@@ -266,6 +260,8 @@ namespace Valrelio.Domain
                     warehouseSpotStock.BuyerName = afterSales.SalesName;
                     warehouseSpotStockDetail.AfterSalesId = afterSales.Id;
                     warehouseSpotStockDetail.AfterSalesNo = afterSales.No;
+                    warehouseSpotStockDetail.AfterSalesBomId = afterSalesDetail.BomId;
+                    warehouseSpotStockDetail.AfterSalesDetailId = afterSalesDetail.Id;
                     warehouseSpotStockDetail.PartNo = warehouseSpotStock.PartNo;
                     warehouseSpotStockDetail.MFG = warehouseSpotStock.MFG;
                     warehouseSpotStockDetail.DateCode = warehouseSpotStock.DateCode;
@@ -294,20 +290,20 @@ namespace Valrelio.Domain
                 }
                 else
                 {
-                    warehouseSpotStockDetail.PartNo = afterSalesDetail.PartNo;
-                    warehouseSpotStockDetail.MFG = afterSalesDetail.MFG;
-                    warehouseSpotStockDetail.DateCode = afterSalesDetail.DateCode;
-                    warehouseSpotStockDetail.Package = afterSalesDetail.Package;
-                    warehouseSpotStockDetail.Packing = afterSalesDetail.Packing;
-                    warehouseSpotStockDetail.Qty = afterSalesDetail.Qty;
-                    warehouseSpotStockDetail.Quality = afterSalesDetail.Quality;
-                    warehouseSpotStockDetail.SilkScreen = afterSalesDetail.SilkScreen;
-                    warehouseSpotStockDetail.Origin = afterSalesDetail.Origin;
-                    warehouseSpotStockDetail.SupplierName = afterSalesDetail.SupplierName;
-                    warehouseSpotStockDetail.UnitPrice = afterSalesDetail.UnitPrice;
+                    warehouseSpotStockDetail.PartNo = warehouseSpotStock.PartNo;
+                    warehouseSpotStockDetail.MFG = warehouseSpotStock.MFG;
+                    warehouseSpotStockDetail.DateCode = warehouseSpotStock.DateCode;
+                    warehouseSpotStockDetail.Package = warehouseSpotStock.Package;
+                    warehouseSpotStockDetail.Packing = warehouseSpotStock.Packing;
+                    warehouseSpotStockDetail.Qty = warehouseSpotStock.Qty;
+                    warehouseSpotStockDetail.Quality = warehouseSpotStock.Quality;
+                    warehouseSpotStockDetail.SilkScreen = warehouseSpotStock.SilkScreen;
+                    warehouseSpotStockDetail.Origin = warehouseSpotStock.Origin;
+                    warehouseSpotStockDetail.SupplierName = warehouseSpotStock.SupplierName;
+                    warehouseSpotStockDetail.UnitPrice = warehouseSpotStock.UnitPrice;
                     warehouseSpotStockDetail.Currency = warehouseSpotStock.Currency;
-                    warehouseSpotStockDetail.BuyerId = afterSalesDetail.BuyerId;
-                    warehouseSpotStockDetail.BuyerName = afterSalesDetail.BuyerName;
+                    warehouseSpotStockDetail.BuyerId = warehouseSpotStock.BuyerId;
+                    warehouseSpotStockDetail.BuyerName = warehouseSpotStock.BuyerName;
                 }
 
                 await DbContext.InsertAsync(warehouseSpotStock);
@@ -326,7 +322,7 @@ namespace Valrelio.Domain
         {
             try
             {
-                if (dto.OrderId == Guid.Empty)
+                if (dto.OrderId.ToGuid() == Guid.Empty)
                 {
                     throw new Warning("请输入正确的订单Id");
                 }
