@@ -103,7 +103,7 @@ namespace Valrelio.Domain
             var user = DbContext.Query<AdminUser>().ToList();
             result.CreatorName = user.FirstOrDefault(u => u.UserID == afterSales.CreatorId)?.NickName ?? string.Empty;
             var sales = user.FirstOrDefault(x => x.UserID == afterSales.SalesId);
-            result.SalesName = sales!.UserName.RemoveMailSuffix() + "(" + sales.NickName + ")";
+            result.SalesName = sales == null ? string.Empty : sales.UserName.RemoveMailSuffix() + "(" + sales.NickName + ")";
             return result;
         }
 
