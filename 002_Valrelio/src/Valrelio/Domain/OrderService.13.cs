@@ -200,7 +200,7 @@ namespace Valrelio.Domain
                         Origin = string.Empty,
                         SupplierName = string.Empty,
                         ReturnQty = aliquots.Sum(x => x.ReturnQty),
-                        ReturnAmount = aliquots.Sum(x => x.ReturnQty) * bom.UnitPrice!.Value
+                        ReturnAmount = aliquots.Sum(x => x.ReturnQty) * (bom.UnitPrice ?? 0)
                     };
                     // ReturnGoods changes only the line's ReturnQty, RefundGoods only its
                     // ReturnAmount, and ReturnRefund both. Each pass delta has a matching
@@ -251,6 +251,7 @@ namespace Valrelio.Domain
                         {
                             var afterSalesBomInfo = aliquots.FirstOrDefault(x => x.OutboundBomId == outboundBomId);
                             var outboundDetail = outboundDetailInfos.FirstOrDefault(x => x.Id == outboundBomId);
+                            if (outboundDetail == null) throw new Warning("出库单明细不存在");
                             // Each outbound line may not return more than it shipped. Throwing
                             // here rolls back everything inserted so far.
                             if (afterSalesBomInfo.ReturnQty > outboundDetail.OutboundQty)
@@ -303,10 +304,11 @@ namespace Valrelio.Domain
             }
             catch (Exception e)
             {
-                // Any failure, including validation warnings raised inside the transaction, rolls
-                // back and is rethrown as a general exception carrying the original.
+                // Any failure rolls back. Validation warnings are rethrown as they are; other
+                // failures are rethrown as a general exception carrying the original.
                 DbContext.Session.RollbackTransaction();
-                throw new Exception($"添加失败: {e}");
+                if (e is Warning) throw;
+                throw new Exception($"添加失败: {e.Message}", e);
             }
             finally
             {
