@@ -77,11 +77,11 @@ namespace Valrelio.Domain
                 };
                 DbContext.Insert(payments);
 
-                if (order.OrderStatus == OrderEnum.待付款.ToInt())
+                if (order.OrderStatus == OrderEnum.待付款.ToInt() && model.PaymentType == PaymentType.收款.ToInt())
                 {
                     order.OrderStatus = OrderEnum.已付款.ToInt(); //付款完成自动同意审核
                 }
-                await DbContext.UpdateAsync<SalesOrder>(x => x.OrderID == order.OrderID, x => new SalesOrder { OrderStatus = order.OrderStatus, PaymentStatus = OrderPaymentStatusEnum.全付.ToInt() });
+                await DbContext.UpdateAsync<SalesOrder>(x => x.OrderID == order.OrderID, x => new SalesOrder { OrderStatus = order.OrderStatus });
 
 
                 //New:发送消息 根据订单支付方式区分站内(http)/第三方聊天(Java Web Socket|WSocket)
@@ -229,10 +229,10 @@ namespace Valrelio.Domain
                 else//付款
                 {
                     //判断该订单有没有被创建过售后单
-                    var afterSales = DbContext.Query<AfterSales>().Where(x => x.SalesOrderID == order.OrderID && x.Status == AfterSaleSStatusEnum.流程结束.ToInt()).FirstOrDefault();
+                    var afterSales = DbContext.Query<AfterSales>().Where(x => x.SalesOrderID == order.OrderID).FirstOrDefault();
                     //获取生效的审批配置
                     var config = DbContext.Query<AfterSaleConfig>().Where(x => x.State == EntityStatusEnum.已启用.ToInt() && x.Type == AfterSaleConfigEnum.已发货.ToInt()).FirstOrDefault();
-                    if (!config.IsNullOrEmpty())
+                    if (!config.IsNullOrEmpty() && afterSales == null)
                     {
                         //计算多级审批
                         string ReturnApprovers = await AfterSalesApprovalProcessService2023.CalculateReturnApproversAndCarbonCopyUsers();
@@ -264,7 +264,7 @@ namespace Valrelio.Domain
                             TotalAmount = 0,
                             Currency = order.Currency,
                             ReturnApprovers = ReturnApprovers,
-                            ReturnCarbonCopyUsers = ReturnApprovers
+                            ReturnCarbonCopyUsers = ReturnCarbonCopyUsers
                         };
                         //创建一个审批流
                         Audit audit = CommonService2023.CreateCommonAudit(EntityStatus.AfterSales.ToInt(), EntityStatus.AfterSaleApply.ToInt(), model.Id);//创建一个新审核记录
@@ -334,10 +334,20 @@ namespace Valrelio.Domain
             {
                 decimal paid = await DbContext.Query<Payments>().Where(x => x.SourceBillID == order.OrderID && x.PaymentType != (int)PaymentType.退款 && (x.PaymentReceiptStatus == 1 || x.PaymentReceiptStatus == null)).Select(x => x.TargetAmount).SumAsync();
 
-                await DbContext.UpdateAsync<SalesOrder>(x => x.OrderID == order.OrderID, x => new SalesOrder
+                if (paid >= order.TotalAmount)
                 {
-                    PaymentStatus = OrderPaymentStatusEnum.全付.ToInt()
-                });
+                    await DbContext.UpdateAsync<SalesOrder>(x => x.OrderID == order.OrderID, x => new SalesOrder
+                    {
+                        PaymentStatus = OrderPaymentStatusEnum.全付.ToInt()
+                    });
+                }
+                else if (paid > 0)
+                {
+                    await DbContext.UpdateAsync<SalesOrder>(x => x.OrderID == order.OrderID, x => new SalesOrder
+                    {
+                        PaymentStatus = OrderPaymentStatusEnum.部分支付.ToInt()
+                    });
+                }
             }
             return true;
         }
