@@ -106,8 +106,8 @@ namespace Valrelio.Domain
             // A missing order raises a Warning before any transaction starts.
             var order = DbContext.Query<SalesOrder>().FirstOrDefault(x => x.OrderID == dto.ID) ?? throw new Warning("订单不存在");
             // The current salesperson is read before the update so the log records the old name.
-            // Calling .Value on a null SalerID throws before any change is made.
-            var itemSalerUser = _userService.GetAdminUser(order.SalerID.Value);
+            // An order without a salesperson has no old name to record.
+            var itemSalerUser = order.SalerID.HasValue ? _userService.GetAdminUser(order.SalerID.Value) : null;
             var currSalerUser = _userService.GetAdminUser(dto.SalerID.Value);
             // The order update and its change log share one transaction, so a failure rolls back
             // both.
@@ -122,7 +122,7 @@ namespace Valrelio.Domain
                 //日志
                 var loginfo = new ChangeLog();
                 var logdata = new LogData() { ItemName = "转移销售员", OperatName = "转移" };
-                logdata.Logs.Add(new LogItem() { ItemName = "销售员", OldValue = itemSalerUser.NickName, NewValue = currSalerUser.NickName });
+                logdata.Logs.Add(new LogItem() { ItemName = "销售员", OldValue = itemSalerUser?.NickName, NewValue = currSalerUser.NickName });
                 loginfo.Logs.Add(logdata);
                 await AddLogAsync(order.OrderID.Value, loginfo);
 
