@@ -34,8 +34,8 @@ namespace Valrelio.Domain
             }
             var payment = await DbContext.Query<Entity.Payments>().FirstOrDefaultAsync(x => x.PaymentID == model.PaymentID) ?? throw new Warning("支付信息不存在");
             // Loaded before this payment's amount changes, so it still holds this payment's old
-            // ActualAmount. The refund cap at line 92 therefore counts that old amount plus the
-            // new one.
+            // ActualAmount. The refund cap below therefore leaves this payment out and adds
+            // the new amount.
             var orders = DbContext.Query<Entity.Payments>().Where(x => x.SourceBillID == payment.SourceBillID && x.PaymentReceiptStatus != PaymentReceiptStatusEnum.无需水单.ToInt()).ToList();
 
             payment.ReceiptUrl = model.ReceiptUrl;
@@ -98,7 +98,7 @@ namespace Valrelio.Domain
 
 
                             order.RefundAmount = order.RefundAmount + amount;
-                            var orders2 = orders.Where(x => x.PaymentType == PaymentType.退款.ToInt()).ToList();
+                            var orders2 = orders.Where(x => x.PaymentType == PaymentType.退款.ToInt() && x.PaymentID != payment.PaymentID).ToList();
                             // Example: refunds already 30, this one 50, after-sales TotalAmount
                             // 70. 80 is over 70, so the exception rolls everything back.
                             if (orders2.Sum(x => x.ActualAmount) + amount > _after.afterSales.TotalAmount)
