@@ -204,7 +204,7 @@ namespace Valrelio.Domain
                 order.Freight = freight;
 
                 // 计算优惠金额
-                allowanceAmount = _commonService.CalcAllowance(order.GoodsAmount.ToDecimal(), order.Freight.ToDecimal());
+                allowanceAmount += _commonService.CalcAllowance(order.GoodsAmount.ToDecimal(), order.Freight.ToDecimal());
                 order.Allowance = allowanceAmount;
 
                 // 计算手续费
@@ -266,102 +266,109 @@ namespace Valrelio.Domain
 
                 DbContext.Session.CommitTransaction();
 
-
-                //保存来源
-                ReferrerRecordDto referrerDto = new ReferrerRecordDto()
+                try
                 {
-                    Type = 3,
-                    SourceBillID = result.OrderID,
-                    Remark = order.OrderNo,
-                    Country = compToCheck.Country,
-                    CompanyName = compToCheck.CompanyName,
-                    Email = compToCheck.Email,
-                    Location = model.Location,
-                    Referrer = model.Referrer
-                };
-                referrerRecordService.SaveReferrerRecord(referrerDto);
-
-
-
-                //站内信
-                OrderSyncDataModel syncOrderData = new OrderSyncDataModel();
-                var orderEx = GetOrderDetail(order.OrderID);
-                syncOrderData.OrderModel = orderEx;
-                TemplateMessage postInfoModel = new TemplateMessage()
-                {
-                    TemplateCode = "1006",
-                    OrderNo = orderEx.OrderNo,
-                    Order = orderEx,
-                    Contact = _CurrentUser.NickName,
-                    ToAccount = orderEx.CreateAccount,
-                    SalerName = salerModel.NickName,
-                    Email = salerModel.Email,
-                    Skype = salerModel.Skype,
-                    FromAccount = salerModel.Email,
-                    CCEmail = _commonService.GetCCEmail(orderEx.RegSite, salerModel.Email),
-                };
-
-                if (postInfoModel.ToAccount != null)
-                    _commonService.SendMessage(postInfoModel);
-
-
-                //邮件提醒
-                TemplateMessage postInfoModel2 = new TemplateMessage()
-                {
-                    TemplateCode = "1013",
-                    ToAccount = salerModel.Email ?? salerModel.NickName,
-                    OrderNo = orderEx.OrderNo,
-                    Order = orderEx,
-                    CompanyName = compToCheck.CompanyName,
-                    Contact = compToCheck.Contact,
-                    Country = _commonService.GetCountryNameByCode(compToCheck.Country, null, Language.EN),
-                    Email = orderEx.CreateAccount,
-                    Telephone = compToCheck.Telephone,
-                    Remark = orderEx.CRemark
-                };
-
-                if (postInfoModel2.ToAccount != null)
-                    _commonService.SendMessage(postInfoModel2);
-
-
-
-
-                //聊天
-                MsgLogDto msgLog = new MsgLogDto()
-                {
-                    UserID = salerModel.UserID.ToString(),
-                    UserName = salerModel.NickName,
-                    SendFrom = "商城",
-                    SendTo = salerModel.UserID.ToString(),
-                    OrderNo = order.OrderNo,
-                    Title = "普通订单",
-                    OrderItems = saleOrderLineList.Select(x => new OrderItemModel()
+                    //保存来源
+                    ReferrerRecordDto referrerDto = new ReferrerRecordDto()
                     {
-                        PartNo = x.PartNo,
-                        MFG = x.MFG                      
-                    }).ToList(),
-                    Content = "邮箱：" + orderEx.CreateAccount + "\n联系人：" + compToCheck.Contact,
-                    MsgType = (int)MsgEnum.ChatMsg
-                };
+                        Type = 3,
+                        SourceBillID = result.OrderID,
+                        Remark = order.OrderNo,
+                        Country = compToCheck.Country,
+                        CompanyName = compToCheck.CompanyName,
+                        Email = compToCheck.Email,
+                        Location = model.Location,
+                        Referrer = model.Referrer
+                    };
+                    referrerRecordService.SaveReferrerRecord(referrerDto);
 
-                //数据
-                syncOrderData.MsgLog = msgLog;
-                syncOrderData.CustomerData.IsNewCompany = compToCheck.IsNew;
-                syncOrderData.CustomerData.CompanyModel = compToCheck;
-                syncOrderData.CustomerData.IsNewContact = false;
 
-                DataSyncModel dataModel = new DataSyncModel
+
+                    //站内信
+                    OrderSyncDataModel syncOrderData = new OrderSyncDataModel();
+                    var orderEx = GetOrderDetail(order.OrderID);
+                    syncOrderData.OrderModel = orderEx;
+                    TemplateMessage postInfoModel = new TemplateMessage()
+                    {
+                        TemplateCode = "1006",
+                        OrderNo = orderEx.OrderNo,
+                        Order = orderEx,
+                        Contact = _CurrentUser.NickName,
+                        ToAccount = orderEx.CreateAccount,
+                        SalerName = salerModel.NickName,
+                        Email = salerModel.Email,
+                        Skype = salerModel.Skype,
+                        FromAccount = salerModel.Email,
+                        CCEmail = _commonService.GetCCEmail(orderEx.RegSite, salerModel.Email),
+                    };
+
+                    if (postInfoModel.ToAccount != null)
+                        _commonService.SendMessage(postInfoModel);
+
+
+                    //邮件提醒
+                    TemplateMessage postInfoModel2 = new TemplateMessage()
+                    {
+                        TemplateCode = "1013",
+                        ToAccount = salerModel.Email ?? salerModel.NickName,
+                        OrderNo = orderEx.OrderNo,
+                        Order = orderEx,
+                        CompanyName = compToCheck.CompanyName,
+                        Contact = compToCheck.Contact,
+                        Country = _commonService.GetCountryNameByCode(compToCheck.Country, null, Language.EN),
+                        Email = orderEx.CreateAccount,
+                        Telephone = compToCheck.Telephone,
+                        Remark = orderEx.CRemark
+                    };
+
+                    if (postInfoModel2.ToAccount != null)
+                        _commonService.SendMessage(postInfoModel2);
+
+
+
+
+                    //聊天
+                    MsgLogDto msgLog = new MsgLogDto()
+                    {
+                        UserID = salerModel.UserID.ToString(),
+                        UserName = salerModel.NickName,
+                        SendFrom = "商城",
+                        SendTo = salerModel.UserID.ToString(),
+                        OrderNo = order.OrderNo,
+                        Title = "普通订单",
+                        OrderItems = saleOrderLineList.Select(x => new OrderItemModel()
+                        {
+                            PartNo = x.PartNo,
+                            MFG = x.MFG                      
+                        }).ToList(),
+                        Content = "邮箱：" + orderEx.CreateAccount + "\n联系人：" + compToCheck.Contact,
+                        MsgType = (int)MsgEnum.ChatMsg
+                    };
+
+                    //数据
+                    syncOrderData.MsgLog = msgLog;
+                    syncOrderData.CustomerData.IsNewCompany = compToCheck.IsNew;
+                    syncOrderData.CustomerData.CompanyModel = compToCheck;
+                    syncOrderData.CustomerData.IsNewContact = false;
+
+                    DataSyncModel dataModel = new DataSyncModel
+                    {
+                        RequestType = 2,
+                        RequestTypeName = DataSyncEnum.StoreDataAddOrder.GetName(),
+                        TimeSpan = DateTime.Now.ToString(),
+                        Data = syncOrderData.ToJsonString()
+                    };
+                    string key = AppSettingsConfig.GetConfigValue("StoreDataSyncKey");
+                    dataModel.Sign = RsaUtil.Sign((new { key, dataModel.TimeSpan, dataModel.Data }).ToJsonString());
+
+                    if (!RabbitMQHandler.Producer(RabbitMQConst.StoretSyncExchange, RabbitMQConst.StoretSyncRoute, RabbitMQConst.StoretSyncQueue, RabbitMQConst.StoretSyncType, dataModel))
+                        await _chatService.SendChatMessage(msgLog);
+                }
+                catch (Exception ex)
                 {
-                    RequestType = 2,
-                    RequestTypeName = DataSyncEnum.StoreDataAddOrder.GetName(),
-                    TimeSpan = DateTime.Now.ToString(),
-                    Data = syncOrderData.ToJsonString()
-                };
-                string key = AppSettingsConfig.GetConfigValue("StoreDataSyncKey");
-                dataModel.Sign = RsaUtil.Sign((new { key, dataModel.TimeSpan, dataModel.Data }).ToJsonString());
-
-                if (!RabbitMQHandler.Producer(RabbitMQConst.StoretSyncExchange, RabbitMQConst.StoretSyncRoute, RabbitMQConst.StoretSyncQueue, RabbitMQConst.StoretSyncType, dataModel))
-                    await _chatService.SendChatMessage(msgLog);
+                    // 订单已提交，通知与同步失败不影响下单结果
+                    TALVARIO.Log.ExLogger.Log(ex.Message, ex);
+                }
                 return result;
             }
             catch (Exception ex)
