@@ -34,9 +34,9 @@ public partial class OrderService : AppServiceBase<SalesOrder>, IOrderService
 
         res.PaymentMethod = PaymentMethod.COD.ToString();
         res.HandlingCharge = _commonService.CalcHandlingcharge(PaymentMethod.COD.ToString(), res.Freight.ToDecimal() + res.GoodsAmount.ToDecimal());
-        // A null GoodsAmount, Freight or HandlingCharge makes the total null, unlike the ToDecimal
+        // A null GoodsAmount or Freight counts as zero in the total, as in the ToDecimal
         // sum passed to the fee calculation.
-        res.TotalAmount = res.GoodsAmount + res.Freight + res.HandlingCharge;
+        res.TotalAmount = res.GoodsAmount.ToDecimal() + res.Freight.ToDecimal() + res.HandlingCharge;
         return res;
     }
 }
