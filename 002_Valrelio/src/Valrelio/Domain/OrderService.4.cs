@@ -293,7 +293,7 @@ namespace Valrelio.Domain
                 //设置运费
                 order.Freight = freight;
                 //计算预提折扣
-                allowance = _commonService.CalcAllowance(order.GoodsAmount.ToDecimal(), order.Freight.ToDecimal());
+                allowance += _commonService.CalcAllowance(order.GoodsAmount.ToDecimal(), order.Freight.ToDecimal());
                 order.Allowance = allowance;
                 //计算手续费
                 handlingCharge = _commonService.CalcHandlingcharge(order.PaymentMethod, order.Freight.ToDecimal() + order.GoodsAmount.ToDecimal() - order.Allowance.ToDecimal());
@@ -366,136 +366,145 @@ namespace Valrelio.Domain
 
                 #endregion
 
-                #region Refer接入
-
-                ReferrerRecordDto referRecordModel = new ReferrerRecordDto
+                try
                 {
-                    /*
-                    1注册
-                    2折扣申请
-                    3订阅
-                    4下单
-                    5工程师试用
-                    6B端试用*/
-                    Type = 4,
-                    SourceBillID = result.OrderID,
-                    Remark = order.OrderNo,
-                    Country = _company.Country,
-                    CompanyName = order.CompanyName,
-                    Email = _company.Email,
-                    Location = model.Location,
-                    Referrer = model.Referrer
-                };
-                referrerRecordService.SaveReferrerRecord(referRecordModel);
-                #endregion
+                    #region Refer接入
 
-                //计算订单金额和信息
-                var orderDetail = GetOrderDetail(order.OrderID);
-
-                #region 发送邮件
-
-                //获取订单专员email信息
-                var saler = _commonService.GetAdminUserByUserID(order.SalerID);
-                TemplateMessage template = new TemplateMessage
-                {
-                    TemplateCode = "1006",
-                    OrderNo = orderDetail.OrderNo,
-                    Order=orderDetail,
-                    Contact = user.NickName,
-                    ToAccount = orderDetail.CreateAccount,
-                    SalerName = saler.NickName,
-                    Email = saler.Email,
-                    Skype = saler.Skype,
-                    FromAccount = saler.Email,
-                    CCEmail = _commonService.GetCCEmail(orderDetail.RegSite, saler.Email),
-                };
-                if (template.ToAccount != null)
-                {
-                    _commonService.SendMessage(template);
-                }
-
-                //发送新消息提醒
-                TemplateMessage msgTemplate = new TemplateMessage
-                {
-                    TemplateCode = "1013",
-                    ToAccount = saler.Email ?? saler.NickName,
-                    OrderNo = orderDetail.OrderNo,
-                    Order = orderDetail,
-                    CompanyName = model.Company.CompanyName,
-                    Contact=model.Company.Contact,
-                    Country=_commonService.GetCountryNameByCode(model.Company.Country, null),
-                    Email=orderDetail.CreateAccount,
-                    Telephone=model.Company.Telephone,
-                    Remark=orderDetail.CRemark
-                };
-
-                //发送订单通知员工
-                if (msgTemplate.ToAccount != null)
-                {
-                    _commonService.SendMessage(msgTemplate);
-                }
-
-                //系统自动创建新帐号，发送激活邮件
-                TemplateMessage templateUserActive = new TemplateMessage();
-                if (needActive)
-                {
-                    templateUserActive = new TemplateMessage
+                    ReferrerRecordDto referRecordModel = new ReferrerRecordDto
                     {
-                        TemplateCode = "1001",
-                        ToAccount = user.UserName,
-                        Contact = user.NickName,
-                        VerifyCode = Guid.NewGuid().ToString("N"),
-                        CompanyCode = _company.CompanyCode,
-                        Password = password
+                        /*
+                        1注册
+                        2折扣申请
+                        3订阅
+                        4下单
+                        5工程师试用
+                        6B端试用*/
+                        Type = 4,
+                        SourceBillID = result.OrderID,
+                        Remark = order.OrderNo,
+                        Country = _company.Country,
+                        CompanyName = order.CompanyName,
+                        Email = _company.Email,
+                        Location = model.Location,
+                        Referrer = model.Referrer
                     };
-                    _commonService.SendMessage(templateUserActive);
+                    referrerRecordService.SaveReferrerRecord(referRecordModel);
+                    #endregion
 
-                    //保存激活账号验证信息
-                    _accountService.AddVerifyInfo(templateUserActive.UserName, templateUserActive.VerifyCode, DateTime.Now, DateTime.Now.AddDays(1));
-                }
+                    //计算订单金额和信息
+                    var orderDetail = GetOrderDetail(order.OrderID);
 
-                //注册ERP的请求参数
-                OrderSyncDataModel dataModel = new OrderSyncDataModel();
-                dataModel.CustomerData.IsNewCompany = _company.IsNew;
-                dataModel.CustomerData.CompanyModel = _company;
-                dataModel.CustomerData.IsNewContact = contact.IsNew;
-                dataModel.CustomerData.ContactModel = contact;
+                    #region 发送邮件
 
-                dataModel.OrderModel = orderDetail;
+                    //获取订单专员email信息
+                    var saler = _commonService.GetAdminUserByUserID(order.SalerID);
+                    TemplateMessage template = new TemplateMessage
+                    {
+                        TemplateCode = "1006",
+                        OrderNo = orderDetail.OrderNo,
+                        Order=orderDetail,
+                        Contact = user.NickName,
+                        ToAccount = orderDetail.CreateAccount,
+                        SalerName = saler.NickName,
+                        Email = saler.Email,
+                        Skype = saler.Skype,
+                        FromAccount = saler.Email,
+                        CCEmail = _commonService.GetCCEmail(orderDetail.RegSite, saler.Email),
+                    };
+                    if (template.ToAccount != null)
+                    {
+                        _commonService.SendMessage(template);
+                    }
 
-                dataModel.MsgLog = new MsgLogDto
-                {
-                    UserID = saler.UserID.ToString(),
-                    UserName = saler.NickName,
-                    SendFrom = "商城",
-                    SendTo = saler.UserID.ToString(),
-                    OrderNo = order.OrderNo,
-                    OrderItems = saleOrderLineList.Select(x => new OrderItemModel { PartNo = x.PartNo, MFG = x.MFG }).ToList(),
-                    Title = "快速订单",
-                    Content = $"邮箱：{orderDetail.CreateAccount}\n联系人：{company.Contact}",
-                    MsgType = 3
-                };
+                    //发送新消息提醒
+                    TemplateMessage msgTemplate = new TemplateMessage
+                    {
+                        TemplateCode = "1013",
+                        ToAccount = saler.Email ?? saler.NickName,
+                        OrderNo = orderDetail.OrderNo,
+                        Order = orderDetail,
+                        CompanyName = model.Company.CompanyName,
+                        Contact=model.Company.Contact,
+                        Country=_commonService.GetCountryNameByCode(model.Company.Country, null),
+                        Email=orderDetail.CreateAccount,
+                        Telephone=model.Company.Telephone,
+                        Remark=orderDetail.CRemark
+                    };
+
+                    //发送订单通知员工
+                    if (msgTemplate.ToAccount != null)
+                    {
+                        _commonService.SendMessage(msgTemplate);
+                    }
+
+                    //系统自动创建新帐号，发送激活邮件
+                    TemplateMessage templateUserActive = new TemplateMessage();
+                    if (needActive)
+                    {
+                        templateUserActive = new TemplateMessage
+                        {
+                            TemplateCode = "1001",
+                            ToAccount = user.UserName,
+                            UserName = user.UserName,
+                            Contact = user.NickName,
+                            VerifyCode = Guid.NewGuid().ToString("N"),
+                            CompanyCode = _company.CompanyCode,
+                            Password = password
+                        };
+                        _commonService.SendMessage(templateUserActive);
+
+                        //保存激活账号验证信息
+                        _accountService.AddVerifyInfo(templateUserActive.UserName, templateUserActive.VerifyCode, DateTime.Now, DateTime.Now.AddDays(1));
+                    }
+
+                    //注册ERP的请求参数
+                    OrderSyncDataModel dataModel = new OrderSyncDataModel();
+                    dataModel.CustomerData.IsNewCompany = _company.IsNew;
+                    dataModel.CustomerData.CompanyModel = _company;
+                    dataModel.CustomerData.IsNewContact = contact.IsNew;
+                    dataModel.CustomerData.ContactModel = contact;
+
+                    dataModel.OrderModel = orderDetail;
+
+                    dataModel.MsgLog = new MsgLogDto
+                    {
+                        UserID = saler.UserID.ToString(),
+                        UserName = saler.NickName,
+                        SendFrom = "商城",
+                        SendTo = saler.UserID.ToString(),
+                        OrderNo = order.OrderNo,
+                        OrderItems = saleOrderLineList.Select(x => new OrderItemModel { PartNo = x.PartNo, MFG = x.MFG }).ToList(),
+                        Title = "快速订单",
+                        Content = $"邮箱：{orderDetail.CreateAccount}\n联系人：{company.Contact}",
+                        MsgType = 3
+                    };
 
               
 
-                //推送正式订单通知ERP同步数据
-                var requestModel = new DataSyncModel
-                {
-                    RequestType = (int)DataSyncEnum.订单同步,
-                    RequestTypeName = DataSyncEnum.订单同步.GetName(),
-                    TimeSpan = DateTime.Now.ToString(),
-                    Data = dataModel.ToJsonString()
-                };
-                String storeDataSyncKey = AppSettingsConfig.GetConfigValue("StoreDataSyncKey");
-                requestModel.Sign = RsaUtil.Sign(new { DataSyncKey = storeDataSyncKey, TimeSpan = requestModel.TimeSpan, Data = requestModel.Data }.ToJsonString());
-                var res = RabbitMQHandler.Producer(RabbitMQConst.StoretSyncExchange, RabbitMQConst.StoretSyncRoute, RabbitMQConst.StoretSyncQueue, RabbitMQConst.StoretSyncType, requestModel);
+                    //推送正式订单通知ERP同步数据
+                    var requestModel = new DataSyncModel
+                    {
+                        RequestType = (int)DataSyncEnum.订单同步,
+                        RequestTypeName = DataSyncEnum.订单同步.GetName(),
+                        TimeSpan = DateTime.Now.ToString(),
+                        Data = dataModel.ToJsonString()
+                    };
+                    String storeDataSyncKey = AppSettingsConfig.GetConfigValue("StoreDataSyncKey");
+                    requestModel.Sign = RsaUtil.Sign(new { DataSyncKey = storeDataSyncKey, TimeSpan = requestModel.TimeSpan, Data = requestModel.Data }.ToJsonString());
+                    var res = RabbitMQHandler.Producer(RabbitMQConst.StoretSyncExchange, RabbitMQConst.StoretSyncRoute, RabbitMQConst.StoretSyncQueue, RabbitMQConst.StoretSyncType, requestModel);
 
-                //如果不是正常推送，则调用聊天服务端口
-                if (!res)
-                {
-                    await _chatService.SendChatMessage(dataModel.MsgLog);
+                    //如果不是正常推送，则调用聊天服务端口
+                    if (!res)
+                    {
+                        await _chatService.SendChatMessage(dataModel.MsgLog);
+                    }
+                    #endregion
                 }
-                #endregion
+                catch (Exception ex)
+                {
+                    //订单已保存，通知类步骤失败不影响下单结果
+                    ExLogger.Log(ex.Message, ex);
+                }
 
                 return result;
             }
