@@ -76,7 +76,7 @@ namespace Valrelio.Domain
 
             if (((SalesOrder)order).OrderStatus.ToInt32() != (int)OrderEnum.待审核)
             {
-                order.RedirectUrl = $"/order/detail?orderid={orderId.ToString()}&tag = 1";
+                order.RedirectUrl = $"/order/detail?orderid={orderId.ToString()}&tag=1";
                 return order;
             }
 
@@ -192,7 +192,7 @@ namespace Valrelio.Domain
                 var payments = await DbContext.Query<Payments>()
                                         .FirstOrDefaultAsync(p => p.PaymentID == viewModel.PaymentId);
 
-                if (payments == null) { throw new Exception("收付款单据不存在！"); }
+                if (payments == null) { throw new Warning("收付款单据不存在！"); }
 
                 if (payments.PaymentReceiptStatus != PaymentReceiptStatusEnum.待审核.ToInt()) { throw new Warning("当前单据已审核！"); }
 
@@ -205,6 +205,10 @@ namespace Valrelio.Domain
                     UpdateSalesOrderPaidAmountAndPaymentStatus(payments.SourceBillID);
 
                 return "操作成功";
+            }
+            catch (Warning)
+            {
+                throw;
             }
             catch (Exception ex)
             {
