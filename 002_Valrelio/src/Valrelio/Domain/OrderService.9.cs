@@ -86,7 +86,14 @@ namespace Valrelio.Domain
                     DbContext.Update(billAddress);
                 }
                 DbContext.Session.CommitTransaction();
-                Task.WaitAll(_chatService.CleanBrowserCache(new CleanBrowserCacheDto(_CurrentUser?.AccessToken ?? "", new List<string> { salesOrder.SalerID.ToString() })));
+                try
+                {
+                    Task.WaitAll(_chatService.CleanBrowserCache(new CleanBrowserCacheDto(_CurrentUser?.AccessToken ?? "", new List<string> { salesOrder.SalerID.ToString() })));
+                }
+                catch (Exception cacheEx)
+                {
+                    ExLogger.Log("清除浏览器缓存失败:" + cacheEx.Message, cacheEx);
+                }
                 return "推送成功";
             }
             catch (Exception ex)
@@ -196,8 +203,16 @@ namespace Valrelio.Domain
             {
                 throw new Warning("请选择要合并的订单");
             }
+            if (dto.FromOrderID == dto.ToOrderID)
+            {
+                throw new Warning("不能将订单合并到自身");
+            }
             var fromOrder = this.DbContext.Query<SalesOrder>().FirstOrDefault(a => a.OrderID == dto.FromOrderID);
             var order = this.DbContext.Query<SalesOrder>().FirstOrDefault(a => a.OrderID == dto.ToOrderID);
+            if (fromOrder == null || order == null)
+            {
+                throw new Warning("未获取到订单信息");
+            }
             if (fromOrder.CompanyID != order.CompanyID)
             {
                 throw new Warning("非同一客户待合并订单，不允许合并");
@@ -465,8 +480,10 @@ namespace Valrelio.Domain
                     }
                     paths = paths.Select(a => HttpContextBase.MapPath(a)).ToList();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ExLogger.Log("发货附件路径解析失败:" + ex.Message, ex);
+                    throw new Warning("发货附件路径解析失败");
                 }
                 if (!paths.IsListEmpty())
                 {
