@@ -50,9 +50,6 @@ namespace Valrelio.Domain
             orderEx.OrderRefundModel.RefundReason = !order.RefundReason.IsEmpty() ? order.RefundReason : dictList.FirstOrDefault(x => x.DictCode == "OrderRefundReason" && x.DictValue == order.RefundReasonId.ToString())?.DictText;
             orderEx.RefundReason = orderEx.OrderRefundModel.RefundReason;
             orderEx.OrderCancelModel.CancelWilfulness = order.CancelWilfulness;
-            // This overwrites the refund reason set above with the raw order value, so the
-            // dictionary fallback survives only in orderEx.RefundReason, not in OrderRefundModel.
-            orderEx.OrderRefundModel.RefundReason = order.RefundReason;
             orderEx.OrderRefundModel.RefundWilfulness = order.RefundWilfulness;
             var orderLines = DbContext.Query<SalesOrderLine>().Where(a => a.OrderID == orderId).OrderBy(a => a.SerialNo).ToList();
             orderEx.OrderLineList = orderLines;
@@ -201,7 +198,7 @@ namespace Valrelio.Domain
             string status = "";
             if (order.OrderStatus == OrderEnum.Pending.ToInt())
             {
-                status = language == Language.English ? OrderEnum.Pending.ToString() : "已取消";
+                status = language == Language.English ? OrderEnum.Pending.ToString() : OrderEnum.Pending.Description();
             }
             // This is a fresh if rather than else-if, so a Pending status is matched here and then
             // falls through the chain without being overwritten.
