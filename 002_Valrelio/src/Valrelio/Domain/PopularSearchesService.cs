@@ -26,9 +26,9 @@ public class PopularSearchesService : AppServiceBase<PopularSearches>, IPopularS
         // Looks up which of the requested ProductIDs already have rows, in one query.
         var existsIDs = DbContext.Query<PopularSearches>().Where(a => productIDs.Contains(a.ProductID)).Select(a => a.ProductID).ToList();
 
-        // Checks only against stored rows, so a ProductID given twice in the input, and not yet
-        // stored, is inserted twice.
-        var data = list.Where(a => !existsIDs.Contains(a.ProductID));
+        // Skips stored ProductIDs and keeps only the first entry for a ProductID given more than
+        // once in the input.
+        var data = list.Where(a => !existsIDs.Contains(a.ProductID)).GroupBy(a => a.ProductID).Select(g => g.First());
 
         // When every entry already exists, nothing is written and the same success text is still
         // returned.
