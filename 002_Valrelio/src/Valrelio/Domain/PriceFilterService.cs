@@ -23,9 +23,8 @@ namespace Valrelio.Domain
             if (file != null)
             {
                 var extension = Path.GetExtension(file.FileName);
-                // The extension is checked as a substring of ".txt", so ".txt", ".tx" and "." all
-                // pass. A file with no extension returns an empty string, which also passes.
-                if (extension != null && !".txt".Contains(extension))
+                // The extension must be exactly ".txt".
+                if (extension != null && extension != ".txt")
                 {
                     throw new TALVARIO.Util.Warning("只能上传文本文件");
                 }
@@ -57,9 +56,9 @@ namespace Valrelio.Domain
                 throw new TALVARIO.Util.Warning("产品链接必填");
             }
             // Each distinct URL is keyed by the integer after its last hyphen, so "abc-123" gives
-            // key 123. Two different URLs that end in the same number make ToDictionary throw on
-            // the duplicate key.
-            Dictionary<int?, string> dic = urlList.Distinct().ToDictionary<string, int?, string>(a => a.Substring(a.LastIndexOf("-") + 1).ToInt32(), a => a);
+            // key 123. Of several different URLs that end in the same number, only the first is
+            // kept.
+            Dictionary<int?, string> dic = urlList.Distinct().GroupBy<string, int?>(a => a.Substring(a.LastIndexOf("-") + 1).ToInt32()).ToDictionary(g => g.Key, g => g.First());
             // A key of 0 is dropped here, so such URLs are never searched or disabled in the
             // index, though they still reach newProductList below.
             List<int?> productIDs = dic.Select(a => a.Key).Where(a => a != 0).ToList();
@@ -169,18 +168,21 @@ namespace Valrelio.Domain
             {
                 throw new TALVARIO.Util.Warning("请勾选需要移除的价格屏蔽记录");
             }
-            // The ids are product IDs, not row keys, and the rows are deleted before their prices
+            // The ids are product IDs, not row keys, and the rows are deleted after their prices
             // are turned back on in the index.
-            DbContext.Delete<PriceFilter>(a => ids.Contains(a.ProductID));
             //更新价格信息为启用
             List<ProductPrice> priceList = CommonHandler.client.Search<ProductPrice>(p => p.Index("productpriceindex").Query(a => a.Terms(tms => tms.Field(fd => fd.ProductID).Terms(ids))).Take(ids.Length)).Documents.ToList();
             if (!priceList.IsListEmpty())
             {
                 priceList.ForEach(a => { a.IsEnabled = true; });
-                // This call is not awaited, so the method can return before the index has been
-                // updated.
-                CommonHandler.client.IndexManyAsync(priceList, "productpriceindex");
+                // The index is updated before the method continues, and a failed update stops it.
+                var indexResponse = CommonHandler.client.IndexMany(priceList, "productpriceindex");
+                if (!indexResponse.IsValid)
+                {
+                    throw new TALVARIO.Util.Warning("价格信息更新失败");
+                }
             }
+            DbContext.Delete<PriceFilter>(a => ids.Contains(a.ProductID));
             return "移除成功";
         }
         #endregion
