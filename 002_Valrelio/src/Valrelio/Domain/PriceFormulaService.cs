@@ -107,10 +107,10 @@ namespace Valrelio.Domain
                 }
                 result = "保存成功";
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                // Rethrowing with "throw ex" resets the exception's stack trace to this line.
-                throw ex;
+                // Rethrowing with "throw" keeps the exception's original stack trace.
+                throw;
             }
 
             return result;
