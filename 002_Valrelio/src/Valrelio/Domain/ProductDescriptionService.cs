@@ -122,7 +122,7 @@ namespace Valrelio.Domain
         {
             var files = TALVARIO.Util.HttpContextBase.Current.Request.Form.Files;
             
-            if (files[0] != null)
+            if (files.Count > 0 && files[0] != null)
             {
                 var list = new List<ProductDescription>();
                 using Stream stream  = files[0].OpenReadStream();
@@ -221,7 +221,10 @@ namespace Valrelio.Domain
 
             // All replacements finish before any row is written. Each row then gets a fresh
             // CreateTime.
-            Task.WaitAll(list.Select(ReplaceProductDescriptionKeyword).ToArray());
+            foreach (var item in list)
+            {
+                await ReplaceProductDescriptionKeyword(item);
+            }
 
             foreach (var productDescription in list)
             {
@@ -353,7 +356,7 @@ namespace Valrelio.Domain
             string urlElement = $" <a href='{{0}}'>{{1}}</a> ";
             // These are the characters escaped with a backslash before the keyword is used as a
             // pattern. For example, "M(8)" becomes "M\(8\)".
-            Regex keywordRegex = new Regex(@"[\+\-\(\)\{\}\$\*\\]");
+            Regex keywordRegex = new Regex(@"[\+\-\(\)\{\}\$\*\\\.\?\[\]\|\^]");
 
             productDescriptionKeywords.Where(pdk =>
             {
@@ -366,14 +369,14 @@ namespace Valrelio.Domain
                 var keyword = keywordRegex.Replace(k.Keyword, match => "\\" + match.Value);
 
                 Regex replaceReg = new Regex(string.Format(pattern, keyword), RegexOptions.IgnoreCase);
-                var replaceElement = string.Format(urlElement, k.RelatedUrl, keyword);
+                var replaceElement = string.Format(urlElement, k.RelatedUrl, k.Keyword);
                 // Skips the replacement when the same link element is already in the text, so
                 // running this again on a saved description does not wrap the keyword twice.
-                if (!Regex.IsMatch(description, replaceElement))
+                if (!description.Contains(replaceElement))
                 {
                     // Only the first occurrence of each keyword becomes a link. Later occurrences
                     // stay plain text.
-                    description = replaceReg.Replace(description, replaceElement, 1);
+                    description = replaceReg.Replace(description, m => replaceElement, 1);
                 }
             });
 
