@@ -29,7 +29,7 @@ namespace Valrelio.Domain
             // The divisor makes the row set depend on the cached value, so every page shares one
             // sample for as long as the cache entry lives. For example, with rand 3 the first test
             // keeps IDs 3, 6 and 9.
-            var modelList = q.Where(w => w.ProductID % rand == 0 || w.ProductID % rand == (rand + 1) || w.ProductID % rand == (rand + 2)).ToPageList(query,true);//随机取页数
+            var modelList = q.Where(w => w.ProductID % rand == 0 || w.ProductID % rand == 1 || w.ProductID % rand == 2).ToPageList(query,true);//随机取页数
 
             var ProductIndexList = modelList.ToList();
             ProductIndexList.ForEach(a => {
