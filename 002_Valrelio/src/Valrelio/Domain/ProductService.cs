@@ -63,9 +63,9 @@ namespace Valrelio.Domain
             string pramStr = "";
             foreach (var kv in dic)
             {
-                // The first pair gets "?" and the rest get "&". The values are not URL-encoded, so
-                // a part number with '&' or '#' would break the query string.
-                pramStr += (pramStr == "" ? "?" : "&") + kv.Key + "=" + kv.Value.ToStringHasNull();
+                // The first pair gets "?" and the rest get "&". The values are URL-encoded, so
+                // a part number with '&' or '#' stays inside its value.
+                pramStr += (pramStr == "" ? "?" : "&") + kv.Key + "=" + Uri.EscapeDataString(kv.Value.ToStringHasNull());
             }
             return pramStr;
         }
@@ -544,12 +544,15 @@ namespace Valrelio.Domain
                     DetailsParameters = productRequest
                 };
                 datailsModel = await EBClient.PostAsync<ProductRequestNew, DatailsModelNew>("details/productdetailalljak", productRequestNew);
+                if (datailsModel == null)
+                {
+                    throw new HttpException(404, "接口未返回数据");
+                }
             }
 
 
             var result1 = datailsModel.DatailsDto;
             var productModel = result1.ProductModel;
-            // The first picture is captured here, before PicList is replaced further down.
             var picUrl = productModel?.PicList != null && productModel.PicList.Count > 0 ? productModel.PicList[0] : "";
             if (productModel == null)
             {
@@ -678,10 +681,9 @@ namespace Valrelio.Domain
                 result.AttributeList = attributeList;
             }
             //产品图片
-            productModel.PicList = new List<string>();
-            if (!productModel.PicList.IsListEmpty())
+            if (productModel.PicList.IsListEmpty())
             {
-                result.PicList.Add("/assets/images/noproducts.jpg"); ;
+                result.PicList = new List<string> { "/assets/images/noproducts.jpg" };
             }
             else
             {
@@ -1086,7 +1088,7 @@ namespace Valrelio.Domain
                 DetailsParameters = productRequest
             };
             DatailsModelNew datailsModel = await EBClient.PostAsync<ProductRequestNew, DatailsModelNew>("details/productdetailalljak", productRequestNew);
-            var productModel = datailsModel.DatailsDto.ProductModel;
+            var productModel = datailsModel?.DatailsDto?.ProductModel;
             if (productModel == null)
             {
                 throw new HttpException(404, "接口未返回数据");
@@ -1283,7 +1285,7 @@ namespace Valrelio.Domain
                     };
                     // This asks for up to 6 candidates, then drops any product already being
                     // compared, so fewer than 6 may remain.
-                    var productCompareModels = (await GetProductCompareModelsList(p, 6)).Where(p => !query.ProductList.Select(pl => pl.ProductID).Contains(p.ProductID)).ToList();
+                    var productCompareModels = ((await GetProductCompareModelsList(p, 6)) ?? new List<ProductCompareModels>()).Where(p => !query.ProductList.Select(pl => pl.ProductID).Contains(p.ProductID)).ToList();
                     result.OtherProductList = productCompareModels.Select(c => c.MapTo(new CompareProductItem())).ToList();
                 }
             }
@@ -2101,7 +2103,7 @@ namespace Valrelio.Domain
             var file = HttpContextBase.Current.Request.Form.Files[0];
             if (file != null)
             {
-                var fileStream = file.OpenReadStream();
+                using var fileStream = file.OpenReadStream();
                 var importList = ExcelService.ParseExcelToList<TProduct>(fileStream, "Sheet1");
                 //过滤掉ProductID==null
                 importList = importList.Where(a => a.ProductID.HasValue).ToList();
@@ -2283,7 +2285,7 @@ namespace Valrelio.Domain
             return (await DbContext.Query<RegionProduct>()
                     .WhereIfNotNull(queryDto.ProductID, p => p.ProductID == queryDto.ProductID)
                     .WhereIfNotNullOrEmpty(queryDto.MFG, p => p.MFG.Contains(queryDto.MFG))
-                    .WhereIfNotNullOrEmpty(queryDto.PartNo, p => p.MFG.Contains(queryDto.PartNo))
+                    .WhereIfNotNullOrEmpty(queryDto.PartNo, p => p.PartNo.Contains(queryDto.PartNo))
                                     .ToPageListAsync(queryDto)).MapTo<PageResult<RegionProduct>>();
         }
 
