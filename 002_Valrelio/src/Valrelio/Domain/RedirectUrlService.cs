@@ -85,8 +85,8 @@ namespace Valrelio.Domain
                 if (dbModel == null)
                     throw new Warning("未查询到当前记录");
 
-                //类型不同，需要做重复性验证
-                if(dbModel.Type != model.Type)
+                //类型或自定义名不同，需要做重复性验证
+                if(dbModel.Type != model.Type || dbModel.CustomName != model.CustomName)
                 {
                     if (DbContext.Query<RedirectUrl>().FirstOrDefault(s => s.Type == model.Type && s.CustomName == model.CustomName) != null)
                         throw new Warning("同类型的自定义名已存在,请重新输入");
@@ -145,7 +145,7 @@ namespace Valrelio.Domain
             int typeInt = Convert.ToInt32(dto.Type);
 
             // The first uploaded file is used; any further files are ignored.
-            var file = HttpContextBase.Current.Request.Form.Files[0];
+            var file = HttpContextBase.Current.Request.Form.Files.Count > 0 ? HttpContextBase.Current.Request.Form.Files[0] : null;
             if (file != null)
             {
                 var excelList = new List<RedirectUrl>();
@@ -160,20 +160,26 @@ namespace Valrelio.Domain
                 excelList.ForEach(a =>
                 {
                     // An existing row matches on CustomName and the chosen type; its
-                    // RedirectCustomName from the sheet is not applied, only Type is set, which it
-                    // already has.
+                    // RedirectCustomName is taken from the sheet.
                     var model = oldList.FirstOrDefault(b => b.CustomName == a.CustomName && b.Type == typeInt);
                     if (model != null)
                     {
                         DbContext.TrackEntity(model);
                         model.Type = typeInt;
+                        model.RedirectCustomName = a.RedirectCustomName;
                         DbContext.Update(model);
                     }
                     else
                     {
                         // Sheet rows with no match get a new ID, the current time and the form
-                        // type, and are inserted together; duplicate names inside one sheet are
-                        // all inserted.
+                        // type, and are inserted together; a name repeated inside one sheet is
+                        // inserted once, keeping the later redirect target.
+                        var pending = newList.FirstOrDefault(b => b.CustomName == a.CustomName);
+                        if (pending != null)
+                        {
+                            pending.RedirectCustomName = a.RedirectCustomName;
+                            return;
+                        }
                         a.ID = Guid.NewGuid();
                         a.CreateTime = DateTime.Now;
                         a.Type = typeInt;
