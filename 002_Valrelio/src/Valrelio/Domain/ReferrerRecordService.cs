@@ -26,7 +26,7 @@ namespace Valrelio.Domain
         /// </summary>
         public void SaveReferrerRecord(ReferrerRecordDto dto)
         {
-            // Any exception here, including a missing _ref header or an email without '@', is
+            // Any exception here, including an email without '@', is
             // logged and swallowed, so the caller never learns the visit was not recorded.
             try
             {
@@ -43,7 +43,7 @@ namespace Valrelio.Domain
                 if (dto.Location.IsEmpty() && dto.Referrer.IsEmpty())
                 {
                     //没引荐@但应该也有值哩。
-                    string[] refs = Request.Headers["_ref"].First().Split("_|_"); //因为_ref也都没设置到位  ，“_ref”:“”。因为是demo，没传值就初始化，导致请求头有问题。
+                    string[] refs = (Request.Headers["_ref"].FirstOrDefault() ?? string.Empty).Split("_|_"); //因为_ref也都没设置到位  ，“_ref”:“”。因为是demo，没传值就初始化，导致请求头有问题。
                     // _ref is expected as "referrer_|_landing page"; fewer than two parts means
                     // there is no usable origin, so a placeholder record of type Unknow is stored
                     // and the method returns early.
