@@ -117,6 +117,7 @@ namespace Valrelio.Domain
             entity.CreateTime = entity.CreateTime ?? DateTime.Now;
             if (sqlAction == SQLAction.Insert)
             {
+                entity.VersionID = Guid.NewGuid();
                 DbContext.Insert(entity);
             }
             else
