@@ -340,9 +340,8 @@ namespace Valrelio.Domain
         /// <exception cref="Warning"></exception>
         public List<BomDetail> UploadRFQ(IFormFile file)
         {
-            // This returns an empty list when the file is null, and also when anything below
-            // throws. A failure is logged, not rethrown, so the Warning for a bad extension never
-            // reaches the caller.
+            // This returns an empty list when the file is null. A failure below is logged and
+            // then rethrown, so the Warning for a bad extension reaches the caller.
             List<BomDetail> detailDatas = new List<BomDetail>();
             try
             {
@@ -350,10 +349,9 @@ namespace Valrelio.Domain
                 {
                     string fileName = file.FileName;
                     string fileExt = Path.GetExtension(fileName);
-                    // This is a substring test against ".xls,.xlsx". A file with no extension
-                    // gives "", which is contained in the string and passes, and so does a part
-                    // such as ".xl".
-                    if (fileExt != null && !(".xls,.xlsx".Contains(fileExt)))
+                    // The extension must be exactly ".xls" or ".xlsx". A file with no extension
+                    // gives "", which is rejected, and so is a part such as ".xl".
+                    if (fileExt != ".xls" && fileExt != ".xlsx")
                     {
                         throw new Warning(_configData.WarningMsg.txt72);
                     }
@@ -396,6 +394,7 @@ namespace Valrelio.Domain
             catch (Exception ex)
             {
                 ExLogger.Log("解析BOM询价Xls", ex);
+                throw;
             }
             return detailDatas;
         }
