@@ -57,9 +57,9 @@ namespace Valrelio.Domain
             }
 
             // The product ID is the text after the last hyphen, so "…-12345" gives 12345.
-            // Duplicate URLs are dropped first, but two different URLs with the same ID make
-            // ToDictionary throw.
-            Dictionary<int?, string> dic = urlList.Distinct().ToDictionary(a => (int?)a.Substring(a.LastIndexOf("-") + 1).ToInt32(),a=>a);                        
+            // Duplicate URLs are dropped first, and when two different URLs share an ID only the
+            // first is kept.
+            Dictionary<int?, string> dic = urlList.Distinct().GroupBy(a => (int?)a.Substring(a.LastIndexOf("-") + 1).ToInt32()).ToDictionary(g => g.Key, g => g.First());                        
             // An ID of zero is left out of the existence check, so such links always count as new.
             List<int?> productIDs = dic.Select(a => a.Key).Where(a => a != 0).ToList();
             
@@ -125,7 +125,7 @@ namespace Valrelio.Domain
             {
                 throw new Warning("未获取到需要保存的Url!");
             }
-            // The URL is trimmed for the duplicate check, but the untrimmed value is what gets
+            // The URL is trimmed for the duplicate check, and the trimmed value is what gets
             // passed on to the batch add.
             if (DbContext.Query<StockFilter>().FirstOrDefault(a => linkUrl.Trim() == a.LinkUrl) != null)
             {
@@ -133,11 +133,15 @@ namespace Valrelio.Domain
             } 
 
             List<string> list = new List<string>();
-            list.Add(linkUrl);
+            list.Add(linkUrl.Trim());
 
             await BatchAddStockFilter(list);            
 
             var exists = DbContext.Query<StockFilter>().FirstOrDefault(a => linkUrl.Trim() == a.LinkUrl);
+            if (exists == null)
+            {
+                throw new Warning("未获取到产品信息!");
+            }
                         
             CustomPriceOutputDto  tmp_customPrice = new CustomPriceOutputDto();                       
             
@@ -212,13 +216,12 @@ namespace Valrelio.Domain
         public async Task<string> BatchUploadStockFilter()
         {   
             // Only the first uploaded file is read.
-            var file = HttpContextBase.Current.Request.Form.Files[0];
+            var file = HttpContextBase.Current.Request.Form.Files.FirstOrDefault();
 
             if (file != null) {
                 var fileName = Path.GetExtension(file.FileName);
-                // The check is a substring test on ".txt", so an extension such as ".t" also
-                // passes.
-                if (fileName is not null && !".txt".Contains(fileName))
+                // The extension must be exactly ".txt", ignoring case.
+                if (fileName is not null && !string.Equals(".txt", fileName, StringComparison.OrdinalIgnoreCase))
                 {
                     throw new Warning("只能上传文本文件");
                 }
