@@ -88,6 +88,10 @@ namespace Valrelio.Domain
 
             //fill data.
             EntityHandler.CopyObjToObj(model, temp);
+            if (action == SQLAction.Insert)
+            {
+                temp.ID = Guid.NewGuid();
+            }
             // CreateTime keeps its copied value and is set to now only when it is empty.
             temp.CreateTime = temp.CreateTime ?? DateTime.Now;
 
