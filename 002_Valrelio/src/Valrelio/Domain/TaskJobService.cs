@@ -66,11 +66,16 @@ namespace Valrelio.Domain
                 {
                     throw new Warning("任务名称重复");
                 }
+                var old = scheduledTaskContext.Query<TaskJob>().FirstOrDefault(t => t.Id == model.Id);
+                if (old != null && old.TaskJobName != model.TaskJobName)
+                {
+                    HandleTaskJob(old.TaskJobName, TaskJobStatusEnum.禁用)?.Dispose();
+                }
                 scheduledTaskContext.Update<TaskJob>(t => t.Id == model.Id, t=>new TaskJob {TaskJobName =model.TaskJobName, TaskJobDescription=model.TaskJobDescription,CronExpression=model.CronExpression,CronDescription=model.CronDescription,Status=model.Status.ToInt(), UpdateTime = DateTime.Now });
             }
             // Runs after the insert or update and ignores the response, so the row stays saved
             // even if the scheduler call fails. A status that is neither 禁用 nor 运行 sends nothing.
-            HandleTaskJob(model.TaskJobName, model.Status);
+            HandleTaskJob(model.TaskJobName, model.Status)?.Dispose();
             return "保存成功";
         }
 
@@ -83,6 +88,7 @@ namespace Valrelio.Domain
             {
                 throw new Exception(response.Content.ReadAsStringAsync().Result);
             }
+            response.Dispose();
             scheduledTaskContext.Delete<TaskJob>(s => s.TaskJobName == taskJobName);
             return "删除成功";
         }
@@ -96,6 +102,7 @@ namespace Valrelio.Domain
             {
                 throw new Exception(response.Content.ReadAsStringAsync().Result);
             }
+            response.Dispose();
             // Only Status is written. Every row with this name is updated, so if the name is
             // missing, nothing changes.
             scheduledTaskContext.Update<TaskJob>(s => s.TaskJobName == taskJobName, s=>new TaskJob { Status = isEnable ? TaskJobStatusEnum.运行.ToInt() : TaskJobStatusEnum.禁用.ToInt() });
@@ -112,6 +119,7 @@ namespace Valrelio.Domain
             // The name goes into the route unescaped, so a name containing "/" or "?" changes the
             // URL.
             var response = client.PostAsync($"api/ScheduledTask/RunJob/{taskJobName}", new StringContent(JsonHelper.ToJsonString(param), Encoding.UTF8, "application/json")).Result;
+            client.Dispose();
             if (response.IsSuccessStatusCode)
             {
                 return "执行成功";
@@ -141,6 +149,7 @@ namespace Valrelio.Domain
                     response = client.PostAsync($"api/ScheduledTask/AddOrUpdateJob/{taskJobName}", new StringContent(JsonHelper.ToJsonString(param), Encoding.UTF8, "application/json")).Result;
                     break;
             }
+            client.Dispose();
             return response;
         }
     }
