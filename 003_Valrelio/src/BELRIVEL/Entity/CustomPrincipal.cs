@@ -40,7 +40,7 @@ namespace BELRIVEL.Entity
         public override bool IsInRole(string role)
         {
             if ((identity.IsAuthenticated && role == "Admin" && isAdmin)
-                    || (role == "User" && !isAdmin))
+                    || (identity.IsAuthenticated && role == "User" && !isAdmin))
             {
                 return true;
             }
