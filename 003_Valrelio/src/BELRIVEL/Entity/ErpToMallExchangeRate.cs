@@ -14,6 +14,7 @@ namespace BELRIVEL.Entity
         /// 汇率
         /// </summary>
         [Required(ErrorMessage = "请填写汇率")]
+        [Range(double.Epsilon, double.MaxValue, ErrorMessage = "请填写汇率")]
         public decimal Rate { get; set; }
         /// <summary>
         /// 启用时间
