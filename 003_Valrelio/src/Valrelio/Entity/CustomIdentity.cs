@@ -45,16 +45,18 @@ namespace Valrelio.Entity
 
         public CustomIdentity(string authenticationType) : base(authenticationType)
         {
+            this.AuthenticationType = authenticationType;
         }
 
         /// <summary>
-        /// The three type strings go only to the ClaimsIdentity base. AuthenticationType and Name
-        /// declared here hide the base members, so code that reads them through a ClaimsIdentity
-        /// reference gets the base values instead.
+        /// The three type strings go to the ClaimsIdentity base, and the authentication type is also
+        /// kept in AuthenticationType. AuthenticationType and Name declared here hide the base members,
+        /// so code that reads them through a ClaimsIdentity reference gets the base values instead.
         /// </summary>
         public CustomIdentity(UserIdentity userIndentity, string selfToken,string authenticationType, string nameType, string roleType) : base(authenticationType, nameType, roleType)
         {
             UserIdentity = userIndentity;
+            this.AuthenticationType = authenticationType;
             if (UserIdentity!=null)
             {
                 this.UserID = userIndentity.UserID;
