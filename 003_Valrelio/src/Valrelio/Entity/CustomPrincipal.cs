@@ -30,9 +30,9 @@ namespace Valrelio.Entity
 
         public override bool IsInRole(string role)
         {
-            // "Admin" needs an authenticated admin. "User" matches any non-admin, authenticated or
-            // not. Any other role returns false.
-            if (((identity.IsAuthenticated) && (role == "Admin") && (isAdmin)) || ((role == "User") && !isAdmin))
+            // "Admin" needs an authenticated admin. "User" matches any authenticated non-admin.
+            // Any other role returns false.
+            if ((identity.IsAuthenticated) && (((role == "Admin") && (isAdmin)) || ((role == "User") && !isAdmin)))
             {
                 return true;
             }
