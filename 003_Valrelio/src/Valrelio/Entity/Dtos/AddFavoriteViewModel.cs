@@ -12,6 +12,7 @@ namespace Valrelio.Entity.Dtos
     public class AddFavoriteViewModel
     {
         [Required(ErrorMessage = "Unknown Product!")]
+        [Range(1, int.MaxValue, ErrorMessage = "Unknown Product!")]
         public int ProductId { get; set; }
 
         [Required]
