@@ -18,6 +18,7 @@ namespace Valrelio.Entity
         /// 汇率
         /// </summary>
         [Required(ErrorMessage = "请填写汇率")]
+        [Range(double.Epsilon, double.MaxValue, ErrorMessage = "请填写汇率")]
         public decimal Rate { get; set; }
         /// <summary>
         /// 汇率启用时间
