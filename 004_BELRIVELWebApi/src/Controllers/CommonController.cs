@@ -148,6 +148,10 @@ namespace BELRIVEL.WebApi.Controllers
         [Route("GetLangPack")]
         public object GetLangPack(string language)
         {
+            if (!Constant.LanguageList.Exists(a => a.Language == language))
+            {
+                return null;
+            }
             return RedisCacheUtil.Get<object>(language);
         }
     }
