@@ -108,14 +108,14 @@ namespace Valrelio.Entity
                 .Map(t => t.CompanyId, f => f.CompanyID.ToStringHasNull())
                 .Map(t => t.ErpCompanyId, f => 0)
                 .Map(t => t.Contacts, f => f.Contact)
-                .Map(t => t.Address, f => "CHN,HKG,TWN".Contains(f.Country) ? f.State + " " + f.City + " " + f.Address : f.Address + " " + f.City + " " + f.State);
+                .Map(t => t.Address, f => (f.Country == "CHN" || f.Country == "HKG" || f.Country == "TWN") ? f.State + " " + f.City + " " + f.Address : f.Address + " " + f.City + " " + f.State);
 
             mapper.CreateMap<Company, ErpCustomerInfo>()
                 .Map(t => t.CompanyId, f => f.CompanyID.ToStringHasNull())
                 .Map(t => t.ErpCompanyId, f => 0)
                 .Map(t => t.Contacts, f => f.Contact)
                 .Map(t => t.Comment, f => f.Remark)
-                .Map(t => t.Address, f => "CHN,HKG,TWN".Contains(f.Country) ? f.State + " " + f.City + " " + f.Address : f.Address + " " + f.City + " " + f.State);
+                .Map(t => t.Address, f => (f.Country == "CHN" || f.Country == "HKG" || f.Country == "TWN") ? f.State + " " + f.City + " " + f.Address : f.Address + " " + f.City + " " + f.State);
 
             mapper.CreateMap<Contact, ErpCustomerInfo>()
                 .Map(t => t.Contacts, f => f.ContactName)
@@ -126,7 +126,7 @@ namespace Valrelio.Entity
                 .Map(t => t.ErpCompanyId, f => 0)
                 .Map(t => t.Comment, f => f.Remark)
                 .Map(t => t.Phone, f => f.Telephone)
-                .Map(t => t.Address, f => "CHN,HKG,TWN".Contains(f.Country) ? f.State + " " + f.City + " " + f.Address : f.Address + " " + f.City + " " + f.State);
+                .Map(t => t.Address, f => (f.Country == "CHN" || f.Country == "HKG" || f.Country == "TWN") ? f.State + " " + f.City + " " + f.Address : f.Address + " " + f.City + " " + f.State);
 
             mapper.CreateMap<Contact, MallContact>()
                 .Map(t => t.Contacts, f => f.ContactName);
@@ -188,7 +188,7 @@ namespace Valrelio.Entity
 
             mapper.CreateMap<OrderAddress, ContactAddress>()
                 .Map(t => t.Phone, f => f.Telephone)
-                .Map(t => t.Address, f => "CHN,HKG,TWN".Contains(f.Country) ? f.CountryN + " " + f.State + " " + f.City + " " + f.Address : f.Address + " " + f.City + " " + f.State + " " + f.CountryN);
+                .Map(t => t.Address, f => (f.Country == "CHN" || f.Country == "HKG" || f.Country == "TWN") ? f.CountryN + " " + f.State + " " + f.City + " " + f.Address : f.Address + " " + f.City + " " + f.State + " " + f.CountryN);
 
             mapper.CreateMap<SalesOrderLine, MallOrderParameterItem>()
                 .Map(t => t.Id, f => f.OrderLineID)
