@@ -558,7 +558,7 @@ namespace Valrelio.Domain
         public async Task<string> ImportPopularProduct()
         {
             // Only the first uploaded file is read.
-            var file = HttpContextBase.Current.Request.Form.Files[0] ?? throw new Exception("请选择文件导入");
+            var file = HttpContextBase.Current.Request.Form.Files.FirstOrDefault() ?? throw new Exception("请选择文件导入");
 
             try
             {

@@ -19,7 +19,7 @@ namespace Valrelio.Domain
         #region 批量上传价格屏蔽
         public async Task<string> BatchUploadPriceFilter()
         {
-            IFormFile file = TALVARIO.Util.HttpContextBase.Current.Request.Form.Files[0];
+            IFormFile file = TALVARIO.Util.HttpContextBase.Current.Request.Form.Files.FirstOrDefault();
             if (file != null)
             {
                 var extension = Path.GetExtension(file.FileName);

@@ -2100,7 +2100,7 @@ namespace Valrelio.Domain
 
             // Only the first uploaded file is read, from a sheet named "Sheet1". Rows without a
             // ProductID are dropped.
-            var file = HttpContextBase.Current.Request.Form.Files[0];
+            var file = HttpContextBase.Current.Request.Form.Files.FirstOrDefault();
             if (file != null)
             {
                 using var fileStream = file.OpenReadStream();
