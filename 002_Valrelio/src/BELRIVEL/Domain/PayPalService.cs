@@ -173,7 +173,7 @@ public class PayPalService : AppServiceBase, IPayPalService
         }
         catch (Exception e)
         {
-            return new ResultDataModel { State = true, Code = 200, Message = $"订单支付数据同步失败(PaymentSyncAsync)：{e.Message}" };
+            return new ResultDataModel { State = false, Message = $"订单支付数据同步失败(PaymentSyncAsync)：{e.Message}" };
         }
     }
 }

@@ -173,7 +173,7 @@ namespace Valrelio.Domain
             catch (Exception ex)
             {
                 ExLogger.Log($"订单支付数据同步错误，参数：{JsonHelper.ToJsonString(requestData)}\n错误信息：{ex}\n");
-                return new ResultDataModel { State = true, Code = 200, Message = "订单支付数据同步失败(PaymentSyncAsync)：" + ex.Message };
+                return new ResultDataModel { State = false, Message = "订单支付数据同步失败(PaymentSyncAsync)：" + ex.Message };
             }
         }
     }
