@@ -122,6 +122,7 @@ namespace Valrelio.Domain
             }
             if (sQLAction == SQLAction.Insert)
             {
+                entity.AdvertID = Guid.NewGuid();
                 DbContext.Insert(entity);
             }
             else

@@ -104,6 +104,7 @@ namespace Valrelio.Domain
                 entity.CreateTime = entity.CreateTime ?? DateTime.Now;
                 if (action == SQLAction.Insert)
                 {
+                    entity.CommentID = Guid.NewGuid();
                     DbContext.Insert(entity);
                 }
                 else

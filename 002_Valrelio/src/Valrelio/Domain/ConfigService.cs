@@ -94,6 +94,7 @@ namespace Valrelio.Domain
 
             if (action == SQLAction.Insert)
             {
+                entity.ConfigID = Guid.NewGuid();
                 DbContext.Insert(entity);
             }
             else

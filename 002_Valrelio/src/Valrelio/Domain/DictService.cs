@@ -353,6 +353,7 @@ namespace Valrelio.Domain
 
             if (sqlAction == Entity.SQLAction.Insert)
             {
+                original.DictID = Guid.NewGuid();
                 DbContext.Insert(original);
             }
             else

@@ -104,6 +104,7 @@ namespace Valrelio.Domain
 
             if (sa == SQLAction.Insert)
             {
+                entity.ID = Guid.NewGuid();
                 DbContext.Insert(entity);
             }
             else

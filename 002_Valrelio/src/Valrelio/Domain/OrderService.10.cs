@@ -152,6 +152,7 @@ namespace Valrelio.Domain
 
             if (state == SQLAction.Insert)
             {
+                save.ID = Guid.NewGuid();
                 DbContext.Insert(save);
             }
             else

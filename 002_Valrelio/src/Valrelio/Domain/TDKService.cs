@@ -83,11 +83,14 @@ namespace Valrelio.Domain
                     CreateTime = DateTime.Now,
                 };
             }
-            // The incoming fields are copied over the loaded or new entity. On add, the newly
-            // generated TDKID and CreateTime stand only if the copy leaves them untouched.
+            // The incoming fields are copied over the loaded or new entity. On add, the key is set
+            // again after the copy, and CreateTime stands only if the copy leaves it untouched.
             EntityHandler.CopyObjToObj(model, tdkModel);
             if (action == SQLAction.Insert)
+            {
+                tdkModel.TDKID = Guid.NewGuid();
                 DbContext.Insert(tdkModel);
+            }
             else
                 DbContext.Update(tdkModel);
             return "保存成功";
@@ -201,7 +204,10 @@ namespace Valrelio.Domain
             }
             EntityHandler.CopyObjToObj(model, tdkMapModel);
             if (action == SQLAction.Insert)
+            {
+                tdkMapModel.MapID = Guid.NewGuid();
                 DbContext.Insert(tdkMapModel);
+            }
             else
                 DbContext.Update(tdkMapModel);
             return "保存成功";
