@@ -240,10 +240,9 @@ namespace Valrelio.Domain
                 {
                     var excelWorkbookName = file.FileName;
                     var extension = Path.GetExtension(excelWorkbookName);
-                    // The extension is checked as a substring of ".xls,.xlsx". Pieces such as ".x"
-                    // or "" also pass, and a name with no extension yields "", which Contains
-                    // accepts.
-                    if (extension != null && !".xls,.xlsx".Contains(extension))
+                    // The extension must be exactly ".xls" or ".xlsx"; a name with no extension yields
+                    // "", which is refused.
+                    if (extension != ".xls" && extension != ".xlsx")
                         throw new Warning("请上传.xls.xlsx格式的文件");
                     var excelWorkbookStream = file.OpenReadStream();
                     DataTable excelTable = ExcelService.ExcelToDataTable(excelWorkbookName, excelWorkbookStream, true, 0);
@@ -325,7 +324,7 @@ namespace Valrelio.Domain
                 {
                     var excelWorkbookName = file.FileName;
                     var extension = Path.GetExtension(excelWorkbookName);
-                    if (extension != null && !".xls,.xlsx".Contains(extension))
+                    if (extension != ".xls" && extension != ".xlsx")
                         throw new Warning("请上传.xls.xlsx格式的文件");
                     var excelWorkbookStream = file.OpenReadStream();
                     DataTable excelTable = ExcelService.ExcelToDataTable(excelWorkbookName, excelWorkbookStream, true, 0);
@@ -427,7 +426,7 @@ namespace Valrelio.Domain
                 {
                     var excelWorkbookName = file.FileName;
                     var extension = Path.GetExtension(excelWorkbookName);
-                    if (extension != null && !".xls,.xlsx".Contains(extension))
+                    if (extension != ".xls" && extension != ".xlsx")
                         throw new Warning("请上传.xls.xlsx格式的文件");
                     var excelWorkbookStream = file.OpenReadStream();
                     DataTable excelTable = ExcelService.ExcelToDataTable(excelWorkbookName, excelWorkbookStream, true, 0);
@@ -497,7 +496,7 @@ namespace Valrelio.Domain
                 {
                     var excelWorkbookName = file.FileName;
                     var extension = Path.GetExtension(excelWorkbookName);
-                    if (extension != null && !".xls,.xlsx".Contains(extension))
+                    if (extension != ".xls" && extension != ".xlsx")
                         throw new Warning("请上传.xls.xlsx格式的文件");
                     var excelWorkbookStream = file.OpenReadStream();
                     DataTable excelTable = ExcelService.ExcelToDataTable(excelWorkbookName, excelWorkbookStream, true, 0);
