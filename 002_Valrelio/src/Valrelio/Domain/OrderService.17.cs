@@ -75,9 +75,10 @@ namespace Valrelio.Domain
             catch (Exception ex)
             {
                 DbContext.Session.RollbackTransaction();
-                // The original exception text is embedded in the message, so callers see the full
-                // failure detail.
-                throw new Exception($"订单取消失败：\r\n {ex}");
+                // Validation warnings are rethrown as they are; other failures are rethrown as a
+                // general exception carrying the original.
+                if (ex is Warning) throw;
+                throw new Exception($"订单取消失败：{ex.Message}", ex);
             }
             finally
             {
