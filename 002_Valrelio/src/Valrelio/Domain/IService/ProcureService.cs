@@ -302,8 +302,7 @@ namespace Valrelio.Domain.IService
             // returning null.
             quote.PurchaseQuoteBoms = DbContext.Query<PurchaseQuoteBom>().Where(x => x.PurchaseQuoteId == purchaseQuoteId).OrderBy(x=>x.SortNo).ToList() ?? new List<PurchaseQuoteBom>();
             var sales = await DbContext.Query<AdminUser>().FirstOrDefaultAsync(x => x.UserID == quote.SalesId);
-            // This needs the sales user to exist. Otherwise sales is null and the call throws.
-            quote.SalesName = sales.UserName.RemoveMailSuffix() + "(" + sales.NickName + ")";
+            quote.SalesName = sales == null ? string.Empty : sales.UserName.RemoveMailSuffix() + "(" + sales.NickName + ")";
             return quote;
         }
         /// <summary>
