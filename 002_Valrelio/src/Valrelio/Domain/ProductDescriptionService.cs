@@ -255,7 +255,7 @@ namespace Valrelio.Domain
 
                 var existProductIds = await DbContext.Query<ProductDescriptionNeedUpdate>().Where(p => productIds.Contains(p.ProductId)).Select(p => p.ProductId).Distinct().ToListAsync();
 
-                importList = importList.Where(p => !existProductIds.Contains(p.ProductId)).ToList();
+                importList = importList.Where(p => !existProductIds.Contains(p.ProductId)).DistinctBy(p => p.ProductId).ToList();
 
                 var newList = new List<ProductDescriptionNeedUpdate>();
                 importList.ForEach(a =>
