@@ -46,7 +46,7 @@ namespace BELRIVEL.Domain
 
             var datailsModel = await EBClient.PostAsync<ProductRequestNew, DatailsModelNew>("details/productdetailalljak", parameterNew);
 
-            var productModel = datailsModel.DatailsDto.ProductModel;
+            var productModel = datailsModel?.DatailsDto?.ProductModel;
             if (productModel == null)
             {
                 throw new HttpException(404, "接口未返回数据");
