@@ -251,9 +251,9 @@ public class ProductDescriptionService : AppServiceBase<ProductDescription>, IPr
             var result = await DbContext.DeleteAsync<ProductDescriptionNeedUpdate>(p => ids.Contains(p.Id));
             return result > 0 ? "删除成功！" : "删除失败！";
         }
-        catch (Exception e)
+        catch (Exception)
         {
-            throw e;
+            throw;
         }
     }
 

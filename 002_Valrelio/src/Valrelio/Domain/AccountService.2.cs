@@ -154,7 +154,7 @@ namespace Valrelio.Domain
                 AddVerifyInfo(user.UserName, token, DateTime.Now, DateTime.Now.AddDays(1));
                 return user;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // A failure after the commit, while sending the mail, leaves no open transaction,
                 // and the saved account stays in place.
@@ -166,7 +166,7 @@ namespace Valrelio.Domain
                 bodyJson.Remove(nameof(model.Password));
                 var body = bodyJson.ToString(Formatting.None);
                 await AddBadRequest(HttpRouteEnum.Register, path, body, model.Country, model.CompanyName, model.Contact, model.UserName);
-                throw ex;
+                throw;
             }
             finally
             {

@@ -801,10 +801,10 @@ namespace Valrelio.Domain
                 }
                 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 trans.Rollback();
-                throw ex;
+                throw;
             }
             finally
             {

@@ -128,7 +128,7 @@ namespace Valrelio.Domain
                 DbContext.Session.CommitTransaction();
                 return entity.CommentID;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // A Warning thrown before BeginTransaction reaches this point with no open
                 // transaction, so rollback is attempted only when one is active.
@@ -136,7 +136,7 @@ namespace Valrelio.Domain
                 {
                     DbContext.Session.RollbackTransaction();
                 }
-                throw ex;
+                throw;
             }
             finally
             {
@@ -295,13 +295,13 @@ namespace Valrelio.Domain
                 DbContext.Session.CommitTransaction();
                 return _configData.SuccessMsg.txt2;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 if (DbContext.Session.IsInTransaction)
                 {
                     DbContext.Session.RollbackTransaction();
                 }
-                throw ex;
+                throw;
             }
             finally
             {

@@ -390,10 +390,10 @@ namespace Valrelio.Domain
                     }
                     DbContext.Session.CommitTransaction();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     if (DbContext.Session.IsInTransaction) DbContext.Session.RollbackTransaction();
-                    throw ex;
+                    throw;
                 }
                 finally
                 {

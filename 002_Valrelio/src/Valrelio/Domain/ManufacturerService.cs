@@ -90,9 +90,9 @@ namespace Valrelio.Domain
                     }).ToList();
                 return list;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw ex;
+                throw;
             }
         }
 
@@ -320,9 +320,9 @@ namespace Valrelio.Domain
                 //同步缓存  如果没有指定updatecache参数，还是需要更新
                 redisService.CacheAllBrands(true);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw ex;
+                throw;
             }
             return "修改成功！";
         }

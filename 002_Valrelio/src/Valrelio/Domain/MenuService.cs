@@ -812,7 +812,7 @@ namespace Valrelio.Domain
 
                 return "顺序调整成功";
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // The rollback is only attempted when a transaction is open. Warnings raised
                 // before BeginTransaction skip it and are rethrown directly.
@@ -821,7 +821,7 @@ namespace Valrelio.Domain
                     DbContext.Session.RollbackTransaction();
                 }
 
-                throw e;
+                throw;
             }
             finally
             {

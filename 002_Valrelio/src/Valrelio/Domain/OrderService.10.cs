@@ -366,9 +366,9 @@ namespace Valrelio.Domain
 
                 return "退款成功";
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw ex;
+                throw;
             }
         }
 
@@ -432,9 +432,9 @@ namespace Valrelio.Domain
 
                 return "转换成功";
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw ex;
+                throw;
             }
         }
 

@@ -120,7 +120,7 @@ namespace Valrelio.Domain
             {
                 DbContext.Session.RollbackTransaction();
                 ExLogger.Log($"支付保存错误：\r\n{ex.Message}", ex);
-                throw ex;
+                throw;
             }
             finally
             {
@@ -322,7 +322,7 @@ namespace Valrelio.Domain
             {
                 DbContext.Session.RollbackTransaction();
                 ExLogger.Log($"支付确认状态错误：\r\n{ex.Message}", ex);
-                throw ex;
+                throw;
             }
         }
 

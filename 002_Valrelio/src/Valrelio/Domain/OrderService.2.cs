@@ -371,7 +371,7 @@ namespace Valrelio.Domain
                 }
                 return result;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 if (DbContext.Session.IsInTransaction)
                 {
@@ -383,7 +383,7 @@ namespace Valrelio.Domain
                 await AddBadRequest(HttpRouteEnum.StoreApi, url, jsonStr, model.Company.Country, model.Company.CompanyName, model.Company.Contact, model.Company.Email);
 
 
-                throw ex;
+                throw;
             }
             finally
             {

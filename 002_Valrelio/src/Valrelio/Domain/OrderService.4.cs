@@ -508,7 +508,7 @@ namespace Valrelio.Domain
 
                 return result;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
               
                 if (DbContext.Session.IsInTransaction)
@@ -520,7 +520,7 @@ namespace Valrelio.Domain
                 var reqData = JsonConvert.SerializeObject(model);
                 //通过RequestID 进行badRequest标记
                 await this.AddBadRequest(HttpRouteEnum.下单, reqUrl, reqData, model.Company?.Country, model.Company?.CompanyName, model.Company?.Contact, model.Company?.Email);
-                throw ex;
+                throw;
             }
             finally
             {

@@ -307,7 +307,7 @@ namespace Valrelio.Domain
 
                 return order.OrderID;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Rollback runs only if the transaction is still open. A failure before
                 // BeginTransaction has nothing to undo.
@@ -315,7 +315,7 @@ namespace Valrelio.Domain
                 {
                     DbContext.Session.RollbackTransaction();
                 }
-                throw ex;
+                throw;
             }
             finally
             {

@@ -324,7 +324,7 @@ namespace Valrelio.Domain
                 }
                 return order.OrderID;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 if (DbContext.Session.IsInTransaction)
                 {
@@ -333,7 +333,7 @@ namespace Valrelio.Domain
 
                 // The finally block disposes the session even on success, so this context is not
                 // reused after this call.
-                throw e;
+                throw;
             }
             finally
             {
@@ -381,9 +381,9 @@ namespace Valrelio.Domain
                 }
                 return await UpdateSalesOrder(model);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                throw e;
+                throw;
             }
         }
 

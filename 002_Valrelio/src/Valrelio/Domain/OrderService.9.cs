@@ -276,13 +276,13 @@ namespace Valrelio.Domain
 
                 DbContext.Session.CommitTransaction();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 if (DbContext.Session.IsInTransaction)
                 {
                     DbContext.Session.RollbackTransaction();
                 }
-                throw ex;
+                throw;
             }
             finally
             {
@@ -374,13 +374,13 @@ namespace Valrelio.Domain
                 changeLog.Logs.Add(logData);
                 await AddLogAsync(dto.OrderID.Value, changeLog);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 if (DbContext.Session.IsInTransaction)
                 {
                     DbContext.Session.RollbackTransaction();
                 }
-                throw ex;
+                throw;
             }
             finally
             {

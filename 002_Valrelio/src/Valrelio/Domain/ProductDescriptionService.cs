@@ -310,10 +310,10 @@ namespace Valrelio.Domain
                 return "删除失败！";
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
-                throw ex;
+                throw;
             }
         }
 
