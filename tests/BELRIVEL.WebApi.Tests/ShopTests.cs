@@ -33,6 +33,11 @@ public class ShopTests(ApiFixture api)
         var (userName, token) = await api.SignedInUser();
         Assert.Equal("Saved successfully.", await SaveAddress(token, "Ann"));
         Assert.Equal("Austin", Scalar("select a.\"City\" from \"Address\" a join \"User\" u on u.\"UserID\" = a.\"CreatorID\" where u.\"UserName\" = @p0 and a.\"Contact\" = @p1", userName, "Ann"));
+
+        var (_, other) = await api.SignedInUser();
+        var id = (string)(await Addresses(token))[0]["addressID"];
+        var refused = JToken.Parse(await Post($"/api/Address/SaveAddress/{id}", new { Contact = "Eve" }, other));
+        Assert.Equal(("warn", "The address could not be saved."), ((string)refused["state"], (string)refused["message"]));
     }
 
     [Fact]
@@ -224,6 +229,7 @@ public class ShopTests(ApiFixture api)
         var pack = await api.GetJson("/api/Common/GetLangPack?language=English");
         Assert.Equal("This e-mail address is already subscribed.", (string)pack["WarningMsg"]["txt26"]);
         Assert.Equal("Saved successfully.", (string)pack["SuccessMsg"]["txt2"]);
+        Assert.Equal(JTokenType.Null, (await api.GetJson("/api/Common/GetLangPack?language=Setting")).Type);
     }
 
     [Fact]
