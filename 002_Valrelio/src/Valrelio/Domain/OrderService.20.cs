@@ -1,8 +1,0 @@
-using Valrelio.Entity;
-
-namespace Valrelio.Domain
-{
-	public partial class OrderService : AppServiceBase<SalesOrder>, IOrderService
-	{
-	}
-}
