@@ -7,4 +7,4 @@ bash scripts/db.sh
 bash scripts/redis.sh
 bash stubs/start.sh
 export ASPNETCORE_ENVIRONMENT=${ASPNETCORE_ENVIRONMENT:-Development}
-exec dotnet run --project 004_BELRIVELWebApi/src/BELRIVEL.WebApi.csproj --urls "${URLS:-http://127.0.0.1:5000}"
+exec dotnet run --project BELRIVEL.WebApi/src/BELRIVEL.WebApi.csproj --urls "${URLS:-http://127.0.0.1:5000}"
