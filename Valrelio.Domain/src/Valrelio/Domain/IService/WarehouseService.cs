@@ -209,43 +209,6 @@ namespace Valrelio.Domain.IService
             inbound.CreatorId = _CurrentUser.UserID;
             inbound.CreatorName = _CurrentUser.UserName;
 
-            // The edited values for the receipt's stock lot. The receipt's order and line Ids
-            // must be set, or Value throws.
-            var stockModel = new WarehouseStock
-            {
-                Id = Guid.NewGuid(),
-                PartNo = inbound.PartNo,
-                MFG = inbound.MFG,
-                DateCode = inbound.DateCode,
-                Package = inbound.Package,
-                Qty = inbound.Qty,
-                Quality = inbound.Quality,
-                SilkScreen = inbound.SilkScreen,
-                Origin = inbound.Origin,
-                SupplierName = inbound.SupplierName,
-                UnitPrice = inbound.UnitPrice,
-                Currency = inbound.Currency,
-                Tax = inbound.Tax,
-                TaxUnitPrice = inbound.TaxUnitPrice,
-                TotalPrice = inbound.TotalPrice,
-                Tariffs = inbound.Tariffs,
-                Freight = inbound.Freight,
-                ProcessCost = inbound.ProcessCost,
-                OtherCost = inbound.OtherCost,
-                InboundId = inbound.Id.Value,
-                InboundNo = inbound.No,
-                InboundQty = inbound.InboundQty,
-                InboundType = inbound.Type,
-                AvailableQty = inbound.InboundQty,
-                OrderId = inbound.OrderId.Value,
-                OrderNo = inbound.OrderNo,
-                BomId = inbound.BomId.Value,
-                BuyerId = inbound.BuyerId,
-                BuyerName = inbound.BuyerName,
-                CreatorId = inbound.CreatorId,
-                CreatorName = inbound.CreatorName,
-            };
-
             // The receipt and its stock lot are written in one transaction, so neither is
             // saved without the other.
             DbContext.Session.BeginTransaction();
@@ -257,27 +220,27 @@ namespace Valrelio.Domain.IService
                 // change in received quantity, so stock already shipped from it stays counted.
                 await DbContext.UpdateAsync<WarehouseStock>(x => x.InboundId == inbound.Id, x => new WarehouseStock
                 {
-                    PartNo = stockModel.PartNo,
-                    MFG = stockModel.MFG,
-                    DateCode = stockModel.DateCode,
-                    Package = stockModel.Package,
-                    Qty = stockModel.Qty,
-                    Quality = stockModel.Quality,
-                    SilkScreen = stockModel.SilkScreen,
-                    Origin = stockModel.Origin,
-                    SupplierName = stockModel.SupplierName,
-                    UnitPrice = stockModel.UnitPrice,
-                    Currency = stockModel.Currency,
-                    Tax = stockModel.Tax,
-                    TaxUnitPrice = stockModel.TaxUnitPrice,
-                    TotalPrice = stockModel.TotalPrice,
-                    Tariffs = stockModel.Tariffs,
-                    Freight = stockModel.Freight,
-                    ProcessCost = stockModel.ProcessCost,
-                    OtherCost = stockModel.OtherCost,
-                    InboundQty = stockModel.InboundQty,
-                    InboundType = stockModel.InboundType,
-                    AvailableQty = x.AvailableQty + stockModel.InboundQty - x.InboundQty,
+                    PartNo = inbound.PartNo,
+                    MFG = inbound.MFG,
+                    DateCode = inbound.DateCode,
+                    Package = inbound.Package,
+                    Qty = inbound.Qty,
+                    Quality = inbound.Quality,
+                    SilkScreen = inbound.SilkScreen,
+                    Origin = inbound.Origin,
+                    SupplierName = inbound.SupplierName,
+                    UnitPrice = inbound.UnitPrice,
+                    Currency = inbound.Currency,
+                    Tax = inbound.Tax,
+                    TaxUnitPrice = inbound.TaxUnitPrice,
+                    TotalPrice = inbound.TotalPrice,
+                    Tariffs = inbound.Tariffs,
+                    Freight = inbound.Freight,
+                    ProcessCost = inbound.ProcessCost,
+                    OtherCost = inbound.OtherCost,
+                    InboundQty = inbound.InboundQty,
+                    InboundType = inbound.Type,
+                    AvailableQty = x.AvailableQty + inbound.InboundQty - x.InboundQty,
                     UpdateTime = DateTime.Now
                 });
 
