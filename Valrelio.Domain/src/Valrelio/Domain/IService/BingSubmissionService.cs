@@ -92,7 +92,7 @@ namespace Valrelio.Domain.IService
         public string BatchUploadUrl()
         {
             // Only the first uploaded file is read.
-            var file = HttpContextBase.Current.Request.Form.Files.FirstOrDefault() ?? throw new Warning("请选择要上传的文件");
+            var file = HttpContextBase.Current.Request.Form.Files.FirstOrDefault();
             if (file != null)
             {
                 var type = Path.GetExtension(file.FileName);
@@ -129,6 +129,10 @@ namespace Valrelio.Domain.IService
                     list.Add(model);
                 });
                 DbContext.InsertRange(list);
+            }
+            else
+            {
+                throw new Warning("请选择要上传的文件");
             }
             return "批量上传成功";
         }
