@@ -96,7 +96,7 @@ namespace Valrelio.Domain.IService
             if (file != null)
             {
                 var type = Path.GetExtension(file.FileName);
-                // The extension must be exactly ".txt".
+                // The extension must be ".txt", ignoring case.
                 if (type != null && (!string.Equals(type, ".txt", StringComparison.OrdinalIgnoreCase)))
                     throw new Warning("只能上传文本文件");
                 var stream = file.OpenReadStream();
