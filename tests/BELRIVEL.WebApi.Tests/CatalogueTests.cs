@@ -52,6 +52,19 @@ public class CatalogueTests(ApiFixture api)
         Assert.Equal("Are all ICs RoHS compliant?", (string)page["categoryFAQList"].Single()["question"]);
         Assert.Equal("Discrete Semiconductor Products", (string)page["relateCategoryList"].Single()["categoryName"]);
         Assert.Equal("/blog/choosing-a-buck-converter", (string)page["articleList"].Single()["linkUrl"]);
+
+        // a catalogue category with no local row yet keeps the catalogue's description and has no articles
+        ApiFixture.Scalar("update \"Category\" set \"ID\" = -2, \"CategoryName\" = @p0 where \"ID\" = 2", "Not yet local");
+        try
+        {
+            var discretes = await Get("/api/Category/GetParentCategory?CustomName=discrete-semiconductor-products");
+            Assert.Equal("Transistors and diodes.", (string)discretes["category"]["description"]);
+            Assert.Empty(discretes["articleList"]);
+        }
+        finally
+        {
+            ApiFixture.Scalar("update \"Category\" set \"ID\" = 2, \"CategoryName\" = @p0 where \"ID\" = -2", "Discrete Semiconductor Products");
+        }
     }
 
     [Fact]
@@ -67,6 +80,8 @@ public class CatalogueTests(ApiFixture api)
         Assert.Equal(new[] { "/category/integrated-circuits-ics/linear-amplifiers-instrumentation-op-amps?mfgids=101", "/category/integrated-circuits-ics/pmic-voltage-regulators-linear?mfgids=101" },
             ti["category"]["childList"].Select(c => (string)c["linkUrl"]));
         Assert.Null(ti["popularProductList"]);
+        // a maker with a single child category goes straight to that child, filter kept
+        Assert.Equal("/category/integrated-circuits-ics/embedded-microcontrollers?mfgids=102", (string)(await Get("/api/Category/GetParentCategory?CustomName=integrated-circuits-ics&MFGID=102"))["redirectUrl"]);
     }
 
     [Fact]

@@ -234,8 +234,7 @@ namespace Valrelio.Domain
                     if (redirect)
                     {
                         {
-                            result.RedirectUrl = parentCategory.CustomName == child.ParentCustomName
-                            ? parentCategory.LinkUrl :  child.LinkUrl;
+                            result.RedirectUrl = child.LinkUrl;
                             return result;
                         }
                     }
@@ -289,9 +288,9 @@ namespace Valrelio.Domain
                 // text takes priority over the remote description.
                 var category1 = DbContext.Query<Valrelio.Entity.Models.Category>().FirstOrDefault(a => a.CategoryName == mainCategory.CategoryName);
 
-                // An empty or null Define falls back to the remote description, so staff text only
-                // wins when something was entered.
-                parentCategory.Description = !string.IsNullOrEmpty(category1.Define) ? category1.Define : mainCategory.Description;
+                // A missing local row, or an empty or null Define, falls back to the remote
+                // description, so staff text only wins when something was entered.
+                parentCategory.Description = !string.IsNullOrEmpty(category1?.Define) ? category1.Define : mainCategory.Description;
 
                 result.Category = parentCategory;
 
@@ -1085,8 +1084,8 @@ namespace Valrelio.Domain
  
             articleList = this.DbContext.Query<Article>().ToList();
             var category = DbContext.Query<Valrelio.Entity.Models.Category>().FirstOrDefault(a => a.ID == id);
-            // A missing or empty ArticleIDs field yields an empty list.
-            if (string.IsNullOrEmpty(category.ArticleIDs))
+            // A missing local row or a missing or empty ArticleIDs field yields an empty list.
+            if (string.IsNullOrEmpty(category?.ArticleIDs))
             {
                 return categoryArticleEXList;
             }
