@@ -237,9 +237,14 @@ namespace Valrelio.Domain
                 List<SalesOrderLine> saleOrderLineList = new List<SalesOrderLine>();
                 int serialNo = 0;
 
+                // Unit prices come from each product's own price breaks for the ordered quantity,
+                // not from the caller.
+                var priceList = model.OrderLineList.Select(a => new ProductEx { ProductID = a.ProductID, OrderQty = a.Qty }).ToList();
+                productService.HandleData(priceList, false, false, true);
 
                 model.OrderLineList.ForEach(orderline =>
                 {
+                    decimal unitPrice = _commonService.GetNTaxPrice(orderline.Qty, priceList.FirstOrDefault(p => p.ProductID == orderline.ProductID)?.GradsJson);
                     SalesOrderLine lineModel = new SalesOrderLine
                     {
                         /*可以发单的型号和厂家编辑权限*/
@@ -252,9 +257,9 @@ namespace Valrelio.Domain
                         MFG = orderline.MFG,
                         Package = orderline.Package,
                         DateCode = orderline.DateCode,
-                        UnitPrice = orderline.UnitPrice.ToDecimal(),
+                        UnitPrice = unitPrice,
                         Qty = orderline.Qty.ToInt32(),
-                        Amount = (orderline.Qty.ToInt32() * orderline.UnitPrice.ToDecimal()).Round(2),
+                        Amount = (orderline.Qty.ToInt32() * unitPrice).Round(2),
                         Remark = orderline.Remark,
                         CreatorID = order.CreatorID,
                         CreateTime = DateTime.Now,
