@@ -58,9 +58,8 @@ namespace Valrelio.Domain
                 throw new Warning("未获取到ID");
             }
 
-            // FirstOrDefault returns null when no module has this id, so the MapList assignment
-            // below depends on the row existing.
-            var ModuleEx = DbContext.Query<Module>().FirstOrDefault(a => a.ModuleID == ModuleID).MapTo<ModuleEx>();
+            // An id that matches no module gets the same warning as a missing module in UpdateModule.
+            var ModuleEx = DbContext.Query<Module>().FirstOrDefault(a => a.ModuleID == ModuleID)?.MapTo<ModuleEx>() ?? throw new Warning("未查询到对象");
 
             var mapList = DbContext.Query<ModuleMap>().Where(a => a.ModuleID == ModuleID).ToList();
 
@@ -155,11 +154,12 @@ namespace Valrelio.Domain
             var existMapIDs = mapList.Where(a => a.MapID.ToInt32() > 0).Select(a => a.MapID).ToArray();
             var existMapList = DbContext.Query<ModuleMap>().Where(a => existMapIDs.Contains(a.MapID));//已经存在的翻译
 
-            // Walks the fixed language list rather than the submitted list, so the input needs one
-            // entry per language in Constant.LanguageList; mapDto is used without a null check.
+            // Walks the fixed language list rather than the submitted list; a language with no
+            // entry in the input keeps its stored row.
             Constant.LanguageList.ForEach(a =>
             {
                 ModuleMapInputDto mapDto = mapList.FirstOrDefault(m => m.Language == a.Language);
+                if (mapDto == null) return;
 
                 ModuleMap map = null;
 
