@@ -133,7 +133,7 @@ namespace Valrelio.Domain
                     TypeName = AuditTypeEnum.AfterSale.Description(),
                     SourceId = afterSales.Id,
                     Source = afterSales.No,
-                    State = AfterSalesStateEnum.Unaudited.ToInt(),
+                    State = AuditStateEnum.待处理.ToInt(),
                     AuditorId = user.UserID.Value,
                     AuditorName = user.NickName,
                     Remark = "新建售后单审核",

@@ -67,7 +67,7 @@ namespace Valrelio.Domain
                             TypeName = AuditTypeEnum.AfterSalesCancel.Description(),
                             SourceId = afterSales.Id,
                             Source = afterSales.No,
-                            State = AfterSalesStateEnum.Unaudited.ToInt(),
+                            State = AuditStateEnum.待处理.ToInt(),
 
                             ExecutorId = administrator.UserID.Value,
                             ExecutorName = administrator.NickName ?? string.Empty,
