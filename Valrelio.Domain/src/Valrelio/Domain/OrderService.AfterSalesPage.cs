@@ -151,6 +151,7 @@ namespace Valrelio.Domain
         public async Task<string> OrderCancelAsync(OrderCancelDto dto)
         {
             var order = await DbContext.Query<SalesOrder>().FirstOrDefaultAsync(x => x.OrderID == dto.ID) ?? throw new Warning("订单不存在");
+            if (order.OrderStatus == OrderEnum.Cancel.ToInt()) throw new Warning("订单已取消,请勿重复操作");
 
             //1 未收款的作废不提示
             //2 备货中,挂起中,不论什么方式有入库单的话,提示
@@ -211,6 +212,7 @@ namespace Valrelio.Domain
             DbContext.Session.BeginTransaction();
             try
             {
+                order.OrderStatus = OrderEnum.Cancel.ToInt();
                 await DbContext.UpdateAsync(order);
 
                 var loginfo = new ChangeLog();

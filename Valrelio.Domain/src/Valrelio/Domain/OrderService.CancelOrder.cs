@@ -26,11 +26,11 @@ namespace Valrelio.Domain
             DbContext.Session.BeginTransaction();
             try
             {
-                // OrderStatus is written as 0 rather than through OrderEnum; the duplicate check
-                // above compares against OrderEnum.Cancel.
+                // OrderStatus is written as OrderEnum.Cancel, the value the duplicate check above
+                // compares against.
                 await DbContext.UpdateAsync<SalesOrder>(a => a.OrderID == dto.OrderId, x => new SalesOrder()
                 {
-                    OrderStatus = 0,
+                    OrderStatus = OrderEnum.Cancel.ToInt(),
                     CancelReasonId = dto.CancelReasonId,
                     CancelWilfulness = dto.Wilfulness
                 });
