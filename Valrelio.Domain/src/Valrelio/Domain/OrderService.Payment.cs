@@ -107,7 +107,7 @@ namespace Valrelio.Domain
 
             foreach (var payments in paymentsLst)
             {
-                if (payments.PaymentMethod != "T/T" || payments.PaymentMethod != "BankTransfer")
+                if (payments.PaymentMethod != "T/T" && payments.PaymentMethod != "BankTransfer")
                     paidAmount = paidAmount + payments.Amount.ToDecimal() * payments.TargetExchangeRate.ToDecimal();
             }
 
