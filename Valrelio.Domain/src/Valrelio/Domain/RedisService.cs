@@ -304,8 +304,8 @@ namespace Valrelio.Domain
 			{
 				var obj = new List<CustomCategoryEx>();
 				var popularList = _busContext.Query<CustomCategory>().Where(a => a.InPopular == true).ToList();
-				// When no category is flagged popular, the PopularCategorys key is not written,
-				// and any old value stays.
+				// When no category is flagged popular, the PopularCategorys key is written with an
+				// empty list, so no old value stays.
 				if (!popularList.IsListEmpty())
 				{
 					popularList.MapTo(obj);
@@ -352,9 +352,9 @@ namespace Valrelio.Domain
 					// UpdateTime here is the CustomCategory field after mapping, not the product
 					// time set above.
 					obj = obj.OrderByDescending(a => a.UpdateTime).ToList();
-					// Redis保存
-					RedisHelper.Set(key, obj);
 				}
+				// Redis保存
+				RedisHelper.Set(key, obj);
 			}
 		}
 
