@@ -1218,7 +1218,7 @@ create table "FreightPricing" (
 );
 create table "FreightRelation" (
 	"RelationID" uuid not null,
-	"TemplateID" uuid,
+	"TemplateID" integer,
 	"RegionID" integer not null default 0,
 	"RegionName" text,
 	"Desc" text,

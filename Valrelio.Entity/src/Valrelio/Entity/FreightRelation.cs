@@ -15,10 +15,9 @@ namespace Valrelio.Entity
         [Column(IsPrimaryKey = true)]
         public Guid RelationID { get; set; }
         /// <summary>
-        /// TemplateID here is a Guid while FreightTemplate.TemplateID is an int, so the two cannot
-        /// be joined on this column as typed.
+        /// FreightTemplate.TemplateID of the template this region belongs to.
         /// </summary>
-        public Guid? TemplateID { get; set; }
+        public int? TemplateID { get; set; }
         public int RegionID { get; set; }
         public string RegionName { get; set; }
         public string Desc { get; set; }
