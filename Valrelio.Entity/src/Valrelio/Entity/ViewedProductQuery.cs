@@ -8,7 +8,7 @@ namespace Valrelio.Entity
     /// </summary>
     public class ViewedProductQuery : BaseQuery
     {
-        public Guid? ProductID { get; set; }
+        public int? ProductID { get; set; }
         public string PartNo { get; set; }
         public string MFG { get; set; }
         public int? OrderBy { get; set; }
