@@ -57,6 +57,10 @@ namespace Valrelio.Domain
 
             }
             var afterSale = await DbContext.Query<AfterSales>().FirstOrDefaultAsync(x => x.Id == id) ?? throw new Warning("售后单不存在");
+            if (afterSale.State == AfterSalesStateEnum.Complete.ToInt() || afterSale.State == AfterSalesStateEnum.AuditFailed.ToInt())
+            {
+                throw new Warning("售后单状态不允许取消");
+            }
 
             await DbContext.UpdateAsync<AfterSales>(x => x.Id == id!.Value, x => new AfterSales
             {
