@@ -126,9 +126,9 @@ namespace Valrelio.Domain
             var contact = this.DbContext.Query<Contact>()
                 .FirstOrDefault(a => a.CompanyID == order.CompanyID
                     && a.Email == user.UserName);
-            orderToBeSync.Contact = contact.ContactName;
+            orderToBeSync.Contact = contact?.ContactName;
             orderToBeSync.ContactType = (int)EnumContactType.COEntered3rdPartyAccountNumber;
-            orderToBeSync.ContactNumber = contact.Email;
+            orderToBeSync.ContactNumber = contact?.Email;
 
             orderToBeSync.Taxrate = 0;
             orderToBeSync.FreightCompany = order.ShipmentMethod;
