@@ -237,9 +237,10 @@ namespace Valrelio.Domain
 
                 // The detail is built before the branch below; AfterSalesBomId and
                 // AfterSalesDetailId are set again there once the after-sales detail is loaded.
+                // It shares its lot's Id, which is how GetSpotStockByIdAsync finds it.
                 var warehouseSpotStockDetail = new WarehouseSpotStockDetail()
                 {
-                    Id = Guid.NewGuid(),
+                    Id = warehouseSpotStock.Id,
                     Type = dto.Type.ToInt(),
                     AfterSalesBomId = afterSalesDetail.BomId,
                     AfterSalesDetailId = afterSalesDetail.Id,

@@ -685,9 +685,10 @@ namespace Valrelio.Domain.IService
 
             var number = await _sequenceService.GetNextNumber(SequenceTypeEnum.KuCun);
             model.LotNo = number.PrefixSerialNo($"{DateTime.Now:yyyyMMdd}");
+            // The detail shares its lot's Id, which is how GetSpotStockByIdAsync finds it.
             var detailModel = new WarehouseSpotStockDetail
             {
-                Id = Guid.NewGuid(),
+                Id = model.Id,
                 Type = dto.Type.ToInt(),
                 AfterSalesBomId = afterSalesDetail.BomId,
                 AfterSalesDetailId = afterSalesDetail.Id,
@@ -839,7 +840,7 @@ namespace Valrelio.Domain.IService
                     model.LotNo = number.PrefixSerialNo($"{DateTime.Now:yyyyMMdd}");
                     var detailModel = new WarehouseSpotStockDetail
                     {
-                        Id = Guid.NewGuid(),
+                        Id = model.Id,
                         Type = dto.Type.ToInt(),
                         AfterSalesBomId = afterSalesDetail.BomId,
                         AfterSalesDetailId = afterSalesDetail.Id,
@@ -1177,7 +1178,7 @@ namespace Valrelio.Domain.IService
                 throw new Warning("现货库存不能为空");
 
             var warehouseSpotStock = await DbContext.Query<WarehouseSpotStock>().FirstOrDefaultAsync(x => x.Id == id) ?? throw new Warning("现货库存不存在");
-            warehouseSpotStock.Details = await DbContext.Query<WarehouseSpotStockDetail>().Where(x => x.AfterSalesId == warehouseSpotStock.Id).ToListAsync();
+            warehouseSpotStock.Details = await DbContext.Query<WarehouseSpotStockDetail>().Where(x => x.Id == warehouseSpotStock.Id).ToListAsync();
             return warehouseSpotStock;
         }
 
